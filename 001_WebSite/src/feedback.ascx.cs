@@ -6,6 +6,7 @@ namespace WebSite
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Data.OleDb;
+	using ServerMail;
 
 	/// <summary>
 	///		feedback 的摘要说明。

@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.OleDb;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using ServerMail;
 
 namespace WebSite
 {

@@ -3,6 +3,7 @@ using System.Data.OleDb;
 using System.Web.UI.WebControls;
 using NsValicate;
 using NsConn;
+using ServerMail;
 
 namespace Master
 {

@@ -11,7 +11,7 @@ using NsValicate;
 using NsConn;
 using System.Xml;
 using System.IO;
-using jiami;
+using NsJiaMi;
 
 namespace Master
 {

@@ -9,7 +9,7 @@ using System.Data.OleDb;
 using NsValicate;
 using NsConn;
 using ServerMail;
-using jiami;
+using NsJiaMi;
 
 namespace Master
 {

@@ -1,0 +1,61 @@
+// Stand-in for the Jet OLE DB provider: a command whose Jet SQL runs on SQLite, its parameters
+// bound by position whatever their names.
+using System.Text.RegularExpressions;
+using Mono.Data.Sqlite;
+
+namespace System.Data.OleDb
+{
+    public class OleDbCommand
+    {
+        readonly OleDbParameterCollection parameters = new OleDbParameterCollection();
+
+        public OleDbCommand(string cmdText, OleDbConnection connection)
+        {
+            CommandText = cmdText;
+            Connection = connection;
+        }
+
+        public string CommandText { get; set; }
+
+        public OleDbConnection Connection { get; set; }
+
+        public OleDbParameterCollection Parameters
+        {
+            get { return parameters; }
+        }
+
+        public OleDbDataReader ExecuteReader()
+        {
+            return new OleDbDataReader(Connection.Track(ToSqlite().ExecuteReader()));
+        }
+
+        public int ExecuteNonQuery()
+        {
+            return ToSqlite().ExecuteNonQuery();
+        }
+
+        internal SqliteCommand ToSqlite()
+        {
+            SqliteCommand command = Connection.Track(Connection.Inner.CreateCommand());
+            command.CommandText = Translate(CommandText);
+            foreach (OleDbParameter parameter in parameters)
+            {
+                command.Parameters.Add(new SqliteParameter { Value = parameter.Value });
+            }
+            return command;
+        }
+
+        // "select top N ..." becomes "select ... limit N" and "delete * from" becomes
+        // "delete from"; brackets, true/false, LIKE with % and ? placeholders are SQLite's too.
+        static string Translate(string sql)
+        {
+            sql = Regex.Replace(sql, @"^\s*delete\s+\*\s+from", "delete from", RegexOptions.IgnoreCase);
+            Match top = Regex.Match(sql, @"^\s*select\s+top\s+(\d+)\s", RegexOptions.IgnoreCase);
+            if (top.Success)
+            {
+                sql = "select " + sql.Substring(top.Length) + " limit " + top.Groups[1].Value;
+            }
+            return sql;
+        }
+    }
+}
