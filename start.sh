@@ -9,9 +9,13 @@ PORT=${PORT:-8080}
 FASTCGI_PORT=${FASTCGI_PORT:-$((PORT + 1))}
 
 DLL=$ROOT/site/bin/WebSite.dll
-if [ ! -f "$DLL" ] || [ -n "$(find "$ROOT" -path "$ROOT/site" -prune -o -path '*/obj' -prune -o \( -name '*.cs' -o -name '*.csproj' \) -newer "$DLL" -print -quit)" ]; then
-    dotnet build "$ROOT/WebSite.csproj" -nologo -v quiet
-fi
+mkdir -p "$ROOT/obj"
+(
+    flock 9
+    if [ ! -f "$DLL" ] || [ -n "$(find "$ROOT" -path "$ROOT/site" -prune -o -path '*/obj' -prune -o \( -name '*.cs' -o -name '*.csproj' \) -newer "$DLL" -print -quit)" ]; then
+        dotnet build "$ROOT/WebSite.csproj" -nologo -v quiet
+    fi
+) 9> "$ROOT/obj/build.lock"
 if [ "$SITE" != "$ROOT/site" ]; then
     mkdir -p "$SITE/bin" && cp "$ROOT"/site/bin/*.dll "$SITE/bin/"
 fi
