@@ -27,7 +27,7 @@ namespace System.Data.OleDb
                     file = part.Substring(eq + 1).Trim();
                 }
             }
-            Inner = new SqliteConnection("Data Source=" + file + ";Version=3;Default Timeout=30");
+            Inner = new SqliteConnection("Data Source=" + file + ";Version=3;Default Timeout=30;Journal Mode=WAL");
         }
 
         public ConnectionState State
