@@ -8,6 +8,7 @@ import sqlite3
 import subprocess
 import sys
 import time
+from contextlib import closing
 
 import pytest
 import requests
@@ -38,7 +39,7 @@ class Site:
 
     def db(self, sql, *params):
         """Runs SQL on the copy's database and returns its rows."""
-        with sqlite3.connect(self.database, timeout=30) as con:
+        with closing(sqlite3.connect(self.database, timeout=30)) as con, con:
             return con.execute(sql, params).fetchall()
 
     def browser(self):
