@@ -74,6 +74,7 @@ namespace WebSite
 						MyCookie.Value=System.DateTime.Now.ToString("yyyyMMddHHmmss")+OrderId_hz.ToString();
 						//发送cookie
 						Response.AppendCookie(MyCookie);
+						Request.Cookies.Add(MyCookie);
 					}
 				}
 				#endregion
@@ -159,6 +160,7 @@ namespace WebSite
 				int Number=1;
 				Add_orderlist(PdId,Pdname,Pdxinghao,Number,price);
 			}
+			conn.Close();
 		}
 		#endregion
 		#region 添加购买清单
