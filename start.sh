@@ -45,7 +45,7 @@ http {
         listen 127.0.0.1:$PORT;
         root $SITE;
         index index.aspx;
-        location ~ ^/(bin|App_Data|App_Browsers)/|\.(config|Config|asax|ascx|cs)$ {
+        location ~ ^/(bin|App_Data|App_Browsers)/|\.(config|Config|asax|ascx|cs|inc)$ {
             return 404;
         }
         location ~ \.(aspx|ashx|axd)$ {
