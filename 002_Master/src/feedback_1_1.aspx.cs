@@ -47,7 +47,7 @@ namespace Master
 				Tel.Text=dr["tel"].ToString();
 				Product.Text=dr["product"].ToString();
 				Company.Text=dr["company"].ToString();
-				Content.Text=ubb(dr["tel"].ToString());
+				Content.Text=ubb(dr["content"].ToString());
 				Replay.Text=dr["replay"].ToString();
 				if (dr["replay"].ToString()=="")
 				{

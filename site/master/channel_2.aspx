@@ -1,0 +1,10 @@
+<%@ Page Language="C#" Inherits="Master.channel_2" %>
+<html>
+<head><meta charset="utf-8"><title>添加服务网点</title></head>
+<body>
+<form runat="server">
+<!-- #include file="channel_form.inc" -->
+<asp:Button ID="Bt_Add" Text="添加" OnClick="Data_Add" runat="server" />
+</form>
+</body>
+</html>
