@@ -45,11 +45,17 @@ namespace System.Data.OleDb
             return command;
         }
 
-        // "select top N ..." becomes "select ... limit N" and "delete * from" becomes
-        // "delete from"; brackets, true/false, LIKE with % and ? placeholders are SQLite's too.
+        // "select top N ..." becomes "select ... limit N", "delete * from" becomes "delete from",
+        // and the Jet (or SQL Server) date functions become SQLite's, on dates stored as text;
+        // brackets, true/false, LIKE with % and ? placeholders are SQLite's too.
         static string Translate(string sql)
         {
             sql = Regex.Replace(sql, @"^\s*delete\s+\*\s+from", "delete from", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\bdatediff\('d',\s*([^,]+?),\s*((?:[^()]|\([^()]*\))+)\)", "cast(julianday(date($2)) - julianday(date($1)) as integer)", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\b(now|getdate)\(\)", "datetime('now', 'localtime')", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\byear\(([^()]*)\)", "cast(strftime('%Y', $1) as integer)", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\bmonth\(([^()]*)\)", "cast(strftime('%m', $1) as integer)", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\bday\(([^()]*)\)", "cast(strftime('%d', $1) as integer)", RegexOptions.IgnoreCase);
             Match top = Regex.Match(sql, @"^\s*select\s+top\s+(\d+)\s", RegexOptions.IgnoreCase);
             if (top.Success)
             {

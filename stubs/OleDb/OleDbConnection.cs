@@ -11,11 +11,6 @@ namespace System.Data.OleDb
         internal readonly SqliteConnection Inner;
         readonly List<IDisposable> active = new List<IDisposable>();
 
-        static OleDbConnection()
-        {
-            JetFunctions.Register();
-        }
-
         public OleDbConnection(string connectionString)
         {
             string file = "";
