@@ -58,6 +58,9 @@ http {
 }
 CONF
 
+# The polling file watcher: with Mono's default one, set_1's saving of web.Config restarts the
+# application while that same request is still writing the rest of the settings.
+export MONO_MANAGED_WATCHER=1
 fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FASTCGI_PORT &
 MONO=$!
 nginx -p "$RUN" -c "$RUN/nginx.conf" &
