@@ -164,12 +164,6 @@ namespace Master
 				{
 					System.IO.Directory.CreateDirectory(Server.MapPath(dir));
 				}
-				// LbFileName refers to the picture currently stored for this article.
-				if (System.IO.File.Exists(Server.MapPath(LbFileName.Text)))
-				{
-					System.IO.File.Delete(Server.MapPath(LbFileName.Text));
-				}
-
 				System.Web.HttpPostedFile File = UploadFile.PostedFile;
 
 				char[] spilt = {
@@ -181,6 +175,11 @@ namespace Master
 
 				if ((fileType == ".gif") || (fileType == ".jpg") || (fileType == ".jpeg") || (fileType == ".bmp") || (fileType == ".png"))
 				{
+					// LbFileName refers to the picture currently stored for this article.
+					if (System.IO.File.Exists(Server.MapPath(LbFileName.Text)))
+					{
+						System.IO.File.Delete(Server.MapPath(LbFileName.Text));
+					}
 					File.SaveAs(Server.MapPath(dir)+FileName);
 					return dir + FileName;
 				}

@@ -74,7 +74,7 @@ namespace Master
                 Conn con_class = new Conn();
                 this.ViewState["constr"] = con_class.Constr();
                 read_access();
-                if (Request.Cookies["18interadmin"].Values["master"].ToString() != "admin")
+                if (Request.Cookies["selnoliaadmin"].Values["master"].ToString() != "admin")
                 {
                     Panel1.Visible = false;
                     Bt_Submit.Enabled = false;
