@@ -90,6 +90,18 @@ def test_feedback_stores_the_row_and_mails_it(site):
     assert mail.recipients == ["feedback@example.com"] and text in site.smtp.body(mail)
 
 
+def test_feedback_mails_through_jmail_when_sendway_is_0(site):
+    site.db("update webset set sendway=0")
+    try:
+        page = site.browser().get(SECTION % (4, "feedback"))
+        page.post({field(page, "Name"): "反馈人乙", field(page, "Email"): "b@example.com",
+                   field(page, "Content"): "经由JMail"}, button=field(page, "Bt_Submit"))
+    finally:
+        site.db("update webset set sendway=1")
+    mail = mail_with(site, "反馈人乙")
+    assert mail.recipients == ["feedback@example.com"] and mail["Reply-To"] == "b@example.com"
+
+
 def test_job_list_links_to_its_detail_and_application(site):
     job = site.db("insert into job (zhiwei, bumen, renshu, yaoqiu, beizhu, startdate, overdate, xuhao) values"
                   " ('列表职位', '市场部', 3, '要求甲', '备注乙', '2024-01-02 00:00:00', '2024-03-04 00:00:00', -1) returning id")[0][0]
