@@ -14,29 +14,14 @@ namespace System.Data.OleDb
             adapter.Builder = this;
         }
 
+        // Runs on the adapter's open connection.
         internal int Update(DataTable table)
         {
-            OleDbConnection connection = adapter.SelectCommand.Connection;
-            bool opened = connection.State != ConnectionState.Open;
-            if (opened)
+            using (SqliteDataAdapter sqlite = new SqliteDataAdapter(adapter.SelectCommand.ToSqlite()))
+            using (SqliteCommandBuilder builder = new SqliteCommandBuilder(sqlite))
             {
-                connection.Open();
-            }
-            try
-            {
-                using (SqliteDataAdapter sqlite = new SqliteDataAdapter(adapter.SelectCommand.ToSqlite()))
-                using (SqliteCommandBuilder builder = new SqliteCommandBuilder(sqlite))
-                {
-                    builder.ConflictOption = ConflictOption.OverwriteChanges;
-                    return sqlite.Update(table);
-                }
-            }
-            finally
-            {
-                if (opened)
-                {
-                    connection.Close();
-                }
+                builder.ConflictOption = ConflictOption.OverwriteChanges;
+                return sqlite.Update(table);
             }
         }
     }

@@ -25,13 +25,7 @@ namespace System.Data.OleDb
 
         public int Fill(DataSet dataSet, int startRecord, int maxRecords, string srcTable)
         {
-            OleDbConnection connection = SelectCommand.Connection;
-            bool opened = connection.State != ConnectionState.Open;
-            if (opened)
-            {
-                connection.Open();
-            }
-            try
+            return OnOpenConnection(() =>
             {
                 DataTable table = dataSet.Tables[srcTable] ?? dataSet.Tables.Add(srcTable);
                 OleDbDataReader reader = SelectCommand.ExecuteReader();
@@ -60,6 +54,26 @@ namespace System.Data.OleDb
                 }
                 reader.Close();
                 return count;
+            });
+        }
+
+        public int Update(DataSet dataSet, string srcTable)
+        {
+            return OnOpenConnection(() => Builder.Update(dataSet.Tables[srcTable]));
+        }
+
+        // Opens a closed connection for the work and closes it again, as Jet's adapter does.
+        int OnOpenConnection(Func<int> work)
+        {
+            OleDbConnection connection = SelectCommand.Connection;
+            bool opened = connection.State != ConnectionState.Open;
+            if (opened)
+            {
+                connection.Open();
+            }
+            try
+            {
+                return work();
             }
             finally
             {
@@ -68,11 +82,6 @@ namespace System.Data.OleDb
                     connection.Close();
                 }
             }
-        }
-
-        public int Update(DataSet dataSet, string srcTable)
-        {
-            return Builder.Update(dataSet.Tables[srcTable]);
         }
     }
 }
