@@ -1,22 +1,9 @@
 """Admin pages for site settings, sub-sections, article categories, articles and links."""
-import html
 import os
 import re
 import time
 
 PNG = b"\x89PNG\r\n\x1a\n0000"
-
-
-def field(page, suffix):
-    """The name of the first posted field whose control ID ends with suffix."""
-    return [name for name in page.fields() if name.endswith(suffix)][0]
-
-
-def target_after(page, text, suffix):
-    """The first postback target ending with suffix that follows text on the page (a row's link)."""
-    rest = html.unescape(page.text)
-    rest = rest[rest.index(text):]
-    return re.search(r"__doPostBack\('([^']*%s)'" % re.escape(suffix), rest).group(1)
 
 
 def wait_for_news_list(browser, value):
@@ -95,16 +82,16 @@ def test_category_added_renamed_with_its_articles_and_deleted(site):
     site.db("insert into information (inforid, infor1, infor2, title) values (0, '类别甲', '类别甲小类', '类别甲文章')")
     site.db("insert into infor1 (infor1, xuhao) values ('类别已有', 99)")
     page = admin.get("/master/information_1.aspx")
-    edit = page.post(target=target_after(page, ">类别甲<", "$Edit"))
-    assert edit.fields()[field(edit, "TBtype")] == "类别甲"
-    taken = edit.post({field(edit, "TBtype"): "类别已有"}, target=edit.target("Update"))
+    edit = page.post(target=page.target_after(">类别甲<", "$Edit"))
+    assert edit.fields()[edit.name("TBtype")] == "类别甲"
+    taken = edit.post({edit.name("TBtype"): "类别已有"}, target=edit.target("Update"))
     assert "此类别称已经存在" in taken
-    assert "修改成功" in edit.post({field(edit, "TBtype"): "类别丙"}, target=edit.target("Update"))
+    assert "修改成功" in edit.post({edit.name("TBtype"): "类别丙"}, target=edit.target("Update"))
     assert site.db("select infor1 from information where title='类别甲文章'") == [("类别丙",)]
     assert site.db("select infor1 from infor2 where infor2='类别甲小类'") == [("类别丙",)]
 
     page = admin.get("/master/information_1.aspx")
-    page.post(target=target_after(page, ">类别丙<", "$Delete"))
+    page.post(target=page.target_after(">类别丙<", "$Delete"))
     assert site.db("select count(*) from infor1 where infor1='类别丙'") == [(0,)]
     assert site.db("select count(*) from information where title='类别甲文章'") == [(0,)]
     assert site.db("select count(*) from infor2 where infor2='类别甲小类'") == [(0,)]
@@ -121,14 +108,14 @@ def test_sub_category_added_moved_with_its_articles_and_deleted(site):
 
     site.db("insert into information (inforid, infor1, infor2, title) values (0, '小类大类一', '小类甲', '小类甲文章')")
     page = admin.get("/master/information_2.aspx")
-    edit = page.post(target=target_after(page, ">小类甲<", "$Edit"))
+    edit = page.post(target=page.target_after(">小类甲<", "$Edit"))
     assert edit.fields()["Newinfor1"] == "小类大类一" and edit.fields()["Newinfor2"] == "小类甲"
     assert "序号只能填写数字" in edit.post({"NewXuhao": "a"}, button="Edit_confirm")
     assert "修改成功" in edit.post({"Newinfor1": "小类大类二", "Newinfor2": "小类乙"}, button="Edit_confirm")
     assert site.db("select infor1, infor2 from information where title='小类甲文章'") == [("小类大类二", "小类乙")]
 
     page = admin.get("/master/information_2.aspx")
-    assert "删除成功" in page.post(target=target_after(page, ">小类乙<", "$Delete"))
+    assert "删除成功" in page.post(target=page.target_after(">小类乙<", "$Delete"))
     assert site.db("select count(*) from infor2 where infor2 in ('小类甲', '小类乙')") == [(0,)]
     assert site.db("select count(*) from information where title='小类甲文章'") == [(0,)]
 
@@ -165,7 +152,7 @@ def test_article_added_edited_recommended_found_and_deleted(site):
 
     # Recommended: listed under the home page's recommended news, before the latest news.
     page = admin.get("/master/information_3.aspx?inforid=2")
-    page = page.post(target=target_after(page, ">图片新闻乙<", "$Settj"))
+    page = page.post(target=page.target_after(">图片新闻乙<", "$Settj"))
     assert site.db("select tuijian, zhuanti from information where id=?", infoid) == [(1, 0)]
     assert "取消推荐" in page
     home = site.browser().get("/").text
@@ -173,7 +160,7 @@ def test_article_added_edited_recommended_found_and_deleted(site):
 
     found = admin.get("/master/information_3.aspx").post({"Sname": "新闻乙"}, button="Bt_Search")
     assert "图片新闻乙" in found and "请输入搜索内容" in found.post({"Sname": ""}, button="Bt_Search")
-    gone = found.post(target=target_after(found, ">图片新闻乙<", "$Delete"))
+    gone = found.post(target=found.target_after(">图片新闻乙<", "$Delete"))
     assert "图片新闻乙" not in gone
     assert site.db("select count(*) from information where id=?", infoid) == [(0,)]
     assert not os.path.exists(site.folder + second)
@@ -205,13 +192,13 @@ def test_link_added_edited_refused_without_url_and_deleted(site):
     assert "增加成功" in page.post({"AddName": "友情站", "AddUrl": "http://a.example", "AddXuhao": "1"}, button="Bt_Add")
 
     page = admin.get("/master/link.aspx")
-    edit = page.post(target=target_after(page, "友情站", "$Edit"))
-    url = field(edit, "$Url")
+    edit = page.post(target=page.target_after("友情站", "$Edit"))
+    url = edit.name("Url")
     assert edit.fields()[url] == "http://a.example"
     assert "请填写网站URL地址" in edit.post({url: ""}, target=edit.target("Update"))
     assert "修改成功" in edit.post({url: "http://b.example"}, target=edit.target("Update"))
     assert site.db("select url from hyperlink where name='友情站'") == [("http://b.example",)]
 
     page = admin.get("/master/link.aspx")
-    page.post(target=target_after(page, "友情站", "$Delete"))
+    page.post(target=page.target_after("友情站", "$Delete"))
     assert site.db("select count(*) from hyperlink where name='友情站'") == [(0,)]

@@ -13,18 +13,9 @@ def unique():
     return uuid.uuid4().hex[:8]
 
 
-def rest(page, text):
-    return html.unescape(page.text[page.text.index(text):])
-
-
-def row_target(page, text, suffix):
-    """The postback target ending with suffix that comes first after text: that row's own button."""
-    return next(t for t in re.findall(r"__doPostBack\('([^']*)'", rest(page, text)) if t.endswith(suffix))
-
-
 def row(page, text):
     """The row that shows text, up to its delete button."""
-    after = rest(page, text)
+    after = html.unescape(page.text[page.text.index(text):])
     return after[:after.index("Delete")]
 
 
@@ -63,7 +54,7 @@ def test_categories_added_renamed_and_deleted_with_their_products(site):
     site.db("insert into prod2 (prod1, prod2) values (?, ?)", "类" + tag, "乙" + tag)
 
     # The sub-category renamed (not onto another pair): its products follow.
-    edit = page.post(target=row_target(page, "小" + tag, "Edit"))
+    edit = page.post(target=page.target_after("小" + tag, "Edit"))
     assert edit.fields()["Newproduct2"] == "小" + tag
     edit = edit.post({"Newproduct2": "乙" + tag}, button="Edit_confirm")
     assert "此大类和小类别经存在" in edit
@@ -72,20 +63,20 @@ def test_categories_added_renamed_and_deleted_with_their_products(site):
 
     # The category renamed (not onto another one): its sub-categories and products follow.
     page = admin.get("/master/product_1.aspx")
-    edit = page.post(target=row_target(page, "类" + tag, "Edit"))
+    edit = page.post(target=page.target_after("类" + tag, "Edit"))
     box = [k for k in edit.fields() if k.endswith("ProdType")][0]
     for name, reply in (("", "请填写产品类别"), ("丙" + tag, "此类别已经存在"), ("新类" + tag, "更新成功")):
-        assert reply in edit.post({box: name}, target=row_target(edit, box, "Update"))
+        assert reply in edit.post({box: name}, target=edit.target_after(box, "Update"))
     assert site.db("select prod2 from prod2 where prod1 = ? order by prod2", "新类" + tag) == \
         [("乙" + tag,), ("新小" + tag,)]
     assert products(site, tag) == [("新类" + tag, "新小" + tag, "品" + tag), ("新类" + tag, "", "大品" + tag)]
 
     # The sub-category deleted with its products, then the category with the rest.
     page = admin.get("/master/product_2.aspx")
-    assert "删除成功" in page.post(target=row_target(page, "新小" + tag, "Delete"))
+    assert "删除成功" in page.post(target=page.target_after("新小" + tag, "Delete"))
     assert products(site, tag) == [("新类" + tag, "", "大品" + tag)]
     page = admin.get("/master/product_1.aspx")
-    page = page.post(target=row_target(page, "新类" + tag, "Delete"))
+    page = page.post(target=page.target_after("新类" + tag, "Delete"))
     assert "删除成功" in page and "新类" + tag not in page
     assert products(site, tag) == [] and site.db("select * from prod2 where prod1 = ?", "新类" + tag) == []
 
@@ -123,11 +114,11 @@ def test_product_added_shown_edited_flagged_found_and_deleted(site):
     # Listed by its category, flagged, found by model and name.
     page = admin.get("/master/product_3.aspx?prod1=%s&prod2=%s" % (prod1, prod2))
     assert "改" + tag in page and "共1条" in plain(page)
-    page = page.post(target=row_target(page, "改" + tag, "Tuijian"))
-    page = page.post(target=row_target(page, "改" + tag, "New"))
+    page = page.post(target=page.target_after("改" + tag, "Tuijian"))
+    page = page.post(target=page.target_after("改" + tag, "New"))
     assert "取消推荐" in page and "取消新品" in page
     assert site.db("select tuijian, new from product where id = ?", pid) == [(1, 1)]
-    page = page.post(target=row_target(page, "改" + tag, "Tuijian"))
+    page = page.post(target=page.target_after("改" + tag, "Tuijian"))
     assert site.db("select tuijian, new from product where id = ?", pid) == [(0, 1)]
     assert "至少输入一项" in page.post({"Sname": "", "Sxinghao": ""}, button="Bt_Search")
     assert "改" + tag in page.post({"Sxinghao": "H" + tag}, button="Bt_Search")
@@ -135,7 +126,7 @@ def test_product_added_shown_edited_flagged_found_and_deleted(site):
     page = page.post({"Sname": "改" + tag}, button="Bt_Search")
 
     # Deleted with its picture.
-    page = page.post(target=row_target(page, "改" + tag, "Delete"))
+    page = page.post(target=page.target_after("改" + tag, "Delete"))
     assert "product_3_1.aspx?id=%d\"" % pid not in page and products(site, tag) == []
     assert not os.path.exists(site.folder + new_upload)
 
@@ -214,5 +205,5 @@ def test_order_from_checkout_listed_found_updated_and_deleted(site):
     assert "已缺货" in public and "已付款" in public and "已发货" in public
     assert re.search(r"LblTongji\">115<", public.text) and "王" + tag in public
 
-    listed = listed.post(target=row_target(listed, orderid, "Delete"))
+    listed = listed.post(target=listed.target_after(orderid, "Delete"))
     assert orderid not in listed and site.db("select * from orders where orderid = ?", orderid) == []

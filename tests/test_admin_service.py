@@ -10,19 +10,9 @@ def unique(prefix):
     return prefix + uuid.uuid4().hex[:8]
 
 
-def row_target(page, text, suffix="Delete"):
-    """The postback target of the control (by ID suffix) in the DataList row that shows text."""
-    for row in re.findall(r"<tr>\s*<td>(.*?)</td>\s*</tr>", page.text, re.S):
-        if text in row:
-            return re.search(r"__doPostBack\(&#39;([^&]*%s)&#39;" % suffix, row).group(1)
-    raise AssertionError(text + " is not listed")
-
-
 def post_by_id(page, values, button):
     """Posts a public section form, whose fields are named after the loaded control: by control ID."""
-    names = list(page.fields()) + list(page.form.buttons)
-    full = {i: [n for n in names if n == i or n.endswith("$" + i)][0] for i in list(values) + [button]}
-    return page.post({full[i]: v for i, v in values.items()}, button=full[button])
+    return page.post({page.name(i): v for i, v in values.items()}, button=page.name(button))
 
 
 def send_feedback(site, kind, name, content):
@@ -60,7 +50,7 @@ def test_feedback_is_listed_filtered_shown_replied_and_deleted(site):
 
     page = admin.get("/master/feedback_1.aspx")
     assert "已回复" in page
-    page = page.post(target=row_target(page, name))
+    page = page.post(target=page.target_after(name, "Delete"))
     assert name not in page and other in page
     assert site.db("select count(*) from feedback where id=?", fid) == [(0,)]
 
@@ -93,7 +83,7 @@ def test_job_is_added_edited_shown_publicly_and_deleted(site):
     assert title in public
 
     page = admin.get("/master/hr_1.aspx")
-    page = page.post(target=row_target(page, title))
+    page = page.post(target=page.target_after(title, "Delete"))
     assert title not in page and site.db("select count(*) from job where id=?", jid) == [(0,)]
 
 
@@ -105,7 +95,7 @@ def test_resume_is_listed_shown_and_deleted(site):
     assert name in page
     rid = site.db("select id from hr where name=?", name)[0][0]
     assert "%s的工作经历" % name in admin.get("/master/hr_3_1.aspx?id=%d" % rid)
-    page = page.post(target=row_target(page, name))
+    page = page.post(target=page.target_after(name, "Delete"))
     assert name not in page and site.db("select count(*) from hr where id=?", rid) == [(0,)]
 
 
@@ -133,7 +123,7 @@ def test_outlet_is_added_edited_filtered_found_and_deleted(site):
     assert "请输入搜索内容" in page
     page = page.post({"Sname": name[-8:]}, button="Bt_Search")
     assert name in page and re.search(r'id="Lblrecordcount">1<', page.text)
-    page = page.post(target=row_target(page, name))
+    page = page.post(target=page.target_after(name, "Delete"))
     assert name not in page and site.db("select count(*) from network where id=?", oid) == [(0,)]
 
 

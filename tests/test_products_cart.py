@@ -1,6 +1,5 @@
 """Public product pages, the cart (product/order.aspx), the checkout (order_1.aspx) and the order view."""
 import datetime
-import gc
 import re
 import uuid
 
@@ -11,40 +10,29 @@ def unique():
     return uuid.uuid4().hex[:8]
 
 
-def db(site, sql, *params):
-    """site.db, then closes its connection: left open, it keeps Mono's Open from leaving WAL mode ("locked")."""
-    rows = site.db(sql, *params)
-    gc.collect()
-    return rows
-
-
 @pytest.fixture(scope="module")
 def catalog(site):
     """A category with two sub-categories: 13 products in the first (past Prod_list = 12), 1 in the second."""
     tag = unique()
     c1, s1, s2 = "类" + tag, "甲" + tag, "乙" + tag
-    db(site, "insert into prod1 (prod1, xuhao) values (?, 0)", c1)
-    db(site, "insert into prod2 (prod1, prod2) values (?, ?), (?, ?)", c1, s1, c1, s2)
+    site.db("insert into prod1 (prod1, xuhao) values (?, 0)", c1)
+    site.db("insert into prod2 (prod1, prod2) values (?, ?), (?, ?)", c1, s1, c1, s2)
     for i in range(13):
-        db(site, "insert into product (prod1, prod2, name, xinghao, price, xuhao) values (?, ?, ?, ?, 10, ?)",
+        site.db("insert into product (prod1, prod2, name, xinghao, price, xuhao) values (?, ?, ?, ?, 10, ?)",
            c1, s1, "品%s-%02d" % (tag, i), "X%02d" % i, i)
-    db(site, "insert into product (prod1, prod2, name, xinghao, price, content, xuhao)"
+    site.db("insert into product (prod1, prod2, name, xinghao, price, content, xuhao)"
        " values (?, ?, ?, 'Y1', 25, '长文', 99)", c1, s2, "单品" + tag)
-    ids = dict(db(site, "select name, id from product where prod1 = ?", c1))
+    ids = dict(site.db("select name, id from product where prod1 = ?", c1))
     return {
         "tag": tag,
-        "prod1id": db(site, "select id from prod1 where prod1 = ?", c1)[0][0],
-        "prod2id": db(site, "select id from prod2 where prod2 = ?", s2)[0][0],
+        "prod1id": site.db("select id from prod1 where prod1 = ?", c1)[0][0],
+        "prod2id": site.db("select id from prod2 where prod2 = ?", s2)[0][0],
         "first": ids["品%s-00" % tag], "single": ids["单品" + tag],
     }
 
 
 def names(page, tag):
     return sorted(set(re.findall(r"品%s-\d\d" % tag, page.text)))
-
-
-def menu_field(page, suffix):
-    return [k for k in list(page.fields()) + list(page.form.buttons) if k.endswith(suffix)][0]
 
 
 def test_category_list_pages_past_prod_list(site, catalog):
@@ -74,9 +62,9 @@ def test_sub_category_and_search(site, catalog):
 def test_menu_search_reaches_the_result(site, catalog):
     tag = catalog["tag"]
     page = site.browser().get("/product/index.aspx")
-    empty = page.post({menu_field(page, "SearchName"): " "}, button=menu_field(page, "Bt_Search"))
+    empty = page.post({page.name("SearchName"): " "}, button=page.name("Bt_Search"))
     assert "请输入搜索类容" in empty
-    result = page.post({menu_field(page, "SearchName"): "单品" + tag}, button=menu_field(page, "Bt_Search"))
+    result = page.post({page.name("SearchName"): "单品" + tag}, button=page.name("Bt_Search"))
     assert "searchname=" in result.url and "单品" + tag in result and "产品搜索" in result
 
 
@@ -124,10 +112,10 @@ def test_cart_add_change_delete_clear(site, catalog):
 def test_cart_purges_old_unconfirmed_rows(site):
     old = unique()
     five_days_ago = (datetime.datetime.now() - datetime.timedelta(days=5)).strftime("%Y-%m-%d %H:%M:%S")
-    db(site, "insert into orderlist (orderid, pdname, validate, thedate) values (?, 'old', 0, ?), (?, 'kept', 1, ?)",
+    site.db("insert into orderlist (orderid, pdname, validate, thedate) values (?, 'old', 0, ?), (?, 'kept', 1, ?)",
        old, five_days_ago, old, five_days_ago)
     site.browser().get("/product/order.aspx")
-    assert db(site, "select pdname from orderlist where orderid = ?", old) == [("kept",)]
+    assert site.db("select pdname from orderlist where orderid = ?", old) == [("kept",)]
 
 
 def test_checkout_stores_the_order_and_shows_it(site, catalog):
@@ -141,13 +129,13 @@ def test_checkout_stores_the_order_and_shows_it(site, catalog):
 
     refused = page.post({"name": "李四", "tel": " "}, button="Submit")
     assert "请填写姓名和联系电话" in refused
-    assert db(site, "select count(*) from orders where orderid = ?", orderid) == [(0,)]
+    assert site.db("select count(*) from orders where orderid = ?", orderid) == [(0,)]
 
     view = page.post({"name": "李四", "tel": "010-1234", "city": "杭州", "address": "西湖路1号"}, button="Submit")
     assert view.url.endswith("/product/orderview.aspx?orderid=" + orderid)
-    assert db(site, "select name, tel, city, sendexpense from orders where orderid = ?", orderid) == [
+    assert site.db("select name, tel, city, sendexpense from orders where orderid = ?", orderid) == [
         ("李四", "010-1234", "杭州", 0)]
-    assert db(site, "select count(*) from orderlist where orderid = ? and validate = 1", orderid) == [(2,)]
+    assert site.db("select count(*) from orderlist where orderid = ? and validate = 1", orderid) == [(2,)]
     assert browser.session.cookies.get("order") is None
     for text in ("单品" + catalog["tag"], "品%s-00" % catalog["tag"], "李四", "西湖路1号", "未确定"):
         assert text in view

@@ -6,11 +6,6 @@ import time
 SECTION = "/about/index.aspx?menuid=%s&type=%s"
 
 
-def field(page, name):
-    """The posted name of the control whose ID is name (the controls sit in naming containers)."""
-    return next(k for k in list(page.fields()) + list(page.form.buttons) if k.endswith("$" + name))
-
-
 def mail_with(site, text):
     end = time.time() + 20
     while time.time() < end:
@@ -69,7 +64,7 @@ def test_article_list_pages_and_detail_shows_the_article(site):
     assert "新闻中心 > 分页新闻" in page and "分页文章%02d" % size in page and "分页文章00" not in page
     second = page.post(target=page.target("Next"))
     assert "分页文章00" in second and "分页文章01" not in second
-    first = second.post({field(second, "Dp_page"): "1"}, target=field(second, "Dp_page"))
+    first = second.post({second.name("Dp_page"): "1"}, target=second.name("Dp_page"))
     assert "分页文章01" in first and "分页文章00" not in first
     link = re.search(r'href="([^"]*infoid=(\d+))">分页文章00<', second.text)
     detail = site.browser().get(link.group(1))
@@ -79,11 +74,11 @@ def test_article_list_pages_and_detail_shows_the_article(site):
 
 def test_feedback_stores_the_row_and_mails_it(site):
     page = site.browser().get(SECTION % (4, "feedback") + "&pdxinghao=XH-9")
-    assert page.fields()[field(page, "Product")] == "XH-9"
+    assert page.fields()[page.name("Product")] == "XH-9"
     text = "留言" * 150
-    done = page.post({field(page, "Name"): "反馈人甲", field(page, "Email"): " a@example.com ",
-                      field(page, "Content"): text}, button=field(page, "Bt_Submit"))
-    assert "留言已经发送成功" in done and field(page, "Name") not in done.fields()
+    done = page.post({page.name("Name"): "反馈人甲", page.name("Email"): " a@example.com ",
+                      page.name("Content"): text}, button=page.name("Bt_Submit"))
+    assert "留言已经发送成功" in done and page.name("Name") not in done.fields()
     row = site.db("select content, email, product from feedback where name='反馈人甲'")
     assert row == [(text[:250], "a@example.com", "XH-9")]
     mail = mail_with(site, "反馈人甲")
@@ -94,8 +89,8 @@ def test_feedback_mails_through_jmail_when_sendway_is_0(site):
     site.db("update webset set sendway=0")
     try:
         page = site.browser().get(SECTION % (4, "feedback"))
-        page.post({field(page, "Name"): "反馈人乙", field(page, "Email"): "b@example.com",
-                   field(page, "Content"): "经由JMail"}, button=field(page, "Bt_Submit"))
+        page.post({page.name("Name"): "反馈人乙", page.name("Email"): "b@example.com",
+                   page.name("Content"): "经由JMail"}, button=page.name("Bt_Submit"))
     finally:
         site.db("update webset set sendway=1")
     mail = mail_with(site, "反馈人乙")
@@ -112,23 +107,23 @@ def test_job_list_links_to_its_detail_and_application(site):
     assert "人力资源 >  职位介绍" in detail and "2024-01-02" in detail and "2024-03-04" in detail and "要求甲" in detail
     apply = re.search(r'href="([^"]*type=hrjoin&amp;posts=[^"]*)"', detail.text).group(1).replace("&amp;", "&")
     form = site.browser().get(apply)
-    assert form.fields()[field(form, "Post")] == "列表职位"
+    assert form.fields()[form.name("Post")] == "列表职位"
 
 
 def test_hrjoin_preview_back_and_submit(site):
     site.db("insert into job (zhiwei, bumen) values ('应聘职位丙', '研发部')")
     page = site.browser().get(SECTION % (5, "hrjoin") + "&lanmuid=6")
     assert "人力资源 > 在线应聘" in page
-    fields = {field(page, "Post"): "应聘职位丙", field(page, "Name"): "应聘人乙", field(page, "Year"): "1990",
-              field(page, "Month"): "5", field(page, "Day"): "3", field(page, "Email"): "b@example.com",
-              field(page, "WorkExperience"): "<b>经历</b>"}
-    view = page.post(fields, button=field(page, "Bt_View"))
+    fields = {page.name("Post"): "应聘职位丙", page.name("Name"): "应聘人乙", page.name("Year"): "1990",
+              page.name("Month"): "5", page.name("Day"): "3", page.name("Email"): "b@example.com",
+              page.name("WorkExperience"): "<b>经历</b>"}
+    view = page.post(fields, button=page.name("Bt_View"))
     assert "简历预览" in view and "1990-5-3" in view and "&lt;b&gt;经历" in view
-    assert field(page, "Name") not in view.fields()
-    back = view.post(button=field(view, "Bt_Back"))
-    assert "简历预览" not in back and back.fields()[field(page, "Name")] == "应聘人乙"
-    view = back.post(button=field(back, "Bt_View"))
-    done = view.post(button=field(view, "Bt_Add"))
+    assert page.name("Name") not in view.fields()
+    back = view.post(button=view.name("Bt_Back"))
+    assert "简历预览" not in back and back.fields()[page.name("Name")] == "应聘人乙"
+    view = back.post(button=back.name("Bt_View"))
+    done = view.post(button=view.name("Bt_Add"))
     assert "简历已经投递成功" in done and "简历预览" not in done
     row = site.db("select post, email, jianli from hr where name='应聘人乙'")
     assert len(row) == 1 and row[0][:2] == ("应聘职位丙", "b@example.com") and "1990-5-3" in row[0][2]

@@ -82,6 +82,17 @@ class Page:
         found = [t for t, _ in self.targets() if t.endswith(suffix)]
         return found[index]
 
+    def name(self, control_id):
+        """The posted name of the control whose ID is control_id (it may sit in naming containers)."""
+        names = list(self.form.fields) + list(self.form.buttons)
+        return next(n for n in names if n == control_id or n.endswith("$" + control_id))
+
+    def target_after(self, text, suffix):
+        """The first postback target ending with suffix that follows text on the page: that row's own link."""
+        rest = html.unescape(self.text)
+        rest = rest[rest.index(text):]
+        return next(t for t in re.findall(r"__doPostBack\('([^']*)'", rest) if t.endswith(suffix))
+
     def post(self, fields=None, button=None, target=None, argument="", files=None):
         """Posts the form back with its current fields, the given changes, and either a submit
         button (its name) or an __EVENTTARGET."""
