@@ -58,8 +58,9 @@ http {
 }
 CONF
 
-# The polling file watcher: with Mono's default one, set_1's saving of web.Config restarts the
-# application while that same request is still writing the rest of the settings.
+# The polling file watcher restarts the application a moment after set_1 saves web.Config (Mono's
+# default one at once); web.Config's RestartWaitsForRequests module holds the restart until that
+# request has sent its answer.
 export MONO_MANAGED_WATCHER=1
 fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FASTCGI_PORT &
 MONO=$!
