@@ -28,7 +28,7 @@
 <tr><td>地址：</td><td><asp:Label ID="LbAddress" runat="server" /></td></tr>
 <tr><td>备注：</td><td><asp:Label ID="Lbbeizhu" runat="server" /></td></tr>
 </table>
-<asp:Button ID="Submit" Text="刷新" runat="server" />
+<asp:Button ID="Submit" Text="刷新" runat="server" OnClientClick="location.reload();return false;" />
 <%= System.IO.File.ReadAllText(Server.MapPath("/incs/bottom.ascx")) %>
 </form>
 </body>
