@@ -12,7 +12,17 @@ namespace WebSite
 	public class RestartWaitsForRequests : IHttpModule
 	{
 		static int inFlight;
-		static int unloadHeld;
+
+		// Once for each start of the application. At most 30 seconds, so that a request that never
+		// ends cannot stop the restart.
+		static RestartWaitsForRequests()
+		{
+			AppDomain.CurrentDomain.DomainUnload += delegate
+			{
+				for (int i = 0; i < 600 && Volatile.Read(ref inFlight) > 0; i++)
+					Thread.Sleep(50);
+			};
+		}
 
 		public void Init(HttpApplication app)
 		{
@@ -22,15 +32,6 @@ namespace WebSite
 				HttpWorkerRequest worker = (HttpWorkerRequest)((IServiceProvider)app.Context).GetService(typeof(HttpWorkerRequest));
 				worker.SetEndOfSendNotification(delegate { Interlocked.Decrement(ref inFlight); }, null);
 			};
-			if (Interlocked.Exchange(ref unloadHeld, 1) == 0)
-			{
-				// At most 30 seconds, so that a request that never ends cannot stop the restart.
-				AppDomain.CurrentDomain.DomainUnload += delegate
-				{
-					for (int i = 0; i < 600 && Volatile.Read(ref inFlight) > 0; i++)
-						Thread.Sleep(50);
-				};
-			}
 		}
 
 		public void Dispose()
