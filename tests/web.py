@@ -1,6 +1,7 @@
 """A small browser for WebForms pages: keeps cookies, reads the server form's fields and posts
 them back as a browser does (buttons by name, LinkButtons and AutoPostBack lists through
 __EVENTTARGET)."""
+import base64
 import html
 import re
 from html.parser import HTMLParser
@@ -66,6 +67,10 @@ class Page:
         self.text = response.text
         self.form = _FormReader()
         self.form.feed(self.text)
+        # Every page keeps its connection string on the server: the view state sent to the
+        # browser never carries it.
+        state = self.form.fields.get("__VIEWSTATE")
+        assert not state or b"Jet.OLEDB" not in base64.b64decode(state), self.url
 
     def __contains__(self, text):
         return text in self.text

@@ -35,8 +35,7 @@ namespace WebSite
 		public void Page_Load(object sender, System.EventArgs e)
 		{
 			NsConn.Conn glcs = new NsConn.Conn();
-			this.ViewState["constr"]=glcs.Constr();
-			conn = new OleDbConnection((string)this.ViewState["constr"]);
+			conn = new OleDbConnection(glcs.Constr());
 			// News_List must be a positive integer; zero makes Tongji divide by zero.
 			PageSize = int.Parse(ConfigurationManager.AppSettings["News_List"].ToString());
 			conn.Open();

@@ -32,8 +32,7 @@ namespace WebSite
 		public void Page_Load(object sender, System.EventArgs e)
 		{
 			NsConn.Conn glcs = new NsConn.Conn();
-			this.ViewState["constr"]=glcs.Constr();
-			conn = new OleDbConnection((string)this.ViewState["constr"]);
+			conn = new OleDbConnection(glcs.Constr());
 			if (!Page.IsPostBack)
 			{
 				conn.Open();

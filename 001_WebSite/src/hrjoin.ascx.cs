@@ -73,8 +73,7 @@ namespace WebSite
 		{
 	
 			NsConn.Conn NsConn = new NsConn.Conn();
-			this.ViewState["constr"]=NsConn.Constr();
-			conn=new OleDbConnection((string)this.ViewState["constr"]);
+			conn=new OleDbConnection(NsConn.Constr());
 			conn.Open();
 			// Binding only on the first request keeps the user's choice in Post across postbacks;
 			// rebinding would reset the list.

@@ -25,8 +25,7 @@ namespace WebSite
 		public void Page_Load(Object sender, EventArgs e)
 		{
 			NsConn.Conn NsConn = new NsConn.Conn();
-			this.ViewState["constr"]=NsConn.Constr();
-			conn=new OleDbConnection((string)this.ViewState["constr"]);
+			conn=new OleDbConnection(NsConn.Constr());
 			conn.Open();
 			Get_Lanmu1();
 			Get_info();

@@ -18,8 +18,7 @@ namespace WebSite
 		{
 	
 			NsConn.Conn NsConn = new NsConn.Conn();
-			this.ViewState["constr"]=NsConn.Constr();
-			conn=new OleDbConnection((string)this.ViewState["constr"]);
+			conn=new OleDbConnection(NsConn.Constr());
 			conn.Open();
 			Get_Lanmu();
 			conn.Close();

@@ -32,8 +32,7 @@ public class networklist : System.Web.UI.Page
     {
             NsConn.Conn thisconn = new NsConn.Conn();
 			
-			ViewState["constr"] = thisconn.Constr();
-      conn = new OleDbConnection((string)ViewState["constr"]);
+      conn = new OleDbConnection(thisconn.Constr());
       PageSize = 10;
       if(!IsPostBack)
       {

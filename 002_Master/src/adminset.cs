@@ -29,8 +29,6 @@ namespace Master
 			{
 					Valicate Login=new Valicate();
 					Login.LoginCheck();
-				    Conn myconn=new Conn();
-					ViewState["constr"]=myconn.Constr();
 					BindGrid();			  		
 				string admin=Request.Cookies["selnoliaadmin"].Values["master"].ToString();
 				Username.Text=admin;
@@ -115,7 +113,7 @@ namespace Master
 		{
 
 			JiaMi jiami=new JiaMi();
-			OleDbConnection conn=new OleDbConnection(ViewState["constr"].ToString());
+			OleDbConnection conn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet myds=new DataSet();
 			string sql="select * from login where username=?";
 			OleDbDataAdapter myda=new OleDbDataAdapter(sql,conn);
@@ -134,7 +132,7 @@ namespace Master
 		public void Add_admin()
 		{
 			JiaMi jiami=new JiaMi();
-			OleDbConnection conn=new OleDbConnection(ViewState["constr"].ToString());
+			OleDbConnection conn=new OleDbConnection(new NsConn.Conn().Constr());
 			string str="select  * from login where username=?";
 			OleDbCommand Mycommand=new OleDbCommand(str,conn);
 			Mycommand.Parameters.AddWithValue("@username",Addusername.Text);
@@ -167,7 +165,7 @@ namespace Master
 		}
 		public void Del_Data(string name)
 		{
-			OleDbConnection conn=new OleDbConnection(ViewState["constr"].ToString());
+			OleDbConnection conn=new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			string sql="delete * from login where username=?";
 			OleDbCommand myc=new OleDbCommand(sql,conn);
@@ -180,7 +178,7 @@ namespace Master
 		//-----数据库操作------bof
 		private ICollection CreateTable()
 		{
-			OleDbConnection conn=new OleDbConnection(ViewState["constr"].ToString());
+			OleDbConnection conn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet myds=new DataSet();
 			string sql="select  * from login order by id";
 			OleDbDataAdapter myda=new OleDbDataAdapter(sql,conn);

@@ -39,8 +39,6 @@ namespace Master
 				string aa;
 				aa = valicate.ValidateCheck();
 				valicate.LoginCheck();
-				Conn myconn=new Conn();
-				ViewState["constr"]=myconn.Constr();
 				if ((Request.QueryString["province"]!="") && (Request.QueryString["province"]!=null))
 				{
 					ViewState["sql"]="select * from network where province=? order by province,thedate  desc";
@@ -61,7 +59,7 @@ namespace Master
 		
 		public void CaculateRecord()
 		{
-			OleDbConnection myconn=new OleDbConnection(ViewState["constr"].ToString());
+			OleDbConnection myconn=new OleDbConnection(new NsConn.Conn().Constr());
 			string sql=ViewState["Calculatesql"].ToString();
 			OleDbCommand myCommand=new OleDbCommand(sql,myconn);
 			if (ViewState["sqlparam"]!=null)
@@ -114,7 +112,7 @@ namespace Master
 			}
 			DLpage.SelectedIndex=DLpage.Items.IndexOf(DLpage.Items.FindByValue(currentpage.ToString()));
 			int startr=currentpage*PageSize;
-			OleDbConnection myconn=new OleDbConnection(ViewState["constr"].ToString());
+			OleDbConnection myconn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet myds=new DataSet();
 			OleDbDataAdapter myda=new OleDbDataAdapter(sql,myconn);
 			if (ViewState["sqlparam"]!=null)
@@ -187,7 +185,7 @@ namespace Master
 		public void Data_Delete(Object sender,System.Web.UI.WebControls.CommandEventArgs e)
 		{
 			int id=int.Parse(e.CommandName);
-			OleDbConnection myconn=new OleDbConnection(ViewState["constr"].ToString());
+			OleDbConnection myconn=new OleDbConnection(new NsConn.Conn().Constr());
 			myconn.Open();
 			string sql="delete from network where id="+id;
 			OleDbCommand mycommand=new OleDbCommand(sql,myconn);

@@ -27,8 +27,6 @@ namespace Master
 				string aa;
 				aa = valicate.ValidateCheck();
 				valicate.LoginCheck();
-				Conn myconn=new Conn();
-				ViewState["constr"]=myconn.Constr();
 			}
 		}
 		//Page_load----eof
@@ -45,7 +43,7 @@ namespace Master
 			string s_tel=Tel.Text.Trim();
 			string s_worktime=WorkTime.Text.Trim();
 			
-			Conn=new OleDbConnection(ViewState["constr"].ToString());
+			Conn=new OleDbConnection(new NsConn.Conn().Constr());
 			Conn.Open();
 		    string mySql="insert into network(name,province,city,address,Contact,tel,worktime) values(?,?,?,?,?,?,?)";
 			OleDbCommand Mycommand=new OleDbCommand(mySql,Conn);

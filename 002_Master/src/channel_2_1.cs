@@ -27,8 +27,6 @@ namespace Master
 			string aa;
 			aa = valicate.ValidateCheck();
 			valicate.LoginCheck();
-			Conn myconn=new Conn();
-			ViewState["constr"]=myconn.Constr();
 			Data_Bind();
 		}
 	}
@@ -45,7 +43,7 @@ namespace Master
 			Response.Write("<script>history.back();</script>");
 			Response.End();
 		}
-		Conn=new OleDbConnection(ViewState["constr"].ToString());
+		Conn=new OleDbConnection(new NsConn.Conn().Constr());
 		Conn.Open();
 		string mySql="select * from network where id="+id;
 		OleDbCommand Mycommand=new OleDbCommand(mySql,Conn);
@@ -79,7 +77,7 @@ namespace Master
 			string s_tel=Tel.Text.Trim();
 			string s_worktime=WorkTime.Text.Trim();
 			
-			Conn=new OleDbConnection(ViewState["constr"].ToString());
+			Conn=new OleDbConnection(new NsConn.Conn().Constr());
 			Conn.Open();
 			string mySql="Update network set name=?,province=?,city=?,address=?,Contact=?,tel=?,worktime=? where id="+ int.Parse(Request.QueryString["id"]);
 			OleDbCommand Mycommand=new OleDbCommand(mySql,Conn);

@@ -37,8 +37,6 @@ namespace Master
 				string aa;
 				aa = valicate.ValidateCheck();
 				valicate.LoginCheck();
-				Conn myconn=new Conn();
-				ViewState["constr"]=myconn.Constr();
 				ViewState["sql"]="select * from feedback order by id desc";
 				ViewState["Calculatesql"]="select count(*) as co from feedback";
 				ViewState["CurrentPage"]=0;
@@ -49,7 +47,7 @@ namespace Master
 		public int Xuhao=1;
 		public void CaculateRecord()
 		{
-			OleDbConnection myconn=new OleDbConnection(ViewState["constr"].ToString());
+			OleDbConnection myconn=new OleDbConnection(new NsConn.Conn().Constr());
 			string sql=ViewState["Calculatesql"].ToString();
 			OleDbCommand myCommand=new OleDbCommand(sql,myconn);
 			if (ViewState["sqlparam"]!=null)
@@ -100,7 +98,7 @@ namespace Master
 			}
 			DLpage.SelectedIndex=DLpage.Items.IndexOf(DLpage.Items.FindByValue(currentpage.ToString()));
 			int startr=currentpage*PageSize;
-			OleDbConnection myconn=new OleDbConnection(ViewState["constr"].ToString());
+			OleDbConnection myconn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet myds=new DataSet();
 			OleDbDataAdapter myda=new OleDbDataAdapter(sql,myconn);
 			if (ViewState["sqlparam"]!=null)
@@ -156,7 +154,7 @@ namespace Master
 		public void Data_Delete(Object sender,System.Web.UI.WebControls.CommandEventArgs e)
 		{
 			int id=int.Parse(e.CommandName);
-			OleDbConnection myconn=new OleDbConnection(ViewState["constr"].ToString());
+			OleDbConnection myconn=new OleDbConnection(new NsConn.Conn().Constr());
 			myconn.Open();
 			string sql="delete from feedback where id="+id;
 			OleDbCommand mycommand=new OleDbCommand(sql,myconn);

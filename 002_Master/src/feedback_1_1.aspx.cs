@@ -17,9 +17,6 @@ namespace Master
 				Valicate valicate=new Valicate();
 				string adminname=valicate.ValidateCheck();//获得管理员名称
 				valicate.LoginCheck();
-				Conn conn=new Conn();
-				//DB
-				ViewState["constr"]=conn.Constr();
 				Data_Bind();
 			}
 		}
@@ -34,7 +31,7 @@ namespace Master
 				Response.End();
 				return;
 			}
-			Conn=new OleDbConnection((string) ViewState["constr"]);
+			Conn=new OleDbConnection(new NsConn.Conn().Constr());
 			Conn.Open();
 			string sql="select * from feedback where id="+int.Parse(Request.QueryString["id"]);
 			OleDbCommand cmd=new OleDbCommand(sql,Conn);
@@ -69,7 +66,7 @@ namespace Master
 		public void Data_update(object src,EventArgs e)
 		{
 			//将数据更新到DataBase
-			Conn=new OleDbConnection((string) ViewState["constr"]);
+			Conn=new OleDbConnection(new NsConn.Conn().Constr());
 			Conn.Open();
 			string sql="update  feedback set replay=? where id="+int.Parse(Request.QueryString["id"]);
 			OleDbCommand cmd=new OleDbCommand(sql,Conn);

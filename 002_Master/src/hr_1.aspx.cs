@@ -32,8 +32,6 @@ namespace Master
 				string adminname=valicate.ValidateCheck();//获得管理员名称
 				valicate.LoginCheck();
 				//初始化SqlString
-				Conn conn=new Conn();
-				ViewState["constr"]=conn.Constr();
 				ViewState["sql"]="select * from job order by xuhao,id desc";
 				ViewState["Calculatesql"]="select count(*) as co from job";
 				ViewState["CurrentPage"]=0;
@@ -48,7 +46,7 @@ namespace Master
 		public void CaculateRecord()
 		{
 			//计算记录总数
-			OleDbConnection Conn=new OleDbConnection((string)ViewState["constr"]);
+			OleDbConnection Conn=new OleDbConnection(new NsConn.Conn().Constr());
 			string Pm_CalculateSql=(string)ViewState["Calculatesql"];
 			OleDbCommand cmd=new OleDbCommand(Pm_CalculateSql,Conn);
 			cmd.Connection.Open();
@@ -96,7 +94,7 @@ namespace Master
 			DLpage.SelectedIndex=DLpage.Items.IndexOf(DLpage.Items.FindByValue(currentPage.ToString()));  
 			//计算绝对位置
 			int IntCurrentPage=currentPage*PageSize;
-			OleDbConnection conn=new OleDbConnection((string) ViewState["constr"]);
+			OleDbConnection conn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet DS=new DataSet();  
 			OleDbDataAdapter da=new OleDbDataAdapter(Sql,conn);
 			da.Fill(DS,IntCurrentPage,PageSize,"job");
@@ -164,7 +162,7 @@ namespace Master
 		{
 			int id=int.Parse(e.CommandName);
 			string sql="delete from job where id="+id;
-			OleDbConnection conn=new OleDbConnection((string) ViewState["constr"]);
+			OleDbConnection conn=new OleDbConnection(new NsConn.Conn().Constr());
 			OleDbCommand cmd=new OleDbCommand(sql,conn);
 			cmd.Connection.Open();
 			cmd.ExecuteNonQuery();

@@ -16,9 +16,6 @@ namespace Master
 				Valicate valicate=new Valicate();
 				string adminname=valicate.ValidateCheck();//获得管理员名称
 				valicate.LoginCheck();
-				Conn conn=new Conn();
-				//DB
-				ViewState["constr"]=conn.Constr();
 				TBstart.Text=DateTime.Now.ToString("yyyy-MM-dd");
 				TBover.Text=(DateTime.Now+new TimeSpan(30,0,0,0)).ToString("yyyy-MM-dd");				
 			}
@@ -53,7 +50,7 @@ namespace Master
 			}
 			
 			//保存到数据库
-			OleDbConnection conn=new OleDbConnection((string) ViewState["constr"]);
+			OleDbConnection conn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string sql="select * from job";
 			OleDbDataAdapter da=new OleDbDataAdapter(sql,conn);

@@ -17,9 +17,6 @@ namespace Master
 				Valicate valicate=new Valicate();
 				string adminname=valicate.ValidateCheck();//获得管理员名称
 				valicate.LoginCheck();
-				Conn conn=new Conn();
-				//DB
-				ViewState["constr"]=conn.Constr();
 				Data_Bind();
 			}
 		}
@@ -42,7 +39,7 @@ namespace Master
 			}
 			string sql="select * from job where id="+id;
 			//连接数据库
-			conn=new OleDbConnection((string) ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			OleDbCommand cmd=new OleDbCommand(sql,conn);
 			OleDbDataReader dr=cmd.ExecuteReader();
@@ -95,7 +92,7 @@ namespace Master
 			//保存到数据库
 			DataSet ds=new DataSet();
 			string sql="select * from job where id="+id;
-			conn=new OleDbConnection((string) ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			OleDbDataAdapter da=new OleDbDataAdapter(sql,conn);
 			OleDbCommandBuilder cmdb=new OleDbCommandBuilder(da);

@@ -16,9 +16,6 @@ namespace Master
 				Valicate valicate=new Valicate();
 				string adminname=valicate.ValidateCheck();//获得管理员名称
 				valicate.LoginCheck();
-				Conn conn=new Conn();
-				//DB
-				ViewState["constr"]=conn.Constr();
 				Data_Bind();
 			}
 		}
@@ -41,7 +38,7 @@ namespace Master
 			}
 			string sql="select * from hr where id="+id;
 			//连接数据库
-			conn=new OleDbConnection((string) ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			OleDbCommand cmd=new OleDbCommand(sql,conn);
 			OleDbDataReader dr=cmd.ExecuteReader();

@@ -30,9 +30,8 @@ using NsConn;
 
 	  public void Page_Load(object src, EventArgs e)
 	  {
-        // The connection string is fetched once, on the first request, and kept in ViewState;
-        // every handler below reads it from there. On postbacks only the error label is cleared,
-        // so a message shows for one round trip.
+        // Every handler below reads the connection string from the configuration. On postbacks
+        // only the error label is cleared, so a message shows for one round trip.
         if(!Page.IsPostBack)
         {
            
@@ -41,8 +40,6 @@ using NsConn;
             type = valicate.ValidateCheck();        
             valicate.LoginCheck();
 
-            Conn conn = new Conn();
-            ViewState["constr"] = conn.Constr();
 
             Data_Bind();
             
@@ -55,7 +52,7 @@ using NsConn;
 
     private ICollection CreateTable()
      { 
-      conn= new OleDbConnection((string)ViewState["constr"]); 
+      conn= new OleDbConnection(new NsConn.Conn().Constr()); 
        
        DataSet ds = new DataSet(); 
 
@@ -121,7 +118,7 @@ using NsConn;
           int xuhao = int.Parse(Xuhao.Text);
            
 
-          conn= new OleDbConnection((string)ViewState["constr"]); 
+          conn= new OleDbConnection(new NsConn.Conn().Constr()); 
 
              string strsql;
              OleDbCommand cmd;
@@ -215,7 +212,7 @@ using NsConn;
        {  
           int xuhao; 
           xuhao = int.Parse(AddXuhao.Text);
-          conn= new OleDbConnection((string)ViewState["constr"]); 
+          conn= new OleDbConnection(new NsConn.Conn().Constr()); 
           
           string strsql="select * from infor1 where infor1=?";
                OleDbCommand cmd = new OleDbCommand(strsql,conn); 
@@ -271,7 +268,7 @@ using NsConn;
       type = (Label)e.Item.FindControl("LBtype");
    	  LBid = (Label)e.Item.FindControl("LBid");
       int intid = int.Parse(LBid.Text);
-      conn= new OleDbConnection((string)ViewState["constr"]);
+      conn= new OleDbConnection(new NsConn.Conn().Constr());
       conn.Open();
       string  strsql = "delete from infor1 where id=" + intid; 
       OleDbCommand cmd = new OleDbCommand(strsql,conn); 

@@ -50,8 +50,6 @@ using System.Web.UI.WebControls;
             type = valicate.ValidateCheck();        
             valicate.LoginCheck();
 
-            Conn conn = new Conn();
-            ViewState["constr"] = conn.Constr();
 
             Data_Bind();
             
@@ -64,7 +62,7 @@ using System.Web.UI.WebControls;
 
     public ICollection CreateTable()
      { 
-      conn= new OleDbConnection((string)ViewState["constr"]); 
+      conn= new OleDbConnection(new NsConn.Conn().Constr()); 
 
        DataSet ds = new DataSet(); 
 
@@ -120,7 +118,7 @@ using System.Web.UI.WebControls;
 
     private ICollection CreateTable1(string str)
      { 
-      conn= new OleDbConnection((string)ViewState["constr"]); 
+      conn= new OleDbConnection(new NsConn.Conn().Constr()); 
        
        DataSet ds = new DataSet(); 
 
@@ -173,7 +171,7 @@ using System.Web.UI.WebControls;
           }
           else
            {  
-             conn= new OleDbConnection((string)ViewState["constr"]); 
+             conn= new OleDbConnection(new NsConn.Conn().Constr()); 
              
              xuhao = int.Parse(AddXuhao.Text);
 
@@ -236,7 +234,7 @@ using System.Web.UI.WebControls;
        Edit_id.Text = id.ToString();
 
 
-       conn= new OleDbConnection((string)ViewState["constr"]); 
+       conn= new OleDbConnection(new NsConn.Conn().Constr()); 
 
        conn.Open();
 
@@ -296,7 +294,7 @@ using System.Web.UI.WebControls;
               return;
            }
 
-           conn= new OleDbConnection((string)ViewState["constr"]); 
+           conn= new OleDbConnection(new NsConn.Conn().Constr()); 
            conn.Open();
 
            string strsql;
@@ -376,7 +374,7 @@ public void Data_Delete(object sender, DataListCommandEventArgs e)
         infor2 = (LBinfor2.Text).Trim();
         int id =int.Parse(LBid.Text);
 
-        conn= new OleDbConnection((string)ViewState["constr"]); 
+        conn= new OleDbConnection(new NsConn.Conn().Constr()); 
 
     
        string strsql;

@@ -51,8 +51,6 @@ namespace Master
                type = valicate.ValidateCheck();        
                valicate.LoginCheck();
 
-                Conn conn = new Conn();
-                ViewState["constr"] = conn.Constr();
 
 
                 if(Request.QueryString["inforid"]!=null)
@@ -85,7 +83,7 @@ namespace Master
         {
            
             
-            OleDbConnection conn = new OleDbConnection((string)ViewState["constr"]);
+            OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 
           string strsql = (string)ViewState["Calculatesql"];
           OleDbCommand cmd = new OleDbCommand(strsql,conn); 
@@ -161,7 +159,7 @@ namespace Master
            
            int startrecord = currentpage * PageSize; 
 		         
-            OleDbConnection conn = new OleDbConnection((string)ViewState["constr"]);
+            OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 
             DataSet ds = new DataSet(); 
 
@@ -230,7 +228,7 @@ namespace Master
 
 	public void DLinfor1_DataBind()
 	{ 
-       OleDbConnection conn = new OleDbConnection((string)ViewState["constr"]);
+       OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 
         DataSet ds = new DataSet(); 
          string   strsql="select * from lanmu2 where thetype='article' order by xuhao,id"; 
@@ -303,7 +301,7 @@ namespace Master
         string strsql;
 		strsql = "select * from  information where id=" +intid;
 
-        OleDbConnection conn = new OleDbConnection((string)ViewState["constr"]);
+        OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
         conn.Open();
 
 
@@ -345,7 +343,7 @@ namespace Master
       string strsql;
       OleDbCommand  cmd;
 
-      OleDbConnection conn = new OleDbConnection((string)ViewState["constr"]);
+      OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 
       // CommandName chooses the flag and CommandArgument holds the id. Any name other than the
       // three listed clears tuijian.

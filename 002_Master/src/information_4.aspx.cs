@@ -10,8 +10,7 @@ namespace Master
 	using System.Data.OleDb;
 
 	/// <summary>
-	/// Page for adding one article. The connection string is kept in ViewState, so postbacks reuse
-	/// it without building a new Conn.
+	/// Page for adding one article.
 	/// </summary>
 	public class information_4 : System.Web.UI.Page
 	{
@@ -35,10 +34,8 @@ namespace Master
 				string Open_Str = cls_open.ValidateCheck();
 				cls_open.LoginCheck();
 
-				NsConn.Conn conn = new NsConn.Conn();
 				// Must be set before DPinfor1_Bind and is read back by Data_Add on later
 				// postbacks, which never reach this branch.
-				ViewState["constr"] = conn.Constr();
 
 				DPinfor1_Bind();
 				TBtime.Text = DateTime.Now.ToString("yyyy-MM-dd");
@@ -140,7 +137,7 @@ namespace Master
 			// "top 1" only gives the adapter a schema so the command builder can generate the
 			// INSERT. The fetched row is left unchanged.
 			selectstr = "select top 1 * from information";
-			OleDbConnection myconn = new OleDbConnection((string)ViewState["constr"]);
+			OleDbConnection myconn = new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet mydataset = new DataSet();
 			OleDbDataAdapter adp = new OleDbDataAdapter(selectstr, myconn);
 			OleDbCommandBuilder mycommand = new OleDbCommandBuilder(adp);
@@ -173,7 +170,7 @@ namespace Master
 
 		public void DPinfor1_Bind()
 		{
-			OleDbConnection conn = new OleDbConnection((string) ViewState["constr"]);
+			OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds = new DataSet();
 			string Select_str = "select  * from lanmu2 where thetype='article' order by thetype,xuhao,id";
 			OleDbDataAdapter adp = new OleDbDataAdapter(Select_str, conn);

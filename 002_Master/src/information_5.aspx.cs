@@ -34,8 +34,6 @@ namespace Master
 				string Open_Str = cls_open.ValidateCheck();
 				cls_open.LoginCheck();
 
-				NsConn.Conn conn = new NsConn.Conn();
-				ViewState["constr"] = conn.Constr();
 
 				DPinfor1_Bind();
 
@@ -59,7 +57,7 @@ namespace Master
 		{
 			string select_str;
 			select_str = "select  * from information where id=" + ID;
-			OleDbConnection conn = new OleDbConnection((string) ViewState["constr"]);
+			OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			OleDbCommand comm = new OleDbCommand(select_str, conn);
 			OleDbDataReader dr_read = comm.ExecuteReader();
@@ -119,7 +117,7 @@ namespace Master
 
 			string selectstr;
 			selectstr = "select  * from information where id=" + id;
-			OleDbConnection myconn = new OleDbConnection((string) ViewState["constr"]);
+			OleDbConnection myconn = new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet mydataset = new DataSet();
 			OleDbDataAdapter adp = new OleDbDataAdapter(selectstr, myconn);
 			OleDbCommandBuilder mycommand = new OleDbCommandBuilder(adp);
@@ -198,7 +196,7 @@ namespace Master
 
 		public void DPinfor1_Bind()
 		{
-			OleDbConnection conn = new OleDbConnection((string) ViewState["constr"]);
+			OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds = new DataSet();
 			string Select_str = "select  * from lanmu2 where thetype='article' order by thetype,xuhao,id";
 			OleDbDataAdapter adp = new OleDbDataAdapter(Select_str, conn);

@@ -45,8 +45,6 @@ namespace Master
 				NsValicate.Valicate cls_open = new NsValicate.Valicate();
 				cls_open.LoginCheck();
 
-				NsConn.Conn conn = new NsConn.Conn();
-				ViewState["constr"] = conn.Constr();
 
 				// The page index is zero-based. Labels and the dropdown text show it plus one.
 				ViewState["CurrentPage"] = 0;
@@ -96,7 +94,7 @@ namespace Master
 			// For example, page index 2 with 30 rows per page starts at row 60.
 			starindex = CurrentPage * PageSize;
 
-			OleDbConnection conn = new OleDbConnection((string) ViewState["constr"]);
+			OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			string sqlQuery = (string) ViewState["sql"];
 			DataSet ds = new DataSet();
@@ -139,7 +137,7 @@ namespace Master
 		//显示统计数量
 		public void Tongji()
 		{
-			OleDbConnection conn = new OleDbConnection((string) ViewState["constr"]);
+			OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			string strSql = (string) ViewState["sql_tj"];
 			OleDbCommand comm = new OleDbCommand(strSql, conn);
@@ -216,7 +214,7 @@ namespace Master
 
 		public void Data_Delete(object src, CommandEventArgs e)
 		{
-			OleDbConnection conn = new OleDbConnection((string) ViewState["constr"]);
+			OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			int id;
 			// The row id travels in CommandName.

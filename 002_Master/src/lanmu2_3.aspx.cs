@@ -24,15 +24,13 @@ namespace Master
 				cls_open.LoginCheck();
 
 				//连接数据库
-				NsConn.Conn conn = new NsConn.Conn();
-				ViewState["constr"] = conn.Constr();
 
 				Data_Bind();
 			}
 		}
 		public void Data_Update(object src, EventArgs e)
 		{
-			OleDbConnection conn = new OleDbConnection((string) ViewState["constr"]);
+			OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 			// The id is read from the URL again on postback, so the posted URL must still carry
 			// it. A non-digit id throws.
 			int id = int.Parse(Request.QueryString["id"]);
@@ -55,7 +53,7 @@ namespace Master
 
 		public void Data_Bind()
 		{
-			OleDbConnection conn = new OleDbConnection((string) ViewState["constr"]);
+			OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 			int id = int.Parse(Request.QueryString["id"]);
 			string strSql;
 			strSql = "select * from lanmu2 where id=" + id;

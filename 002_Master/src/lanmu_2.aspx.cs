@@ -31,8 +31,6 @@ namespace Master
 				NsValicate.Valicate cls_open = new NsValicate.Valicate();
 				cls_open.LoginCheck();
 
-				NsConn.Conn conn = new NsConn.Conn();
-				ViewState["constr"] = conn.Constr();
 
 
 				// Compared below against one fixed value for each WebVersion setting. Any other
@@ -85,7 +83,7 @@ namespace Master
 
 				string strSql;
 				strSql = "select  * from lanmu2 where lanmu1id=" + id + "  order by xuhao,id";
-				conn = new OleDbConnection((string) ViewState["constr"]);
+				conn = new OleDbConnection(new NsConn.Conn().Constr());
 				conn.Open();
 				DataSet ds = new DataSet();
 				OleDbDataAdapter adp = new OleDbDataAdapter(strSql, conn);
@@ -135,7 +133,7 @@ namespace Master
 
 
 
-				conn = new OleDbConnection((string) ViewState["constr"]);
+				conn = new OleDbConnection(new NsConn.Conn().Constr());
 				conn.Open();
 				OleDbCommand comm = new OleDbCommand(strSql, conn);
 				comm.Parameters.AddWithValue("@lanmu2", lanmu2);
@@ -152,7 +150,7 @@ namespace Master
 		public void Data_Update(object sender, EventArgs e)
 		{
 
-			conn = new OleDbConnection((string) ViewState["constr"]);
+			conn = new OleDbConnection(new NsConn.Conn().Constr());
 
 			conn.Open();
 			int i;
@@ -199,7 +197,7 @@ namespace Master
 		public void Data_Delete(object sender, DataListCommandEventArgs e)
 		{
 			int id = int.Parse(((Label) e.Item.FindControl("Id")).Text);
-			conn = new OleDbConnection((string) ViewState["constr"]);
+			conn = new OleDbConnection(new NsConn.Conn().Constr());
 			string strSql;
 			strSql = "delete from lanmu2 where id=" + id;
 			OleDbCommand comm = new OleDbCommand(strSql, conn);

@@ -26,8 +26,6 @@ namespace Master
 			{
 				Valicate v=new Valicate();
 				v.LoginCheck();
-				Conn c=new Conn();
-				ViewState["constr"]=c.Constr();
 				BindGrid();
 			}
 			else
@@ -38,7 +36,7 @@ namespace Master
 		
 		private ICollection CreateTable()
 		{
-			conn = new OleDbConnection((string)ViewState["constr"]);
+			conn = new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string strSQL="select  * from hyperlink order by xuhao";
 			OleDbDataAdapter myCommand = new OleDbDataAdapter(strSQL,conn);
@@ -79,7 +77,7 @@ namespace Master
 			{
 				int strId=Int32.Parse(((Label)e.Item.FindControl("Id")).Text);
 				int strXuhao=Int32.Parse(((TextBox)e.Item.FindControl("Xuhao")).Text);
-				conn = new OleDbConnection((string)ViewState["constr"]);
+				conn = new OleDbConnection(new NsConn.Conn().Constr());
 				string strSQL;
 				OleDbCommand myComm;
 				OleDbDataReader myread;
@@ -135,7 +133,7 @@ namespace Master
 			else
 			{
 				int strXuhao=Int32.Parse(AddXuhao.Text);
-				conn = new OleDbConnection((string)ViewState["constr"]);
+				conn = new OleDbConnection(new NsConn.Conn().Constr());
 				conn.Open();
 				string strSQL="Insert into  hyperlink(name,url,xuhao) values(?,?,"+strXuhao+")";				
 				OleDbCommand myComm = new OleDbCommand(strSQL,conn);
@@ -158,7 +156,7 @@ namespace Master
 		public void Data_Delete(Object sender, DataListCommandEventArgs e)
 		{
 			int strId=Int32.Parse(((Label)e.Item.FindControl("delid")).Text);
-			conn = new OleDbConnection((string)ViewState["constr"]);
+			conn = new OleDbConnection(new NsConn.Conn().Constr());
 			string sql="delete from hyperlink where id="+strId;
 			OleDbCommand comm = new OleDbCommand(sql,conn);
 			comm.Connection.Open();

@@ -20,8 +20,6 @@ namespace Master
 		{
 			if ( ! this.Page.IsPostBack)
 			{
-				Conn c=new Conn();
-				ViewState["constr"]=c.Constr();
 			}
 		}
 		public void validate_login(Object Src,EventArgs e)
@@ -49,7 +47,7 @@ namespace Master
 				Response.End();
 			}
 			string strSQL="select *  from  login where username=? and loginpass=?";
-			OleDbConnection Connection = new OleDbConnection((string)ViewState["constr"]);
+			OleDbConnection Connection = new OleDbConnection(new NsConn.Conn().Constr());
 			Connection.Open();
 			OleDbCommand myComm = new OleDbCommand(strSQL,Connection);
 			myComm.Parameters.AddWithValue("?",admin);

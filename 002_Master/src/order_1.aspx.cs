@@ -39,8 +39,6 @@ namespace Master
 				string s=v.ValidateCheck();
 				v.LoginCheck();
 				
-				Conn conn=new Conn();
-				ViewState["constr"]=conn.Constr();
 				ViewState["sql"]="select * from orders order by id desc";
 				ViewState["Calculatesql"]="select count(*) as co from orders";
 				ViewState["CurrentPage"]=0;
@@ -50,7 +48,7 @@ namespace Master
 		}
 		public void CaculateRecord()
 		{				
-			OleDbConnection connection=new OleDbConnection((string)ViewState["constr"]);
+			OleDbConnection connection=new OleDbConnection(new NsConn.Conn().Constr());
 			string str=(string)ViewState["Calculatesql"];
 			OleDbCommand myCommand=new OleDbCommand(str,connection);
 			if(ViewState["searchkey"]!=null)
@@ -100,7 +98,7 @@ namespace Master
 			DLpage.SelectedIndex=DLpage.Items.IndexOf(DLpage.Items.FindByValue(CurrentPage.ToString()));
 			int startarticle = CurrentPage * PageSize;
 
-			OleDbConnection conn = new OleDbConnection( (string)ViewState["constr"]);
+			OleDbConnection conn = new OleDbConnection( new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			OleDbDataAdapter myCommand = new OleDbDataAdapter(strSQL,conn);
 			if(ViewState["searchkey"]!=null)
@@ -157,7 +155,7 @@ namespace Master
 		public void Data_Delete(Object sender,CommandEventArgs e)
 		{
 			int strId=int.Parse(e.CommandName);
-			OleDbConnection conn = new OleDbConnection((string)ViewState["constr"]);
+			OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			string sql="delete from orders where id="+strId;
 			OleDbCommand comm=new OleDbCommand(sql,conn);

@@ -45,8 +45,6 @@ namespace Master
 				NsValicate.Valicate v=new NsValicate.Valicate();
 				string s=v.ValidateCheck();
 				v.LoginCheck();
-				Conn c=new Conn();
-				ViewState["constr"]=c.Constr();
 				if(IsNum(Request.QueryString["orderid"]))
 				{
 					Data_Bind();
@@ -66,7 +64,7 @@ namespace Master
 		{
 			string id=Request.QueryString["orderid"];
 			string strSQL="select * from orderlist where orderid=?";
-			conn = new OleDbConnection((string)ViewState["constr"]);
+			conn = new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			OleDbCommand myComm=new OleDbCommand(strSQL,conn);
 			myComm.Parameters.AddWithValue("?",id==null?"":id);
@@ -81,7 +79,7 @@ namespace Master
 		{
 			string id=Request.QueryString["orderid"];
 			string strSQL="select sum(tongji) as Tj from orderlist where orderid=? and state<>'-1' ";
-			conn = new OleDbConnection((string)ViewState["constr"]);
+			conn = new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			OleDbCommand myComm=new OleDbCommand(strSQL,conn);
 			myComm.Parameters.AddWithValue("?",id==null?"":id);
@@ -103,7 +101,7 @@ namespace Master
 		{
 			string id=Request.QueryString["orderid"];
 			string strSQL="select * from orders where orderid=?";
-			conn = new OleDbConnection((string)ViewState["constr"]);
+			conn = new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			
 			OleDbCommand myComm=new OleDbCommand(strSQL,conn);
@@ -144,7 +142,7 @@ namespace Master
 				expen=int.Parse(SendExpense.Text.Trim());
 			}
 			string strSQL="update orders set paystate=?,"+"sendstate=?,"+"chargename=?,"+"sendexpense="+expen+" where orderid=?";
-			conn = new OleDbConnection((string)ViewState["constr"]);
+			conn = new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			OleDbCommand myComm=new OleDbCommand(strSQL,conn);
 			myComm.Parameters.AddWithValue("?",pdstat);
@@ -189,7 +187,7 @@ namespace Master
 				dl1=(DropDownList)DL_1.Items[i].FindControl("PdState");
 				sid=int.Parse((string)((Label)DL_1.Items[i].FindControl("PdId")).Text);
 				sql="select  * from orderlist  where id="+sid;
-				conn = new OleDbConnection((string)ViewState["constr"]);
+				conn = new OleDbConnection(new NsConn.Conn().Constr());
 				conn.Open();
 				myComm=new OleDbCommand(sql,conn);
 				myreader=myComm.ExecuteReader();

@@ -22,15 +22,12 @@ namespace Master
 
 		public void Page_Load(Object src, EventArgs e)
 		{
-			// The login check and the connection string setup run only on the first GET. Postbacks
-			// reuse the string kept in ViewState.
+			// The login check runs only on the first GET.
 			if(!this.Page.IsPostBack)
 			{
 				NsValicate.Valicate valicate=new NsValicate.Valicate();
 				string vcode=valicate.ValidateCheck();
 				valicate.LoginCheck();
-				NsConn.Conn conn=new NsConn.Conn();
-				ViewState["constr"]=conn.Constr();
 				BindGrid();
 			}
 			else
@@ -43,7 +40,7 @@ namespace Master
 		//提取数据表
 		private System.Collections.ICollection CreateTable() 
 		{
-			System.Data.OleDb.OleDbConnection myConnection=new System.Data.OleDb.OleDbConnection((string)(ViewState["constr"]));
+			System.Data.OleDb.OleDbConnection myConnection=new System.Data.OleDb.OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string mySelectQuery="select  * from prod1 order by xuhao";
 			System.Data.OleDb.OleDbDataAdapter myCommand=new System.Data.OleDb.OleDbDataAdapter(mySelectQuery,myConnection);
@@ -87,7 +84,7 @@ namespace Master
 
 			int ID=int.Parse(((Label)e.Item.FindControl("Id")).Text);
 			int xuhao=int.Parse(((TextBox)e.Item.FindControl("Xuhao")).Text);
-			System.Data.OleDb.OleDbConnection myConnection=new System.Data.OleDb.OleDbConnection((string)(ViewState["constr"]));
+			System.Data.OleDb.OleDbConnection myConnection=new System.Data.OleDb.OleDbConnection(new NsConn.Conn().Constr());
 
 			string sql;
 			System.Data.OleDb.OleDbCommand myCommand;
@@ -170,7 +167,7 @@ namespace Master
 			}
 			int Xuhao=int.Parse(AddXuhao.Text);
 
-			System.Data.OleDb.OleDbConnection myConnection=new System.Data.OleDb.OleDbConnection((string)(ViewState["constr"]));
+			System.Data.OleDb.OleDbConnection myConnection=new System.Data.OleDb.OleDbConnection(new NsConn.Conn().Constr());
 			string sql="select * from prod1 where prod1=?";
 			System.Data.OleDb.OleDbCommand myCommand=new System.Data.OleDb.OleDbCommand(sql,myConnection);
 			myCommand.Parameters.AddWithValue("@prod1",Prod1);
@@ -215,7 +212,7 @@ namespace Master
 			int ID=int.Parse(((Label)e.Item.FindControl("Id")).Text);
 			// prod1 was read from the row's label before anything is deleted. The prod2 and
 			// product rows are matched by that name, not by ID.
-			System.Data.OleDb.OleDbConnection myConnection=new System.Data.OleDb.OleDbConnection((string)(ViewState["constr"]));
+			System.Data.OleDb.OleDbConnection myConnection=new System.Data.OleDb.OleDbConnection(new NsConn.Conn().Constr());
 			string myDeleteQuery="delete from prod1 where id="+ID;
 			System.Data.OleDb.OleDbCommand myCommand=new System.Data.OleDb.OleDbCommand(myDeleteQuery,myConnection);
 			myCommand.Connection.Open();

@@ -36,8 +36,6 @@ namespace Master
 				NsValicate.Valicate valicate=new NsValicate.Valicate();
 				string vcode=valicate.ValidateCheck();
 				valicate.LoginCheck();
-				NsConn.Conn conn=new NsConn.Conn();
-				ViewState["constr"]=conn.Constr();
 				BindGrid();
 			}
 			else
@@ -50,7 +48,7 @@ namespace Master
 		public System.Collections.ICollection CreateTable()
 		{
 			// conn is a field that every method reassigns, so each call works on a new connection.
-			conn=new System.Data.OleDb.OleDbConnection((string)(ViewState["constr"]));
+			conn=new System.Data.OleDb.OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string mySelectQuery="select  * from prod1 order by xuhao,id";
 			System.Data.OleDb.OleDbDataAdapter myCommand=new System.Data.OleDb.OleDbDataAdapter(mySelectQuery,conn);
@@ -82,7 +80,7 @@ namespace Master
 		//提取数据表1
 		private System.Collections.ICollection CreateTable1(string str) 
 		{
-			conn=new System.Data.OleDb.OleDbConnection((string)(ViewState["constr"]));
+			conn=new System.Data.OleDb.OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string mySelectQuery="select  * from prod2  where prod1=? order by xuhao";
 			System.Data.OleDb.OleDbDataAdapter myCommand=new System.Data.OleDb.OleDbDataAdapter(mySelectQuery,conn);
@@ -116,7 +114,7 @@ namespace Master
 				return;
 			}
 			int  Xuhao=int.Parse(AddXuhao.Text);
-			conn=new System.Data.OleDb.OleDbConnection((string)(ViewState["constr"]));
+			conn=new System.Data.OleDb.OleDbConnection(new NsConn.Conn().Constr());
 			string sql="select * from prod2 where prod1=? and prod2=?";
 			System.Data.OleDb.OleDbCommand myCommand=new System.Data.OleDb.OleDbCommand(sql,conn);
 			myCommand.Parameters.AddWithValue("@prod1",Prod1);
@@ -163,7 +161,7 @@ namespace Master
 			int ID=Int32.Parse(e.CommandName);
 			Edit_id.Text=ID.ToString();
 			//读取相关处理
-			conn=new System.Data.OleDb.OleDbConnection((string)(ViewState["constr"]));
+			conn=new System.Data.OleDb.OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			string sql="select * from prod2 where id="+ID;
 			System.Data.OleDb.OleDbCommand myCommand = new System.Data.OleDb.OleDbCommand(sql,conn);
@@ -208,7 +206,7 @@ namespace Master
 				return;
 			}
 
-			conn=new System.Data.OleDb.OleDbConnection((string)(ViewState["constr"]));
+			conn=new System.Data.OleDb.OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			
 			string sql;
@@ -266,7 +264,7 @@ namespace Master
 			string prod2=((Label)e.Item.FindControl("product2")).Text.Trim();
 			int id=int.Parse(((Label)e.Item.FindControl("Id")).Text);
 
-			conn=new System.Data.OleDb.OleDbConnection((string)(ViewState["constr"]));
+			conn=new System.Data.OleDb.OleDbConnection(new NsConn.Conn().Constr());
 			string sql="delete from prod2 where id="+id;
 			System.Data.OleDb.OleDbCommand myCommand=new System.Data.OleDb.OleDbCommand(sql,conn);
 			myCommand.Connection.Open();

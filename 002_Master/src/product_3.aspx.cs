@@ -43,8 +43,6 @@ namespace Master
 				string pagename=user.ValidateCheck();
 				user.LoginCheck();
 
-				NsConn.Conn myconn=new NsConn.Conn();
-				this.ViewState["constr"]=myconn.Constr();
 
 				if(Request.QueryString["prod1"]==null)
 				{
@@ -67,7 +65,7 @@ namespace Master
 		{
 			string strSQL=this.ViewState["Calculatesql"].ToString();
 
-			conn=new OleDbConnection((string)ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 
 			OleDbCommand comm=new OleDbCommand(strSQL,conn);
@@ -107,7 +105,7 @@ namespace Master
 			if (CurrentPage <= 0) LblPrev.Enabled=false;
 
 			DLpage.SelectedIndex=DLpage.Items.IndexOf( DLpage.Items.FindByValue((CurrentPage+1).ToString()));
-			conn=new OleDbConnection((string)ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
         
 			string strSQL=(string) ViewState["sql"];
@@ -130,7 +128,7 @@ namespace Master
     
 		public void DLprod1_Bind() 
 		{
-			conn=new OleDbConnection((string)ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string strSQL="select  * from prod1 order by xuhao";
 			OleDbDataAdapter myAdapter=new OleDbDataAdapter(strSQL,conn);
@@ -146,7 +144,7 @@ namespace Master
 		{
 			if(prod1!="")
 			{
-				conn=new OleDbConnection((string)ViewState["constr"]);
+				conn=new OleDbConnection(new NsConn.Conn().Constr());
 				DataSet ds=new DataSet();
 				string strSQL="select  * from prod2 where prod1='"+SqlStr(prod1)+"' order by xuhao,id desc";
 				OleDbDataAdapter myAdapter=new OleDbDataAdapter(strSQL,conn);
@@ -245,7 +243,7 @@ namespace Master
 		{
 			int ID=int.Parse(e.CommandName);
 
-			conn=new OleDbConnection((string)ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 
 			string strSQL="select * from product where id="+ID;
@@ -276,7 +274,7 @@ namespace Master
 			int id=int.Parse(e.CommandArgument.ToString());
 			string ix=e.CommandName;
 
-			conn=new OleDbConnection((string)ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 
 			string strSQL;
 			if(ix=="settj")
@@ -304,7 +302,7 @@ namespace Master
 			int id=int.Parse(e.CommandArgument.ToString());
 			string ix=e.CommandName;
 
-			conn=new OleDbConnection((string)ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 
 			string strSQL;
 			if(ix=="setnew")

@@ -37,8 +37,6 @@ namespace Master
 				string pagename=user.ValidateCheck();
 				user.LoginCheck();
 
-				NsConn.Conn myconn=new NsConn.Conn();
-				this.ViewState["constr"]=myconn.Constr();
 
 				DLProd1_Bind();
 				Data_Bind(Request.QueryString["id"]);
@@ -48,7 +46,7 @@ namespace Master
 		public void Data_Bind(string id) 
 		{
 			int upid=int.Parse(id);
-			conn=new OleDbConnection((string)ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string strSQL="select  * from product where id="+upid;
 			OleDbDataAdapter myAdapter=new OleDbDataAdapter(strSQL,conn);
@@ -80,7 +78,7 @@ namespace Master
 		{
 			int upid=int.Parse(Lbid.Text);
 
-			conn=new OleDbConnection((string)ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string strSQL="select  * from product where id="+upid;
 			OleDbDataAdapter myAdapter=new OleDbDataAdapter(strSQL,conn);
@@ -178,7 +176,7 @@ namespace Master
 
 		public void DLProd1_Bind() 
 		{
-			conn=new OleDbConnection((string)ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string strSQL="select  * from prod1 order by xuhao";
 			OleDbDataAdapter myAdapter=new OleDbDataAdapter(strSQL,conn);
@@ -191,7 +189,7 @@ namespace Master
 		public void DLProd2_Bind() 
 		{
 			string prod1=DLProd1.SelectedItem.Value;
-			conn=new OleDbConnection((string)ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string strSQL="select  * from prod2 where prod1='"+SqlStr(prod1)+"'  order by xuhao";
 			OleDbDataAdapter myAdapter=new OleDbDataAdapter(strSQL,conn);

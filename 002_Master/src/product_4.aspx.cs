@@ -29,8 +29,6 @@ namespace Master
 				string pagename=user.ValidateCheck();
 				user.LoginCheck();
 
-				NsConn.Conn myconn=new NsConn.Conn();
-				this.ViewState["constr"]=myconn.Constr();
 
 				DLProd1_Bind();
 				DLProd1.SelectedIndex=DLProd1.Items.IndexOf( DLProd1.Items.FindByValue(Request.QueryString["prod1"]));
@@ -41,7 +39,7 @@ namespace Master
 
 		public void Prod_Add(Object src, EventArgs e) 
 		{
-			conn=new OleDbConnection((string)ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string strSQL="select top 1 * from product";
 			OleDbDataAdapter myAdapter=new OleDbDataAdapter(strSQL,conn);
@@ -132,7 +130,7 @@ namespace Master
 
 		public void DLProd1_Bind() 
 		{
-			conn=new OleDbConnection((string)ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string strSQL="select  * from prod1 order by xuhao";
 			OleDbDataAdapter myAdapter=new OleDbDataAdapter(strSQL,conn);
@@ -145,7 +143,7 @@ namespace Master
 		public void DLProd2_Bind() 
 		{
 			string prod1=DLProd1.SelectedItem.Value;
-			conn=new OleDbConnection((string)ViewState["constr"]);
+			conn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string strSQL="select  * from prod2 where prod1='"+SqlStr(prod1)+"'  order by xuhao";
 			OleDbDataAdapter myAdapter=new OleDbDataAdapter(strSQL,conn);

@@ -70,9 +70,6 @@ namespace Master
                 v.LoginCheck();
 
 
-                //读 连接路径
-                Conn con_class = new Conn();
-                this.ViewState["constr"] = con_class.Constr();
                 read_access();
                 if (Request.Cookies["selnoliaadmin"].Values["master"].ToString() != "admin")
                 {
@@ -104,7 +101,7 @@ namespace Master
             News_Num.Text = ConfigurationManager.AppSettings["News_Num"].ToString();
             Public_Lanmu.SelectedIndex = Public_Lanmu.Items.IndexOf(Public_Lanmu.Items.FindByValue(ConfigurationManager.AppSettings["Public_Lanmu"].ToString()));
 
-            OleDbConnection DbConn = new OleDbConnection(ViewState["constr"].ToString());
+            OleDbConnection DbConn = new OleDbConnection(new NsConn.Conn().Constr());
             if (ConfigurationManager.AppSettings["Url"].ToString() == "")
             {
                 wz_url.Text = Request.ServerVariables["SERVER_NAME"];
@@ -155,7 +152,7 @@ namespace Master
         //绑定首页新闻列表
         public void ArticleType_Bind()
         {
-            OleDbConnection DbConn = new OleDbConnection(ViewState["constr"].ToString());
+            OleDbConnection DbConn = new OleDbConnection(new NsConn.Conn().Constr());
             DataSet myds = new DataSet();
             string sql = "select  * from lanmu2 where thetype='article' order by lanmu1id,id";
             OleDbDataAdapter myda = new OleDbDataAdapter(sql, DbConn);
@@ -167,7 +164,7 @@ namespace Master
         //绑定公用的栏目
         public void Lanmu_Bind()
         {
-            OleDbConnection DbConn = new OleDbConnection(ViewState["constr"].ToString());
+            OleDbConnection DbConn = new OleDbConnection(new NsConn.Conn().Constr());
             DataSet myds = new DataSet();
             string sql = "select  * from lanmu1  where thetype<>'' order by xuhao,id";
             OleDbDataAdapter myda = new OleDbDataAdapter(sql, DbConn);
@@ -269,7 +266,7 @@ namespace Master
         public string Get_public_type(int Id)
         {
             string str_type = "";
-            OleDbConnection Conn = new OleDbConnection(ViewState["constr"].ToString());
+            OleDbConnection Conn = new OleDbConnection(new NsConn.Conn().Constr());
             string str_sql = "select *  from lanmu1 where id=" + Id;
             Conn.Open();
             OleDbCommand sql_x = new OleDbCommand(str_sql, Conn);
@@ -289,7 +286,7 @@ namespace Master
         {
             Update_Config();
             //写网站参数
-            OleDbConnection DbConn = new OleDbConnection(ViewState["constr"].ToString());
+            OleDbConnection DbConn = new OleDbConnection(new NsConn.Conn().Constr());
             DataSet myds = new DataSet();
             string sql = "select top 1 * from webset";
             OleDbDataAdapter myda = new OleDbDataAdapter(sql, DbConn);

@@ -33,9 +33,6 @@ namespace Master
                 v.LoginCheck();
 
 
-                //读 连接路径
-                Conn con_class = new Conn();
-                this.ViewState["constr"] = con_class.Constr();
                 
 
                 //显示月份统计
@@ -78,7 +75,7 @@ namespace Master
         //绑定月份统计
         public void Month_Bound()
         {
-            OleDbConnection DbConn = new OleDbConnection(ViewState["constr"].ToString());
+            OleDbConnection DbConn = new OleDbConnection(new NsConn.Conn().Constr());
             DbConn.Open();
             int ThisYear=System.DateTime.Now.Year;
             int ThisMonth=System.DateTime.Now.Month;
@@ -122,7 +119,7 @@ namespace Master
         //绑定天统计
         public void Day_Bound()
         {
-            OleDbConnection DbConn = new OleDbConnection(ViewState["constr"].ToString());
+            OleDbConnection DbConn = new OleDbConnection(new NsConn.Conn().Constr());
             DbConn.Open();
             int ThisYear=System.DateTime.Now.Year;
             int ThisMonth;
@@ -191,7 +188,7 @@ namespace Master
         //删除数据
         public void Data_Delete()
         {
-            OleDbConnection DbConn = new OleDbConnection(ViewState["constr"].ToString());
+            OleDbConnection DbConn = new OleDbConnection(new NsConn.Conn().Constr());
             DbConn.Open();
             string sql = (string)this.ViewState["del_sql"];
             OleDbCommand dbotemp = new OleDbCommand(sql, DbConn);

@@ -23,8 +23,7 @@ namespace WebSite
 		public void Page_Load(object sender, System.EventArgs e)
 		{ 
 			NsConn.Conn Myconn=new NsConn.Conn();
-			ViewState["constr"]=Myconn.Constr();
-			conn=new System.Data.OleDb.OleDbConnection((string) ViewState["constr"]);
+			conn=new System.Data.OleDb.OleDbConnection(Myconn.Constr());
 			
 			int NewsId=int.Parse(System.Configuration.ConfigurationManager.AppSettings["NewsId"].ToString());
 			int News_Num=int.Parse(System.Configuration.ConfigurationManager.AppSettings["News_Num"].ToString());

@@ -34,8 +34,7 @@ namespace WebSite
 		public void Page_Load(object sender, System.EventArgs e)
 		{ 
 			NsConn.Conn Myconn=new NsConn.Conn();
-			ViewState["constr"]=Myconn.Constr();
-			conn=new System.Data.OleDb.OleDbConnection((string) ViewState["constr"]);
+			conn=new System.Data.OleDb.OleDbConnection(Myconn.Constr());
 
 			string dbtype=System.Configuration.ConfigurationManager.AppSettings["DbType"].ToString();
 			if(!IsPostBack)

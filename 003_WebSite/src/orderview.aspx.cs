@@ -44,8 +44,7 @@ namespace WebSite
 		public void Page_Load(object sender, System.EventArgs e)
 		{ 
 			NsConn.Conn Myconn=new NsConn.Conn();
-			ViewState["constr"]=Myconn.Constr();
-			conn=new System.Data.OleDb.OleDbConnection((string) ViewState["constr"]);
+			conn=new System.Data.OleDb.OleDbConnection(Myconn.Constr());
 			if(!IsPostBack)
 			{
 				if(IsNum(Request.QueryString["orderid"]))

@@ -31,9 +31,7 @@ namespace WebSite
 
             NsConn.Conn c = new NsConn.Conn();
 
-            ViewState["constr"] = c.Constr();
-
-            conn = new OleDbConnection((string)ViewState["constr"]);
+            conn = new OleDbConnection(c.Constr());
             conn.Open();
 
             PageSize = int.Parse(ConfigurationManager.AppSettings["Prod_List"].ToString());
