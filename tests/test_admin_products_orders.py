@@ -42,6 +42,8 @@ def test_categories_added_renamed_and_deleted_with_their_products(site):
     assert "增加成功" in page and "类" + tag in page
     assert "此类别已经存在" in page.post({"AddType": "类" + tag, "AddXuhao": "1"}, button="Bt_Add")
     assert "序号只能填写数字" in page.post({"AddType": "其他" + tag, "AddXuhao": "一"}, button="Bt_Add")
+    page.post({"AddType": "外" + tag, "AddXuhao": "1"}, button="Bt_Add", browser=site.browser())
+    assert site.db("select count(*) from prod1 where prod1 = ?", "外" + tag) == [(0,)]
 
     page = admin.get("/master/product_2.aspx")
     fields = {"Addproduct1": "类" + tag, "Addproduct2": "小" + tag, "AddXuhao": "1"}

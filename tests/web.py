@@ -98,9 +98,9 @@ class Page:
         rest = rest[rest.index(text):]
         return next(t for t in re.findall(r"__doPostBack\('([^']*)'", rest) if t.endswith(suffix))
 
-    def post(self, fields=None, button=None, target=None, argument="", files=None):
+    def post(self, fields=None, button=None, target=None, argument="", files=None, browser=None):
         """Posts the form back with its current fields, the given changes, and either a submit
-        button (its name) or an __EVENTTARGET."""
+        button (its name) or an __EVENTTARGET; from another browser (its cookies) when given."""
         data = self.fields()
         data.update(fields or {})
         if button:
@@ -109,7 +109,7 @@ class Page:
             data["__EVENTTARGET"] = target
             data["__EVENTARGUMENT"] = argument
         action = urljoin(self.url, html.unescape(self.form.action or ""))
-        return self.browser.request("POST", action, data=data, files=files)
+        return (browser or self.browser).request("POST", action, data=data, files=files)
 
 
 class Browser:

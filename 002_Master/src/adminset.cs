@@ -25,10 +25,10 @@ namespace Master
 		public Repeater adminlist;
 		public void Page_Load(Object src, EventArgs e)
 		{
+			Valicate Login=new Valicate();
+			Login.LoginCheck();
 			if(!Page.IsPostBack)
 			{
-					Valicate Login=new Valicate();
-					Login.LoginCheck();
 					BindGrid();			  		
 				string admin=Request.Cookies["selnoliaadmin"].Values["master"].ToString();
 				Username.Text=admin;

@@ -33,12 +33,12 @@ namespace Master
 		public void Page_Load(Object src,EventArgs e)
 		{
 			PageSize=15;
+			Valicate valicate=new Valicate();
+			valicate.LoginCheck();
 			if(!Page.IsPostBack)
 			{
-				Valicate valicate=new Valicate();
 				string aa;
 				aa = valicate.ValidateCheck();
-				valicate.LoginCheck();
 				if ((Request.QueryString["province"]!="") && (Request.QueryString["province"]!=null))
 				{
 					ViewState["sql"]="select * from network where province=? order by province,thedate  desc";

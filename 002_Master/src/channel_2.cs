@@ -21,12 +21,12 @@ namespace Master
 		//---page_load----bof
 		public void Page_Load(Object src,EventArgs e)
 		{
+			Valicate valicate=new Valicate();
+			valicate.LoginCheck();
 			if(!Page.IsPostBack)
 			{
-				Valicate valicate=new Valicate();
 				string aa;
 				aa = valicate.ValidateCheck();
-				valicate.LoginCheck();
 			}
 		}
 		//Page_load----eof

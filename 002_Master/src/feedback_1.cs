@@ -31,12 +31,12 @@ namespace Master
 		public void Page_Load(Object src,EventArgs e)
 		{
 			PageSize=15;
+			Valicate valicate=new Valicate();
+			valicate.LoginCheck();
 			if(!Page.IsPostBack)
 			{
-				Valicate valicate=new Valicate();
 				string aa;
 				aa = valicate.ValidateCheck();
-				valicate.LoginCheck();
 				ViewState["sql"]="select * from feedback order by id desc";
 				ViewState["Calculatesql"]="select count(*) as co from feedback";
 				ViewState["CurrentPage"]=0;

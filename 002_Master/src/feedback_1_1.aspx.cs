@@ -12,11 +12,11 @@ namespace Master
 		#region Page_Load
 		public void Page_Load(Object src,EventArgs e)
 		{
+			Valicate valicate=new Valicate();
+			valicate.LoginCheck();
 			if (! this.Page.IsPostBack)
 			{
-				Valicate valicate=new Valicate();
 				string adminname=valicate.ValidateCheck();//获得管理员名称
-				valicate.LoginCheck();
 				Data_Bind();
 			}
 		}

@@ -25,12 +25,12 @@ namespace Master
 		{
 			//每页显示15条记录
 			PageSize=15;
+			//权限检察
+			Valicate valicate=new Valicate();
+			valicate.LoginCheck();
 			if (! this.Page.IsPostBack)
 			{
-				//权限检察
-				Valicate valicate=new Valicate();
 				string adminname=valicate.ValidateCheck();//获得管理员名称
-				valicate.LoginCheck();
 				//初始化SqlString
 				ViewState["sql"]="select * from job order by xuhao,id desc";
 				ViewState["Calculatesql"]="select count(*) as co from job";

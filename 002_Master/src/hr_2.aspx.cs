@@ -11,11 +11,11 @@ namespace Master
 		#region Page_Load
 		public void Page_Load(Object src,EventArgs e)
 		{
+			Valicate valicate=new Valicate();
+			valicate.LoginCheck();
 			if (! this.Page.IsPostBack)
 			{
-				Valicate valicate=new Valicate();
 				string adminname=valicate.ValidateCheck();//获得管理员名称
-				valicate.LoginCheck();
 				TBstart.Text=DateTime.Now.ToString("yyyy-MM-dd");
 				TBover.Text=(DateTime.Now+new TimeSpan(30,0,0,0)).ToString("yyyy-MM-dd");				
 			}

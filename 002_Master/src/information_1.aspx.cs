@@ -32,13 +32,13 @@ using NsConn;
 	  {
         // Every handler below reads the connection string from the configuration. On postbacks
         // only the error label is cleared, so a message shows for one round trip.
+        Valicate valicate = new Valicate();
+        valicate.LoginCheck();
         if(!Page.IsPostBack)
         {
            
-            Valicate valicate = new Valicate();
             string type;
             type = valicate.ValidateCheck();        
-            valicate.LoginCheck();
 
 
             Data_Bind();

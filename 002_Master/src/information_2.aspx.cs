@@ -42,13 +42,13 @@ using System.Web.UI.WebControls;
 
 	  public void Page_Load(object src, EventArgs e)
 	  {
+        Valicate valicate = new Valicate();
+        valicate.LoginCheck();
         if(!Page.IsPostBack)
         {
            
-            Valicate valicate = new Valicate();
             string type;
             type = valicate.ValidateCheck();        
-            valicate.LoginCheck();
 
 
             Data_Bind();

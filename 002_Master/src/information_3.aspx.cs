@@ -44,12 +44,12 @@ namespace Master
             // PageSize is not kept in ViewState, so it is set on every request before any handler
             // uses it.
             PageSize =15; 
+            Valicate  valicate = new Valicate();
+            valicate.LoginCheck();
             if(!Page.IsPostBack)
             {
-              Valicate  valicate = new Valicate();
                string type;
                type = valicate.ValidateCheck();        
-               valicate.LoginCheck();
 
 
 

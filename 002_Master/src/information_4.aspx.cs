@@ -28,11 +28,11 @@ namespace Master
 
 		public void Page_Load(object src, EventArgs e)
 		{
+			NsValicate.Valicate cls_open = new NsValicate.Valicate();
+			cls_open.LoginCheck();
 			if (!Page.IsPostBack)
 			{
-				NsValicate.Valicate cls_open = new NsValicate.Valicate();
 				string Open_Str = cls_open.ValidateCheck();
-				cls_open.LoginCheck();
 
 				// Must be set before DPinfor1_Bind and is read back by Data_Add on later
 				// postbacks, which never reach this branch.

@@ -28,11 +28,11 @@ namespace Master
 
 		public void Page_Load(object src, EventArgs e)
 		{
+			NsValicate.Valicate cls_open = new NsValicate.Valicate();
+			cls_open.LoginCheck();
 			if (!Page.IsPostBack)
 			{
-				NsValicate.Valicate cls_open = new NsValicate.Valicate();
 				string Open_Str = cls_open.ValidateCheck();
-				cls_open.LoginCheck();
 
 
 				DPinfor1_Bind();

@@ -40,10 +40,10 @@ namespace Master
 			// Set on every request, postbacks included, because plain fields do not survive
 			// between requests.
 			PageSize = 30;
+			NsValicate.Valicate cls_open = new NsValicate.Valicate();
+			cls_open.LoginCheck();
 			if (!Page.IsPostBack)
 			{
-				NsValicate.Valicate cls_open = new NsValicate.Valicate();
-				cls_open.LoginCheck();
 
 
 				// The page index is zero-based. Labels and the dropdown text show it plus one.

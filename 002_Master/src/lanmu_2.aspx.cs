@@ -26,10 +26,10 @@ namespace Master
 
 		public void Page_Load(object src, EventArgs e)
 		{
+			NsValicate.Valicate cls_open = new NsValicate.Valicate();
+			cls_open.LoginCheck();
 			if (!Page.IsPostBack)
 			{
-				NsValicate.Valicate cls_open = new NsValicate.Valicate();
-				cls_open.LoginCheck();
 
 
 

@@ -22,10 +22,10 @@ namespace Master
 	
 		public void Page_Load(Object src,EventArgs e)
 		{
+			Valicate v=new Valicate();
+			v.LoginCheck();
 			if ( ! this.Page.IsPostBack)
 			{
-				Valicate v=new Valicate();
-				v.LoginCheck();
 				BindGrid();
 			}
 			else

@@ -33,11 +33,11 @@ namespace Master
 		public void Page_Load(Object src,EventArgs e)
 		{
 			PageSize=15;
+			Valicate v=new Valicate();
+			v.LoginCheck();
 			if (!this.Page.IsPostBack)
 			{
-				Valicate v=new Valicate();
 				string s=v.ValidateCheck();
-				v.LoginCheck();
 				
 				ViewState["sql"]="select * from orders order by id desc";
 				ViewState["Calculatesql"]="select count(*) as co from orders";

@@ -40,11 +40,11 @@ namespace Master
 		
 		public void Page_Load(Object sender,EventArgs e)
 		{
+			NsValicate.Valicate v=new NsValicate.Valicate();
+			v.LoginCheck();
 			if(!this.Page.IsPostBack)
 			{
-				NsValicate.Valicate v=new NsValicate.Valicate();
 				string s=v.ValidateCheck();
-				v.LoginCheck();
 				if(IsNum(Request.QueryString["orderid"]))
 				{
 					Data_Bind();

@@ -22,12 +22,11 @@ namespace Master
 
 		public void Page_Load(Object src, EventArgs e)
 		{
-			// The login check runs only on the first GET.
+			NsValicate.Valicate valicate=new NsValicate.Valicate();
+			valicate.LoginCheck();
 			if(!this.Page.IsPostBack)
 			{
-				NsValicate.Valicate valicate=new NsValicate.Valicate();
 				string vcode=valicate.ValidateCheck();
-				valicate.LoginCheck();
 				BindGrid();
 			}
 			else

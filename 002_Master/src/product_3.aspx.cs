@@ -37,11 +37,11 @@ namespace Master
 		public void Page_Load(Object src, EventArgs e) 
 		{
 			PageSize = 15;
+			NsValicate.Valicate user=new NsValicate.Valicate();//实例化
+			user.LoginCheck();
 			if (!this.Page.IsPostBack)
 			{
-				NsValicate.Valicate user=new NsValicate.Valicate();//实例化
 				string pagename=user.ValidateCheck();
-				user.LoginCheck();
 
 
 				if(Request.QueryString["prod1"]==null)

@@ -23,11 +23,11 @@ namespace Master
 
 		public void Page_Load(Object src, EventArgs e) 
 		{
+			NsValicate.Valicate user=new NsValicate.Valicate();//实例化
+			user.LoginCheck();
 			if(!this.Page.IsPostBack)
 			{
-				NsValicate.Valicate user=new NsValicate.Valicate();//实例化
 				string pagename=user.ValidateCheck();
-				user.LoginCheck();
 
 
 				DLProd1_Bind();

@@ -62,14 +62,11 @@ namespace Master
         public Button Bt_Submit;
         public void Page_Load(object src, System.EventArgs e) 
 		{
+            //识别管理员
+            Valicate v = new Valicate();
+            v.LoginCheck();
             if (!this.Page.IsPostBack)
             {
-
-                //识别管理员
-                Valicate v = new Valicate();
-                v.LoginCheck();
-
-
                 read_access();
                 if (Request.Cookies["selnoliaadmin"].Values["master"].ToString() != "admin")
                 {

@@ -25,12 +25,12 @@ namespace Master
         public void Page_Load(object src, System.EventArgs e) 
 		{
 
+            //识别管理员
+            Valicate v = new Valicate();
+            v.LoginCheck();
             if (!this.Page.IsPostBack)
             {
 
-                //识别管理员
-                Valicate v = new Valicate();
-                v.LoginCheck();
 
 
                 
