@@ -43,7 +43,8 @@ def test_settings_saved_and_only_admin_may_submit(site):
         assert "KeyCode" not in page.fields() and page.fields()["wz_name"] == "设置测试站"
         assert re.search(r'<input[^>]*name="Bt_Submit"[^>]*disabled', page.text)
         assert not re.search(r'<input[^>]*name="Bt_Submit"[^>]*disabled', admin.get("/master/set_1.aspx").text)
-        # A visitor without a login saves nothing by posting the form back.
+        # Neither that account nor a visitor without a login saves by posting the form back.
+        page.post({"wz_name": "非管理员"}, button="Bt_Submit")
         page.post({"wz_name": "未登录"}, button="Bt_Submit", browser=site.browser())
         assert site.db("select wzname from webset") == [("设置测试站",)]
     finally:

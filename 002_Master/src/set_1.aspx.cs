@@ -281,6 +281,9 @@ namespace Master
         //更新
         public void Bt_update(object src, System.EventArgs e)
         {
+            // Only the admin account saves; the others see the button disabled.
+            if (Request.Cookies["selnoliaadmin"].Values["master"].ToString() != "admin")
+                return;
             Update_Config();
             //写网站参数
             OleDbConnection DbConn = new OleDbConnection(new NsConn.Conn().Constr());
