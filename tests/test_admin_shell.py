@@ -59,6 +59,8 @@ def test_account_added_changes_its_password_and_is_deleted(site):
     assert "用户名或密码错误" in site.login(site.browser(), "editor7", "first77")
     assert site.login(site.browser(), "editor7", "second77").url.endswith("/master/index.aspx")
 
+    editor.get("/master/adminset.aspx?delusername=editor7")
+    assert site.db("select count(*) from login where username='editor7'") == [(1,)]
     assert "删除成功" in admin.get("/master/adminset.aspx?delusername=editor7")
     assert site.db("select count(*) from login where username='editor7'") == [(0,)]
 

@@ -41,7 +41,7 @@ namespace Master
 				{pal1.Visible=true;
 					pal2.Visible=true;}
 				string delname=Request.QueryString["delusername"];
-				if (delname!=null)
+				if (delname!=null && admin=="admin")
 				{
 					if (delname=="admin")
 						{
