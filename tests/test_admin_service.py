@@ -31,7 +31,7 @@ def send_resume(site, name, experience):
 
 def test_feedback_is_listed_filtered_shown_replied_and_deleted(site):
     name, other = unique("访客"), unique("访客")
-    fid = send_feedback(site, "售后服务", name, "机器坏了\r\n请修理")
+    fid = send_feedback(site, "售后服务", name, "机器坏了\r\n请修理<b>x</b>")
     send_feedback(site, "意见建议", other, "价格多少")
     admin = site.admin()
     page = admin.get("/master/feedback_1.aspx")
@@ -40,7 +40,7 @@ def test_feedback_is_listed_filtered_shown_replied_and_deleted(site):
     assert name in page and other not in page
 
     page = admin.get("/master/feedback_1_1.aspx?id=%d" % fid)
-    assert "机器坏了<br>请修理" in page and "010-1234" in page
+    assert "机器坏了<br>请修理&lt;b&gt;x&lt;/b&gt;" in page and "010-1234" in page
     sent = len(site.smtp.messages)
     reply = unique("已为您安排维修")
     page.post({"Replay": reply}, button="Bt_Replay")

@@ -38,13 +38,13 @@ namespace Master
 			OleDbDataReader dr=cmd.ExecuteReader();
 			if(dr.Read())
 			{            
-				Type.Text=dr["type"].ToString();
-				Name.Text=dr["name"].ToString();
-				Email.Text=dr["email"].ToString();
-				Tel.Text=dr["tel"].ToString();
-				Product.Text=dr["product"].ToString();
-				Company.Text=dr["company"].ToString();
-				Content.Text=ubb(dr["content"].ToString());
+				Type.Text=Server.HtmlEncode(dr["type"].ToString());
+				Name.Text=Server.HtmlEncode(dr["name"].ToString());
+				Email.Text=Server.HtmlEncode(dr["email"].ToString());
+				Tel.Text=Server.HtmlEncode(dr["tel"].ToString());
+				Product.Text=Server.HtmlEncode(dr["product"].ToString());
+				Company.Text=Server.HtmlEncode(dr["company"].ToString());
+				Content.Text=ubb(Server.HtmlEncode(dr["content"].ToString()));
 				Replay.Text=dr["replay"].ToString();
 				if (dr["replay"].ToString()=="")
 				{
