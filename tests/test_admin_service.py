@@ -46,7 +46,7 @@ def test_feedback_is_listed_filtered_shown_replied_and_deleted(site):
     page.post({"Replay": reply}, button="Bt_Replay")
     assert site.db("select replay from feedback where id=?", fid) == [(reply,)]
     mail = [m for m in site.smtp.wait(sent + 1)[sent:] if reply in SmtpSink.body(m)][0]
-    assert "order@example.com" in mail.recipients and "反馈回复" in mail["Subject"]
+    assert mail.recipients == ["v@example.com", "feedback@example.com"] and "反馈回复" in mail["Subject"]
 
     page = admin.get("/master/feedback_1.aspx")
     assert "已回复" in page

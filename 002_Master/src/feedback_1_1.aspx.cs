@@ -89,9 +89,16 @@ namespace Master
 			string Mail_To="",Mail_CC,Mail_Subject;
 			string Mail_FromName="";
 			//连接资料库
-			string sql="select * from webset";
+			string sql="select email from feedback where id=?";
 			OleDbCommand cmd=new OleDbCommand(sql,Conn);
+			cmd.Parameters.AddWithValue("id",int.Parse(Request.QueryString["id"]));
 			OleDbDataReader dr=cmd.ExecuteReader();
+			if(dr.Read())
+				Mail_To=dr["email"].ToString();//回复发给反馈者
+			dr.Close();
+			sql="select * from webset";
+			cmd=new OleDbCommand(sql,Conn);
+			dr=cmd.ExecuteReader();
 			if(dr.Read())
 			{
 				Mail_Smtp_Server=dr["emailserver"].ToString();
@@ -100,7 +107,6 @@ namespace Master
 				Mail_CC=dr["em_feedback"].ToString();
 				Mail_Password=dr["emailpassword"].ToString();
 				Mail_Send_Way=dr["sendway"].ToString();
-				Mail_To=dr["em_order"].ToString();
 				Mail_Subject="来自于"+Mail_FromName+"的用户反馈回复。";
 			}
 			else
