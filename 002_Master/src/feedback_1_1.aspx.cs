@@ -54,6 +54,7 @@ namespace Master
 			}
 			else
 			{
+				Conn.Close();
 				Response.Write("<script>history.back()</script>");
 				Response.End();
 				return;
