@@ -319,6 +319,7 @@ using System.Web.UI.WebControls;
 
 
              }
+             dr.Close();
         }
               strsql = "update infor2 set infor1=?,infor2=?,xuhao=" +newxuhao
               + "  where id=" +Edit_inforid; 
