@@ -343,6 +343,7 @@ using System.Web.UI.WebControls;
 
           }
           
+          conn.Close();
           Response.Write("<script language=javascript>alert('修改成功');window.location.href='?act=true'</script>"); 
           Response.End(); 
 
