@@ -316,6 +316,7 @@ namespace Master
                 System.IO.File.Delete(Server.MapPath(uploadfile));
             }
           }
+          dr.Close();
 
       
 
