@@ -381,10 +381,9 @@ namespace Master
     public void Title_Search(Object sender, EventArgs e) 
     {
 
-        ViewState["CurrentPage"] = 0;
         string strtitle = Sname.Text;
 
-        // An empty search leaves the previous query and filter in ViewState.
+        // An empty search leaves the previous query, filter and page in ViewState.
         if(strtitle == "")
         {
             LblSearch.Text = "<font color=#ff0000>错误:</font>&nbsp;&nbsp;请输入搜索内容";
@@ -393,6 +392,7 @@ namespace Master
         
         else
         {
+        ViewState["CurrentPage"] = 0;
         ViewState["search"] = strtitle;
         ViewState["sql"] = "select * from information where title like ? order by thedate desc"; 
         ViewState["Calculatesql"] = "select count(*) as co from information where title like ?";
