@@ -302,13 +302,13 @@ using NsConn;
 
  /// <summary>
  /// Accepts only the digits 0 to 9 and rejects an empty string, so signs, spaces and decimals fail.
- /// Length is not bounded: "99999999999" passes, and the later int.Parse throws OverflowException.
+ /// At most nine digits pass, so the later int.Parse cannot overflow.
  /// </summary>
  public bool IsNum(string str)
    {
     string sTemp="0123456789";
     string s=str.ToLower();
-    if(s=="")
+    if(s=="" || s.Length>9)
      return false;
 
    for(int i=0;i<s.Length;i++)
