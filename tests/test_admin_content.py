@@ -135,7 +135,7 @@ def test_article_added_edited_recommended_found_and_deleted(site):
                        "Content": "新闻正文甲"}, button="Bt_Add", files={"UploadFile": ("a.png", PNG, "image/png")})
     assert "增加成功" in added
     (infoid, first), = site.db("select id, upload from information where title='图片新闻甲' and inforid=2 and infor1='公司新闻'")
-    assert re.match(r"/upload/information/\d{4}-\d\d/\d{14}\.png$", first)
+    assert re.match(r"/upload/information/\d{4}-\d\d/\d{17}\.png$", first)
     assert open(site.folder + first, "rb").read() == PNG
     assert "图片新闻甲" in admin.get("/master/information_3.aspx?inforid=2")
     assert "图片新闻甲" in site.browser().get("/about/index.aspx?menuid=2&type=article")

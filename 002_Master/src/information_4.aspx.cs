@@ -82,9 +82,9 @@ namespace Master
 				// ".jpg". A name with no dot yields "." plus the whole name, which the check below
 				// rejects.
 				fileType = "." + temp[temp.Length-1].ToLower();
-				// The name depends only on the current second and the extension, and the folder
+				// The name depends only on the current millisecond and the extension, and the folder
 				// changes every month.
-				FileName = System.DateTime.Now.ToString("yyyyMMddHHmmss") + fileType;
+				FileName = System.DateTime.Now.ToString("yyyyMMddHHmmssfff") + fileType;
 
 
 				if ((fileType == ".gif") || (fileType == ".jpg") || (fileType == ".jpeg") || (fileType == ".bmp") || (fileType == ".png"))
