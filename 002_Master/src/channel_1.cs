@@ -192,6 +192,8 @@ namespace Master
 			mycommand.ExecuteNonQuery();
 			myconn.Close();
 			CaculateRecord();
+			if ((int)ViewState["CurrentPage"]>=(int)ViewState["PageCount"] && (int)ViewState["PageCount"]>0)
+				ViewState["CurrentPage"]=(int)ViewState["PageCount"]-1;
 			Data_Bind();
 		}
 		public void OnSearch(Object sender,EventArgs e)
