@@ -98,7 +98,7 @@ namespace Master
 		public bool IsNum(string str)
 		{
 			string strnum="0123456789";
-			string usestr=str.ToLower();
+			string usestr=(str==null?"":str).ToLower();
 			if (usestr=="")
 				return false;
 			for (int i=0;i<usestr.Length;i++)
