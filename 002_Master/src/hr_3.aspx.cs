@@ -169,6 +169,8 @@ namespace Master
 			cmd.Connection.Close();
 			conn.Close();
 			CaculateRecord();
+			if ((int)ViewState["CurrentPage"]>=(int)ViewState["PageCount"] && (int)ViewState["PageCount"]>0)
+				ViewState["CurrentPage"]=(int)ViewState["PageCount"]-1;
 			Data_Bind();  
 		}
 		#endregion
