@@ -97,6 +97,14 @@ namespace Master
 			OleDbDataAdapter da=new OleDbDataAdapter(sql,conn);
 			OleDbCommandBuilder cmdb=new OleDbCommandBuilder(da);
 			da.Fill(ds,"job");
+			if (ds.Tables["job"].Rows.Count==0)
+			{
+				//职位已被删除
+				conn.Close();
+				Response.Write("<script language=javascript>location.href='hr_1.aspx'</script>");
+				Response.End();
+				return;
+			}
 			DataRow dr=ds.Tables["job"].Rows[0];
 			dr["zhiwei"]=zhiwei;
 			dr["bumen"]=bumen;
