@@ -228,6 +228,10 @@ namespace Master
 			// Recounts after the delete so the total, the page count and the page list match the
 			// table.
 			Tongji();
+			if ((int) ViewState["CurrentPage"] >= PageCount && PageCount > 0)
+			{
+				ViewState["CurrentPage"] = PageCount - 1;
+			}
 			Data_Bind();
 		}
 
