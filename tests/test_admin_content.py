@@ -131,6 +131,7 @@ def test_article_added_edited_recommended_found_and_deleted(site):
                         files={"UploadFile": ("a.txt", b"text", "text/plain")})
     assert "只能上传图片格式文件" in refused
     assert site.db("select count(*) from information where title='文本附件文章'") == [(0,)]
+    assert "</font>请选择类别" in page.post({"TBtitle": "无类别文章"}, button="Bt_Add")
     added = page.post({"Infor1": "2", "TBtitle": "图片新闻甲", "TBtime": "2099-12-31", "TBIntro": "新闻简介甲",
                        "Content": "新闻正文甲"}, button="Bt_Add", files={"UploadFile": ("a.png", PNG, "image/png")})
     assert "增加成功" in added

@@ -112,6 +112,11 @@ namespace Master
 			DateTime thedate = Convert.ToDateTime(TBtime.Text.Trim());
 			string infor1id = Infor1.SelectedItem.Value;
 			string infor1 = Infor1.SelectedItem.Text;
+			if (infor1id == "")
+			{
+				LbView.Text = "&nbsp;<font color=#ff0000><B>出错:</B></font>请选择类别";
+				return;
+			}
 			// The upload runs before the insert, so a rejected file returns before any row is
 			// written.
 			string upload = Upload_File();
