@@ -198,7 +198,6 @@ namespace Master
 		}
 		public void OnSearch(Object sender,EventArgs e)
 		{
-			ViewState["CurrentPage"]=0;
 			string  wheresql;
 			wheresql=Sname.Text;
 			if (wheresql=="")
@@ -207,6 +206,7 @@ namespace Master
 	            }
 			else
 			{	
+				ViewState["CurrentPage"]=0;
 				ViewState["sql"]="select * from network where name like ? order by province,thedate desc";
 				ViewState["Calculatesql"]="select count(*) as co from network where name  like ?";
 				ViewState["sqlparam"]="%"+wheresql+"%";

@@ -34,9 +34,6 @@ namespace Master
 			{
 				string Open_Str = cls_open.ValidateCheck();
 
-				// Must be set before DPinfor1_Bind and is read back by Data_Add on later
-				// postbacks, which never reach this branch.
-
 				DPinfor1_Bind();
 				TBtime.Text = DateTime.Now.ToString("yyyy-MM-dd");
 

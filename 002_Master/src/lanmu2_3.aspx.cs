@@ -16,14 +16,12 @@ namespace Master
 
 		public void Page_Load(object src, EventArgs e)
 		{
+			//验证与登陆信息
 			NsValicate.Valicate cls_open = new NsValicate.Valicate();
 			cls_open.LoginCheck();
 			if (!Page.IsPostBack)
 			{
-				//验证与登陆信息
 				string Open_Str = cls_open.ValidateCheck();
-
-				//连接数据库
 
 				Data_Bind();
 			}
