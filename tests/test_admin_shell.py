@@ -11,6 +11,15 @@ def test_login_refuses_a_wrong_code_and_a_wrong_password(site):
     page = site.login(browser, password="not-the-password")
     assert "用户名或密码错误" in page
     assert "selnoliaadmin" not in browser.session.cookies
+    # A check code serves one attempt: the right password with the spent code logs nobody in.
+    browser = site.browser()
+    form = browser.get("/master/login.aspx")
+    browser.get("/master/checkcode.aspx")
+    fields = {"Strusername": "admin", "Strpassword": "not-the-password",
+              "Strvalidatecode": browser.get("/master/testcode.aspx").text.strip()}
+    assert "用户名或密码错误" in form.post(fields, button="Bt_Login")
+    form.post(dict(fields, Strpassword="admin888"), button="Bt_Login")
+    assert "selnoliaadmin" not in browser.session.cookies
 
 
 def test_right_login_reaches_the_admin_frames(site):

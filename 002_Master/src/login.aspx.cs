@@ -36,6 +36,7 @@ namespace Master
 			{
 				if(yzm!=(string)((Session["code"]).ToString()))
 				{
+					Session.Remove("code");
 					Response.Write("<script language=javascript>alert('验证码错误!');</script>");
 					Response.Write("<script language=javascript>location.href='/master/login.aspx';</script>");
 					Response.End();
@@ -46,6 +47,7 @@ namespace Master
 				Response.Redirect("/master/login.aspx" );
 				Response.End();
 			}
+			Session.Remove("code");
 			string strSQL="select *  from  login where username=? and loginpass=?";
 			OleDbConnection Connection = new OleDbConnection(new NsConn.Conn().Constr());
 			Connection.Open();
@@ -60,11 +62,15 @@ namespace Master
 				myCookie.Values.Add("login",jiami.Jiami(admin));
 				Response.AppendCookie( myCookie );
 				Session.Remove("code");
+				myread.Close();
+				Connection.Close();
 				Response.Redirect("/master/index.aspx");
 				Response.End();
 			}
 			else
 			{
+				myread.Close();
+				Connection.Close();
 				Response.Write("<script language=javascript>alert('用户名或密码错误!');location.href='/master/login.aspx';</script>");
 				Response.End();
 
