@@ -177,6 +177,9 @@ def test_a_day_of_visits_pages_by_thirty_and_a_day_and_a_month_are_deleted(site)
         site.db("insert into ip (ip, thedate) values ('198.51.100.%d', ?)" % i, "%d-%02d-%02d 10:00:00" % (today.year, today.month, day))
     for i in range(3):
         site.db("insert into ip (ip, thedate) values ('203.0.113.%d', ?)" % i, "%d-%02d-01 10:00:00" % (today.year, month))
+    # The same day and month of last year, which the page does not show, stay.
+    for when in ("%02d-%02d" % (today.month, day), "%02d-01" % month):
+        site.db("insert into ip (ip, thedate) values ('192.0.2.1', ?)", "%d-%s 10:00:00" % (today.year - 1, when))
     admin = site.admin()
     assert day_count(admin.get("/master/tongji.aspx?month=%d" % today.month), day) == 31
     page = admin.get("/master/iplist.aspx?month=%d&day=%d" % (today.month, day))
@@ -188,5 +191,7 @@ def test_a_day_of_visits_pages_by_thirty_and_a_day_and_a_month_are_deleted(site)
     assert "location.href='?month=%d'" % today.month in page
     assert site.db("select count(*) from ip where ip like '198.51.100.%'") == [(0,)]
     assert site.db("select count(*) from ip where ip like '203.0.113.%'") == [(3,)]
+    assert site.db("select count(*) from ip where ip = '192.0.2.1'") == [(2,)]
     admin.get("/master/tongji.aspx?act=delmonth&month=%d" % month)
     assert site.db("select count(*) from ip where ip like '203.0.113.%'") == [(0,)]
+    assert site.db("select count(*) from ip where ip = '192.0.2.1'") == [(2,)]

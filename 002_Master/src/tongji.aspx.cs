@@ -52,7 +52,7 @@ namespace Master
                 if (Request.QueryString["act"] == "delmonth")
                 {
                     int del_month = int.Parse(Request.QueryString["month"]);
-                    this.ViewState["del_sql"]="delete From ip where month([thedate])=" + del_month;
+                    this.ViewState["del_sql"]="delete From ip where month([thedate])=" + del_month + " and year([thedate])=?";
                     Data_Delete();
                 }
 
@@ -61,7 +61,7 @@ namespace Master
                 {
                     int del_month = int.Parse(this.ViewState["CurrentMonth"].ToString());
                     int del_day = int.Parse(Request.QueryString["day"]);
-                    this.ViewState["del_sql"] = "delete From ip where month([thedate])=" + del_month+" and day([thedate])=" + del_day;
+                    this.ViewState["del_sql"] = "delete From ip where month([thedate])=" + del_month+" and day([thedate])=" + del_day + " and year([thedate])=?";
                     Data_Delete();
                 }
                 
@@ -192,6 +192,7 @@ namespace Master
             DbConn.Open();
             string sql = (string)this.ViewState["del_sql"];
             OleDbCommand dbotemp = new OleDbCommand(sql, DbConn);
+            dbotemp.Parameters.AddWithValue("?", System.DateTime.Now.Year);
             dbotemp.ExecuteNonQuery();
             DbConn.Close();
             Response.Write("<script language=javascript>location.href='?month="+this.ViewState["CurrentMonth"].ToString()+"';</script>");
