@@ -95,6 +95,7 @@ namespace Master
                 {
                     tongji="0";
                 }
+                tempReader.Close();
                 h = (int.Parse(tongji)/50).ToString() ;
                 Label theMonth = (Label)(this.Page.FindControl("Month" + i.ToString()));
                 Label theMonth_tj = (Label)(this.Page.FindControl("Month_tj_" + i.ToString()));
@@ -149,6 +150,7 @@ namespace Master
                 {
                     tongji = "0";
                 }
+                tempReader.Close();
                 h = (int.Parse(tongji) / 2).ToString();
                 Label theDay = (Label)(this.Page.FindControl("Day_" + i.ToString()));
                 Label theImage = (Label)(this.Page.FindControl("Day_Image" + i.ToString()));
