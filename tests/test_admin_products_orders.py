@@ -92,6 +92,8 @@ def test_product_added_shown_edited_flagged_found_and_deleted(site):
     fields = {"TBName": "品" + tag, "TBXinghao": "XH" + tag, "TBzdy1": "120", "TBIntroduct": "简介" + tag}
     refused = page.post(fields, button="Bt_Add", files={"UploadFile": ("a.txt", b"text", "text/plain")})
     assert "只能上传图片格式文件" in refused and products(site, tag) == []
+    refused = page.post(dict(fields, TBzdy1="120.5"), button="Bt_Add")
+    assert "价格只能填写整数" in refused and products(site, tag) == []
     added = page.post(fields, button="Bt_Add", files={"UploadFile": ("a.gif", GIF, "image/gif")})
     assert "增加成功" in added and "product_3.aspx?prod1=" in added
     pid, upload = site.db("select id, upload from product where name = ?", "品" + tag)[0]
@@ -106,6 +108,8 @@ def test_product_added_shown_edited_flagged_found_and_deleted(site):
     # Edited: a new picture replaces the old one.
     page = admin.get("/master/product_3_1.aspx?id=%d" % pid)
     assert page.fields()["TBName"] == "品" + tag and upload in page
+    assert "价格只能填写整数" in page.post({"TBName": "改" + tag, "TBzdy1": "99.5"}, button="Bt_Update")
+    assert site.db("select name, price from product where id = ?", pid) == [("品" + tag, 120)]
     done = page.post({"TBName": "改" + tag, "TBzdy1": "99"}, button="Bt_Update",
                      files={"UploadFile": ("b.png", GIF, "image/png")})
     assert "修改成功" in done
@@ -193,6 +197,9 @@ def test_order_from_checkout_listed_found_updated_and_deleted(site):
     assert "客" + tag in detail and "路" + tag in detail and "甲" + tag in detail
     assert re.search(r"ProdTongji\">130<", detail.text)
     box = [k for k in detail.fields() if k.endswith("PdState")][1]
+    refused = detail.post({"PayState": "1", "SendExpense": "15.5"}, button="Submit")
+    assert "运费只能填写整数" in refused and "修改成功" not in refused
+    assert site.db("select paystate, sendexpense from orders where orderid = ?", orderid) == [(0, 0)]
     detail = detail.post({"PayState": "1", "SendState": "1", "SendExpense": "15", "ChargeName": "王" + tag, box: "-1"},
                          button="Submit")
     assert "修改成功" in detail

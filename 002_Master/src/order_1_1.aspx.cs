@@ -141,6 +141,11 @@ namespace Master
 			{
 				expen=int.Parse(SendExpense.Text.Trim());
 			}
+			else if(SendExpense.Text.Trim()!="")
+			{
+				Response.Write("<script>alert('运费只能填写整数')</script>");
+				return;
+			}
 			string strSQL="update orders set paystate=?,"+"sendstate=?,"+"chargename=?,"+"sendexpense="+expen+" where orderid=?";
 			conn = new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();

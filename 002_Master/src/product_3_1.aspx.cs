@@ -94,6 +94,13 @@ namespace Master
 			if(IsNum(TBXuhao.Text))
 				dr["xuhao"]=int.Parse(TBXuhao.Text);
 
+			if(!IsNum(TBzdy1.Text.Trim()) && TBzdy1.Text.Trim()!="")
+			{
+				Response.Write("<script language=javascript>alert('价格只能填写整数!');</script>");
+				conn.Close();
+				return;
+			}
+
 			string strSname=Upload_File(UploadName.Text);
 
 			switch(strSname)

@@ -57,6 +57,12 @@ namespace Master
 
 			if(IsNum(TBzdy1.Text.Trim()))
 				dr["price"]=TBzdy1.Text.Trim();
+			else if(TBzdy1.Text.Trim()!="")
+			{
+				Response.Write("<script language=javascript>alert('价格只能填写整数!');</script>");
+				conn.Close();
+				return;
+			}
 			else
 				dr["price"]="0";
 
