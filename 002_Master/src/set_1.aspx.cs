@@ -252,7 +252,7 @@ namespace Master
                         elment.Attributes["value"].Value = Public_Lanmu.SelectedItem.Value;
                         break;
                     case "Public_Lanmu_Type":
-                        elment.Attributes["value"].Value = Get_public_type(int.Parse(Public_Lanmu.SelectedItem.Value));
+                        elment.Attributes["value"].Value = Public_Lanmu.SelectedItem.Value == "" ? "" : Get_public_type(int.Parse(Public_Lanmu.SelectedItem.Value));
                         break;
                 }
             }
