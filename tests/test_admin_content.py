@@ -47,6 +47,15 @@ def test_settings_saved_and_only_admin_may_submit(site):
         page.post({"wz_name": "非管理员"}, button="Bt_Submit")
         page.post({"wz_name": "未登录"}, button="Bt_Submit", browser=site.browser())
         assert site.db("select wzname from webset") == [("设置测试站",)]
+
+        # No public section chosen; markup in the site name reaches the head file as text.
+        done = admin.get("/master/set_1.aspx").post({"Public_Lanmu": "", "News_list": "12", "wz_name": "<b>x</b>"},
+                                                     button="Bt_Submit")
+        assert "提交成功" in done
+        wait_for_news_list(admin, "12")
+        config = open(files["web.Config"], encoding="utf-8-sig").read()
+        assert '<add key="Public_Lanmu" value="" />' in config and '<add key="Public_Lanmu_Type" value="" />' in config
+        assert "<title>&lt;b&gt;x&lt;/b&gt;</title>" in open(files["incs/head.ascx"], encoding="utf-8-sig").read()
     finally:
         for name, path in files.items():
             with open(path, "wb") as f:

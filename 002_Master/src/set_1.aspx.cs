@@ -379,9 +379,9 @@ namespace Master
         {
             FileStream fs = new FileStream(Server.MapPath("/incs/head.ascx"), FileMode.Create, FileAccess.Write);
             StreamWriter w2 = new StreamWriter(fs, System.Text.Encoding.Default);
-            w2.WriteLine("<title>" + wz_name.Text + "</title>");
-            w2.WriteLine("<meta name=\"keywords\"    content=\"" + wz_keyword.Text + "\" >");
-            w2.WriteLine("<meta name=\"description\"  content=\"" + wz_description.Text + "\" >");
+            w2.WriteLine("<title>" + Server.HtmlEncode(wz_name.Text) + "</title>");
+            w2.WriteLine("<meta name=\"keywords\"    content=\"" + Server.HtmlEncode(wz_keyword.Text) + "\" >");
+            w2.WriteLine("<meta name=\"description\"  content=\"" + Server.HtmlEncode(wz_description.Text) + "\" >");
             w2.Flush();
             w2.Close();
 
