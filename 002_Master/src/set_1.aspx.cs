@@ -113,6 +113,8 @@ namespace Master
             string sql = "select top 1 * from webset";
             OleDbDataAdapter myda = new OleDbDataAdapter(sql, DbConn);
             myda.Fill(myds, "webset1");
+            if (myds.Tables["webset1"].Rows.Count == 0)
+                return;
             DataRow dr = myds.Tables["webset1"].Rows[0];
             wz_name.Text = dr["wzname"].ToString();
             wz_keyword.Text = dr["wzkeyword"].ToString();
@@ -193,6 +195,8 @@ namespace Master
             XmlElement elment;
             foreach (XmlNode node in nodeList)
             {
+                if (!(node is XmlElement))
+                    continue;
                 elment = (XmlElement)node;
                 switch (elment.Attributes["key"].Value)
                 {
