@@ -257,6 +257,7 @@ namespace Master
 					System.IO.File.Delete(filepath);
 				}
 			}
+			reader.Close();
 
 			strSQL="delete from product where id="+ID;
 			command=new OleDbCommand(strSQL,conn);
