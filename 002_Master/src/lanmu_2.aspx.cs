@@ -167,12 +167,14 @@ namespace Master
 				if (lanmu2 == "")
 				{
 					LblErr.Text = "<font color=#ff0000>错误：</font>请填写所有栏目名称";
+					conn.Close();
 					return;
 				}
 
 				if (!IsNum(((TextBox) lanmulist.Items[i].FindControl("Xuhao")).Text))
 				{
 					LblErr.Text = "<font color=#ff0000>错误：</font>请填写所有栏目序号，只能填写数字";
+					conn.Close();
 					return;
 				}
 
