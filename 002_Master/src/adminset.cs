@@ -141,6 +141,8 @@ namespace Master
 			if (reaer.Read())
 			{
 				Addusernamelbl.Text="此帐号名已经存在，请重新输入";
+				reaer.Close();
+				conn.Close();
 				}
 			else
 			{
