@@ -252,9 +252,9 @@ namespace Master
 		//判断是否是数字
 		public bool IsNum(string str)
 		{
-			// Only the digits 0-9 pass. An empty string, a sign, spaces or a decimal point are
-			// rejected. Length is not checked, so int.Parse in the callers decides whether the
-			// value fits an int.
+			// Only the digits 0-9 pass, and only while the value fits an int, so int.Parse in the
+			// callers does not overflow. An empty string, a sign, spaces or a decimal point are
+			// rejected.
 			string sstr="0123456789";
 			string mystr=str.ToLower();
 			if(mystr=="")
@@ -266,7 +266,8 @@ namespace Master
 					return false;
 				}
 			}
-			return true;
+			int n;
+			return int.TryParse(mystr,out n);
 		}
 	}
 }
