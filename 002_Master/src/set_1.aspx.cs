@@ -113,6 +113,8 @@ namespace Master
             string sql = "select top 1 * from webset";
             OleDbDataAdapter myda = new OleDbDataAdapter(sql, DbConn);
             myda.Fill(myds, "webset1");
+            if (myds.Tables["webset1"].Rows.Count == 0)
+                return;
             DataRow dr = myds.Tables["webset1"].Rows[0];
             wz_name.Text = dr["wzname"].ToString();
             wz_keyword.Text = dr["wzkeyword"].ToString();
@@ -193,6 +195,8 @@ namespace Master
             XmlElement elment;
             foreach (XmlNode node in nodeList)
             {
+                if (!(node is XmlElement))
+                    continue;
                 elment = (XmlElement)node;
                 switch (elment.Attributes["key"].Value)
                 {
@@ -252,7 +256,7 @@ namespace Master
                         elment.Attributes["value"].Value = Public_Lanmu.SelectedItem.Value;
                         break;
                     case "Public_Lanmu_Type":
-                        elment.Attributes["value"].Value = Get_public_type(int.Parse(Public_Lanmu.SelectedItem.Value));
+                        elment.Attributes["value"].Value = Public_Lanmu.SelectedItem.Value == "" ? "" : Get_public_type(int.Parse(Public_Lanmu.SelectedItem.Value));
                         break;
                 }
             }
@@ -379,9 +383,9 @@ namespace Master
         {
             FileStream fs = new FileStream(Server.MapPath("/incs/head.ascx"), FileMode.Create, FileAccess.Write);
             StreamWriter w2 = new StreamWriter(fs, System.Text.Encoding.Default);
-            w2.WriteLine("<title>" + wz_name.Text + "</title>");
-            w2.WriteLine("<meta name=\"keywords\"    content=\"" + wz_keyword.Text + "\" >");
-            w2.WriteLine("<meta name=\"description\"  content=\"" + wz_description.Text + "\" >");
+            w2.WriteLine("<title>" + Server.HtmlEncode(wz_name.Text) + "</title>");
+            w2.WriteLine("<meta name=\"keywords\"    content=\"" + Server.HtmlEncode(wz_keyword.Text) + "\" >");
+            w2.WriteLine("<meta name=\"description\"  content=\"" + Server.HtmlEncode(wz_description.Text) + "\" >");
             w2.Flush();
             w2.Close();
 
