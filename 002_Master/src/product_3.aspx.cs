@@ -328,8 +328,6 @@ namespace Master
 		//搜索
 		public void Prod_Search(Object sender,EventArgs e)
 		{
-			this.ViewState["CurrentPage"] = 0;
-
 			string prod1=Sname.Text;
 			string prod2=Sxinghao.Text;
 
@@ -339,6 +337,7 @@ namespace Master
 			}
 			else
 			{
+				this.ViewState["CurrentPage"] = 0;
 				if(prod1!="")
 				{
 					this.ViewState["sql"]="select * from product where name like '%"+SqlStr(prod1)+"%'";
