@@ -81,6 +81,7 @@ namespace WebSite
 			else
 			{
 				Response.Write("<script>history.back()</script>");
+				conn.Close();
 				Response.End();
 				return;
 			}

@@ -66,6 +66,7 @@ namespace WebSite
 			if(!IsNum(Request.QueryString["infoid"]))
 			{
 				Response.Write("<script>history.back()</script>");
+				conn.Close();
 				Response.End();
 			}
 			else
@@ -87,6 +88,8 @@ namespace WebSite
 				else
 				{
 					Response.Write("<script>history.back()</script>");
+					dr.Close();
+					conn.Close();
 					Response.End();
 				}
 			}

@@ -48,6 +48,7 @@ namespace WebSite {
 			else
 			{
 				Response.Write("<script>history.back()</script>");
+				conn.Close();
 				Response.End();
 				return;
 			}

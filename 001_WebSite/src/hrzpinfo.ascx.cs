@@ -69,6 +69,7 @@ namespace WebSite
 			else
 			{
 				Response.Write("<script>history.back()</script>");
+				conn.Close();
 				Response.End();
 				return;
 			}	
@@ -95,6 +96,8 @@ namespace WebSite
 			else
 			{
 				Response.Write("<script>history.back()</script>");
+				dr.Close();
+				conn.Close();
 				Response.End();
 			}
 		}

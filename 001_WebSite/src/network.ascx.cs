@@ -49,6 +49,7 @@ namespace WebSite
 				// Without a digit-only menuid, the browser goes back one page and the response
 				// ends.
 				Response.Write("<script>history.back()</script>");
+				conn.Close();
 				Response.End();
 				return;
 			}
