@@ -104,10 +104,12 @@ namespace WebSite
 				{	
 					lanmu1=dr["lanmu1"].ToString();			
 				}	
+				dr.Close();
 			}
 			else
 			{
 				Response.Write("<script>history.back()</script>");
+				conn.Close();
 				Response.End();
 				return;
 			}
@@ -137,6 +139,7 @@ namespace WebSite
 				// part.
 				lanmu2="在线应聘";	
 			}
+			dr.Close();
 			Lbl_site.Text=lanmu1+" > "+lanmu2;
 		}
 		
@@ -172,6 +175,7 @@ namespace WebSite
 					}	
 				}
 			}
+			dr.Close();
 		}
 		
 		public void Data_Bind()
@@ -318,6 +322,7 @@ namespace WebSite
 			else
 			{
 				// No webset row means no mail is sent.
+				conn.Close();
 				return;
 			}
 			conn.Close();
