@@ -40,6 +40,7 @@ namespace WebSite
 					// lanmuid is passed through as raw text; content_Bind checks it before use.
 					content_Bind(id,lanmu1,Request.QueryString["lanmuid"]);
 				}
+				dr.Close();
 			}
 		}
 		
@@ -65,6 +66,7 @@ namespace WebSite
 				str=dr["content"].ToString();
 				Lbl_site.Text=Lanmu1+" > "+lanmu2;
 				Lbl_content.Text=str;
+				dr.Close();
 			}
 			else
 			{

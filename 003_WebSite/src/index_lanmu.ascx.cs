@@ -81,6 +81,7 @@ namespace WebSite
 					this.Lanmu_Image.ImageUrl="/images/lanmu/"+dr["lanmu_image"].ToString();
 				}
 			}
+			dr.Close();
 		}
 		public void Get_LanmuAd()
 		{
@@ -98,6 +99,7 @@ namespace WebSite
 					LanmuAd.Visible=false;
 				}
 			}
+			dr.Close();
 		}
 		public void Item_Bound(object src,DataListItemEventArgs e)
 		{
