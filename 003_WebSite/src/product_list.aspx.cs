@@ -238,6 +238,7 @@ namespace WebSite
             else
             {
                 Response.Write("<script>history.back()</script>");
+                conn.Close();
                 Response.End();
             }
 
@@ -285,6 +286,7 @@ namespace WebSite
                 else
                 {
                     Response.Write("<script>history.back()</script>");
+                    conn.Close();
                     Response.End();
                 }
             }

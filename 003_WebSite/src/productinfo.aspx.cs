@@ -45,6 +45,7 @@ namespace WebSite
             else
             {
                 Response.Write("<script>history.back()</script>");
+                conn.Close();
                 Response.End();
                 return;
             }
@@ -82,6 +83,8 @@ namespace WebSite
             else
             {
                 Response.Write("<script>history.back()</script>");
+                dr.Close();
+                conn.Close();
                 Response.End();
                 return;
             }
