@@ -88,11 +88,11 @@ namespace WebSite
                 {
                     case "1":
                         //按产品搜索
-                        Response.Redirect("index.aspx?type=1&searchname=" + KeyWord);
+                        Response.Redirect("index.aspx?type=1&searchname=" + Server.UrlEncode(KeyWord));
                         break;
                     default:
                         //按商品名称搜索
-                        Response.Redirect("index.aspx?type=2&searchname=" + KeyWord);
+                        Response.Redirect("index.aspx?type=2&searchname=" + Server.UrlEncode(KeyWord));
                         break;
                 }
             }
