@@ -51,7 +51,7 @@ namespace WebSite
 				if(Request.Cookies["order"]==null)
 				{
 					//每次访问加一个
-					OrderId_hz++;
+					int hz=System.Threading.Interlocked.Increment(ref OrderId_hz);
 					System.Web.HttpBrowserCapabilities bc=Request.Browser;
 
 					//判断是否支持Cookie功能
@@ -70,7 +70,7 @@ namespace WebSite
 						MyCookie.Expires=now.Add(MyTime);
 
 						//设定cookie
-						MyCookie.Value=System.DateTime.Now.ToString("yyyyMMddHHmmss")+OrderId_hz.ToString();
+						MyCookie.Value=System.DateTime.Now.ToString("yyyyMMddHHmmss")+hz.ToString();
 						//发送cookie
 						Response.AppendCookie(MyCookie);
 						Request.Cookies.Add(MyCookie);
