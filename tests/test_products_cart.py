@@ -131,7 +131,8 @@ def test_checkout_stores_the_order_and_shows_it(site, catalog):
     assert "请填写姓名和联系电话" in refused
     assert site.db("select count(*) from orders where orderid = ?", orderid) == [(0,)]
 
-    view = page.post({"name": "李四", "tel": "010-1234", "city": "杭州", "address": "西湖路1号"}, button="Submit")
+    view = page.post({"name": "李四", "tel": "010-1234", "city": "杭州", "address": "西湖路1号", "beizhu": "<b>x</b>"},
+                     button="Submit")
     assert view.url.endswith("/product/orderview.aspx?orderid=" + orderid)
     assert site.db("select name, tel, city, sendexpense from orders where orderid = ?", orderid) == [
         ("李四", "010-1234", "杭州", 0)]
@@ -139,4 +140,5 @@ def test_checkout_stores_the_order_and_shows_it(site, catalog):
     assert browser.session.cookies.get("order") is None
     for text in ("单品" + catalog["tag"], "品%s-00" % catalog["tag"], "李四", "西湖路1号", "未确定"):
         assert text in view
+    assert "&lt;b&gt;x&lt;/b&gt;" in view and "<b>x</b>" not in view  # the stored fields are shown as text
     assert 'id="LblPdtongji">35<' in view and 'id="LblSendExpense">0<' in view and 'id="LblTongji">35<' in view

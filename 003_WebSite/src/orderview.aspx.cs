@@ -142,15 +142,15 @@ namespace WebSite
 				}
 
 				Thedate.Text=System.Convert.ToDateTime(dr["thedate"]).ToString("yyyy年MM月dd日");
-				LbName.Text=dr["name"].ToString();
-				LbTel.Text=dr["tel"].ToString();
-				LbCercode.Text=dr["cercode"].ToString();
-			    LbProvince.Text=dr["province"].ToString();
-				LbCity.Text=dr["city"].ToString();
-				LbEmail.Text=dr["email"].ToString();
-				LbPostcode.Text=dr["postcode"].ToString();
-				LbAddress.Text=dr["address"].ToString();
-				Lbbeizhu.Text=dr["beizhu"].ToString();
+				LbName.Text=Server.HtmlEncode(dr["name"].ToString());
+				LbTel.Text=Server.HtmlEncode(dr["tel"].ToString());
+				LbCercode.Text=Server.HtmlEncode(dr["cercode"].ToString());
+			    LbProvince.Text=Server.HtmlEncode(dr["province"].ToString());
+				LbCity.Text=Server.HtmlEncode(dr["city"].ToString());
+				LbEmail.Text=Server.HtmlEncode(dr["email"].ToString());
+				LbPostcode.Text=Server.HtmlEncode(dr["postcode"].ToString());
+				LbAddress.Text=Server.HtmlEncode(dr["address"].ToString());
+				Lbbeizhu.Text=Server.HtmlEncode(dr["beizhu"].ToString());
                 LblSendExpense.Text=dr["sendexpense"].ToString();
 				tongji=int.Parse(dr["sendexpense"].ToString())+int.Parse(LblPdtongji.Text);
 				LblTongji.Text=tongji.ToString();
