@@ -109,6 +109,7 @@ namespace WebSite
 			DataSet ds = new DataSet();
 			System.Data.OleDb.OleDbDataAdapter da=new System.Data.OleDb.OleDbDataAdapter(MyCmd);
 			da.Fill(ds, "orderlist");
+			conn.Close();
 			if(ds.Tables["orderlist"].Rows.Count==0)
 			{
 				Panel1.Visible=true;
