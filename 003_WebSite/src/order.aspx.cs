@@ -290,7 +290,7 @@ namespace WebSite
 		//sqlserver数据库删除
 		public void Mssql_Delte()
 		{ 
-			string SqlStr="delete from orderlist where  validate=false and   datediff('d',thedate,getdate())>2";
+			string SqlStr="delete from orderlist where  validate=0 and   datediff(d,thedate,getdate())>2";
 			conn.Open();
 			System.Data.OleDb.OleDbCommand MyCmd=new System.Data.OleDb.OleDbCommand(SqlStr,conn);
 			MyCmd.ExecuteNonQuery();

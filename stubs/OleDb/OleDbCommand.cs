@@ -51,7 +51,7 @@ namespace System.Data.OleDb
         static string Translate(string sql)
         {
             sql = Regex.Replace(sql, @"^\s*delete\s+\*\s+from", "delete from", RegexOptions.IgnoreCase);
-            sql = Regex.Replace(sql, @"\bdatediff\('d',\s*([^,]+?),\s*((?:[^()]|\([^()]*\))+)\)", "cast(julianday(date($2)) - julianday(date($1)) as integer)", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\bdatediff\((?:'d'|d),\s*([^,]+?),\s*((?:[^()]|\([^()]*\))+)\)", "cast(julianday(date($2)) - julianday(date($1)) as integer)", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\b(now|getdate)\(\)", "datetime('now', 'localtime')", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\byear\(([^()]*)\)", "cast(strftime('%Y', $1) as integer)", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bmonth\(([^()]*)\)", "cast(strftime('%m', $1) as integer)", RegexOptions.IgnoreCase);
