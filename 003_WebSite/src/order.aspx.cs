@@ -51,7 +51,7 @@ namespace WebSite
 				if(Request.Cookies["order"]==null)
 				{
 					//每次访问加一个
-					OrderId_hz++;
+					int hz=System.Threading.Interlocked.Increment(ref OrderId_hz);
 					System.Web.HttpBrowserCapabilities bc=Request.Browser;
 
 					//判断是否支持Cookie功能
@@ -70,7 +70,7 @@ namespace WebSite
 						MyCookie.Expires=now.Add(MyTime);
 
 						//设定cookie
-						MyCookie.Value=System.DateTime.Now.ToString("yyyyMMddHHmmss")+OrderId_hz.ToString();
+						MyCookie.Value=System.DateTime.Now.ToString("yyyyMMddHHmmss")+hz.ToString();
 						//发送cookie
 						Response.AppendCookie(MyCookie);
 						Request.Cookies.Add(MyCookie);
@@ -109,6 +109,7 @@ namespace WebSite
 			DataSet ds = new DataSet();
 			System.Data.OleDb.OleDbDataAdapter da=new System.Data.OleDb.OleDbDataAdapter(MyCmd);
 			da.Fill(ds, "orderlist");
+			conn.Close();
 			if(ds.Tables["orderlist"].Rows.Count==0)
 			{
 				Panel1.Visible=true;
@@ -289,7 +290,7 @@ namespace WebSite
 		//sqlserver数据库删除
 		public void Mssql_Delte()
 		{ 
-			string SqlStr="delete from orderlist where  validate=false and   datediff('d',thedate,getdate())>2";
+			string SqlStr="delete from orderlist where  validate=0 and   datediff(d,thedate,getdate())>2";
 			conn.Open();
 			System.Data.OleDb.OleDbCommand MyCmd=new System.Data.OleDb.OleDbCommand(SqlStr,conn);
 			MyCmd.ExecuteNonQuery();
