@@ -61,7 +61,6 @@ namespace Master
 				myCookie.Values.Add("master",admin);
 				myCookie.Values.Add("login",jiami.Jiami(admin));
 				Response.AppendCookie( myCookie );
-				Session.Remove("code");
 				myread.Close();
 				Connection.Close();
 				Response.Redirect("/master/index.aspx");
