@@ -53,7 +53,7 @@ namespace Master
 		
 		public void Data_Edit(Object sender,DataListCommandEventArgs e)
 		{
-			hyperlinklist.EditItemIndex = (int)e.Item.ItemIndex;
+			hyperlinklist.EditItemIndex = e.Item.ItemIndex;
 			BindGrid();
 		}
 		public void Data_Update(Object sender, DataListCommandEventArgs e)

@@ -34,7 +34,7 @@ namespace Master
 			string yzm=Strvalidatecode.Text.ToLower();
 			if(Session["code"]!=null)
 			{
-				if(yzm!=(string)((Session["code"]).ToString()))
+				if(yzm!=Session["code"].ToString())
 				{
 					Session.Remove("code");
 					Response.Write("<script language=javascript>alert('验证码错误!');</script>");

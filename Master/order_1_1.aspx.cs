@@ -109,8 +109,8 @@ namespace Master
 			OleDbDataReader myreader=myComm.ExecuteReader();
 			if(myreader.Read())
 			{
-				PayState.SelectedIndex=PayState.Items.IndexOf(PayState.Items.FindByValue((string)myreader["paystate"].ToString()));
-				SendState.SelectedIndex=SendState.Items.IndexOf(SendState.Items.FindByValue((string)myreader["sendstate"].ToString()));
+				PayState.SelectedIndex=PayState.Items.IndexOf(PayState.Items.FindByValue(myreader["paystate"].ToString()));
+				SendState.SelectedIndex=SendState.Items.IndexOf(SendState.Items.FindByValue(myreader["sendstate"].ToString()));
 				ChargeName.Text=myreader["chargename"].ToString();
 				Thedate.Text=Convert.ToDateTime(myreader["thedate"]).ToString("yyyy年MM月dd日");
 				LbName.Text=myreader["name"].ToString();
@@ -170,7 +170,7 @@ namespace Master
 			for(int i=0;i<DL_1.Items.Count;i++)
 			{
 				strstate=((DropDownList)DL_1.Items[i].FindControl("PdState")).SelectedItem.Value;
-				sid=int.Parse((string)((Label)DL_1.Items[i].FindControl("PdId")).Text);
+				sid=int.Parse(((Label)DL_1.Items[i].FindControl("PdId")).Text);
 				strSQL="update orderlist set state=? where id="+sid;
 				myComm=new OleDbCommand(strSQL,conn);
 				myComm.Parameters.AddWithValue("?",strstate);
@@ -190,7 +190,7 @@ namespace Master
 			for(int i=0;i<DL_1.Items.Count;i++)
 			{
 				dl1=(DropDownList)DL_1.Items[i].FindControl("PdState");
-				sid=int.Parse((string)((Label)DL_1.Items[i].FindControl("PdId")).Text);
+				sid=int.Parse(((Label)DL_1.Items[i].FindControl("PdId")).Text);
 				sql="select  * from orderlist  where id="+sid;
 				conn = new OleDbConnection(new NsConn.Conn().Constr());
 				conn.Open();
@@ -198,7 +198,7 @@ namespace Master
 				myreader=myComm.ExecuteReader();
 				if(myreader.Read())
 				{
-					state=(string)myreader["state"].ToString();
+					state=myreader["state"].ToString();
 					dl1.SelectedIndex=dl1.Items.IndexOf(dl1.Items.FindByValue(state));
 				}
 				myreader.Close();

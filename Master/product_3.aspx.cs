@@ -122,7 +122,7 @@ namespace Master
 
 		public void Data_Bind() 
 		{
-			dtl1.DataSource=(ICollection)CreateTable();
+			dtl1.DataSource=CreateTable();
 			dtl1.DataBind();
 		}
     
