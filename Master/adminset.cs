@@ -186,8 +186,7 @@ namespace Master
 			OleDbDataAdapter myda=new OleDbDataAdapter(sql,conn);
 			myda.Fill(myds,"webset1");
 			conn.Close(); 
-			DataView dv=myds.Tables["webset1"].DefaultView;
-			return dv;
+			return myds.Tables["webset1"].DefaultView;
 		}
 		public void BindGrid()
 		{

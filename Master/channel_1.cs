@@ -119,8 +119,7 @@ namespace Master
 				myda.SelectCommand.Parameters.AddWithValue("@param",ViewState["sqlparam"].ToString());
 			myda.Fill(myds,startr,PageSize,"network");
 			myconn.Close();
-			DataView dv=myds.Tables["network"].DefaultView;
-			return dv;
+			return myds.Tables["network"].DefaultView;
 		}
 		public void Data_Bind()
 		{
@@ -130,8 +129,7 @@ namespace Master
 		//------数据库有关操作---eof
 		public void Bt_Click(Object sender,CommandEventArgs e)
 		{
-			string mode=e.CommandName;
-			switch(mode)
+			switch(e.CommandName)
 			{
 				case "Prev":
 					if ((int)ViewState["CurrentPage"]>0) 
@@ -151,8 +149,7 @@ namespace Master
 		//分页
 		public void Page_Changed(Object sender,EventArgs e)
 		{
-			int Recordview=int.Parse(DLpage.SelectedItem.Value);
-			ViewState["CurrentPage"]=Recordview;
+			ViewState["CurrentPage"]=int.Parse(DLpage.SelectedItem.Value);
 		    Data_Bind();
 		}
 		public void List1_Changed(Object sender,EventArgs e)

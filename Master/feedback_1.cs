@@ -105,8 +105,7 @@ namespace Master
 				myda.SelectCommand.Parameters.AddWithValue("@param",ViewState["sqlparam"].ToString());
 			myda.Fill(myds,startr,PageSize,"feedback");
 			myconn.Close();
-			DataView dv=myds.Tables["feedback"].DefaultView;
-			return dv;
+			return myds.Tables["feedback"].DefaultView;
 		}
 		public void Data_Bind()
 		{
@@ -118,8 +117,7 @@ namespace Master
 		//------数据库有关操作---eof
 		public void Bt_Click(Object sender,CommandEventArgs e)
 		{
-			string mode=e.CommandName;
-			switch(mode)
+			switch(e.CommandName)
 			{
 				case "Prev":
 					if ((int)ViewState["CurrentPage"]>0) 
@@ -139,8 +137,7 @@ namespace Master
 		//分页
 		public void Page_Changed(Object sender,EventArgs e)
 		{
-			int Recordview=int.Parse(DLpage.SelectedItem.Value);
-			ViewState["CurrentPage"]=Recordview;
+			ViewState["CurrentPage"]=int.Parse(DLpage.SelectedItem.Value);
 			Data_Bind();
 		}
 		public void dtl1_Bind(Object src,System.Web.UI.WebControls.DataListItemEventArgs e)

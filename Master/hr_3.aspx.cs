@@ -116,8 +116,7 @@ namespace Master
 		#region Bt_Click
 		public void Bt_Click(object sender,CommandEventArgs e)
 		{
-			string strItem=e.CommandName;
-			switch(strItem)
+			switch(e.CommandName)
 			{
 				case "Prev":
 					if ((int)ViewState["CurrentPage"]>0)
@@ -140,8 +139,7 @@ namespace Master
 		#region Page_Changed
 		public void Page_Changed(object sender,EventArgs e)
 		{
-			int curPage=int.Parse(DLpage.SelectedItem.Value);
-			ViewState["CurrentPage"]=curPage;
+			ViewState["CurrentPage"]=int.Parse(DLpage.SelectedItem.Value);
 			Data_Bind();
 		}
 		#endregion
@@ -185,9 +183,7 @@ namespace Master
 				return false;
 			for (int i=0;i<ts.Length;i++)
 			{
-				int j;
-				j=InValidString.IndexOf(ts[i]);
-				if (j==-1)
+				if (InValidString.IndexOf(ts[i])==-1)
 				{
 					return false;
 				}

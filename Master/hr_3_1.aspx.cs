@@ -66,9 +66,7 @@ namespace Master
 				return false;
 			for (int i=0;i<ts.Length;i++)
 			{
-				int j;
-				j=InValidString.IndexOf(ts[i]);
-				if (j==-1)
+				if (InValidString.IndexOf(ts[i])==-1)
 				{
 					return false;
 				}

@@ -64,8 +64,7 @@ using NsConn;
       conn.Close();
       
 
-       DataView myDataView = ds.Tables["infor1"].DefaultView; 
-       return myDataView; 
+       return ds.Tables["infor1"].DefaultView; 
 
    } 
 

@@ -75,8 +75,7 @@ using System.Web.UI.WebControls;
       conn.Close();
       
 
-       DataView myDataView = ds.Tables["infor1"].DefaultView; 
-       return myDataView; 
+       return ds.Tables["infor1"].DefaultView; 
 
    } 
 
@@ -132,8 +131,7 @@ using System.Web.UI.WebControls;
       conn.Close();
       
 
-       DataView myDataView = ds.Tables["infor2"].DefaultView; 
-       return myDataView; 
+       return ds.Tables["infor2"].DefaultView; 
 
    } 
 
@@ -414,12 +412,11 @@ public void Data_Delete(object sender, DataListCommandEventArgs e)
    if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem) 
    {
       Label infor1 =(Label) e.Item.FindControl("infor1name"); 
-      string  inforid = infor1.Text;    
 
      
       DataList dtl = (DataList)e.Item.FindControl("dtl2");
  
-      BindGrid1(dtl,inforid);
+      BindGrid1(dtl,infor1.Text);
 
     }
  }

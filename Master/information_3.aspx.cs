@@ -173,8 +173,7 @@ namespace Master
             conn.Close();
 
 
-            DataView myDataView = ds.Tables["inforlist"].DefaultView; 
- 		   return myDataView; 
+ 		   return ds.Tables["inforlist"].DefaultView; 
  		}
 
    public void Data_Bind()
@@ -191,9 +190,7 @@ namespace Master
 
 	public void Bt_Click(object sender, CommandEventArgs e) 
 		{ 
-		  string newpage; 
-		  newpage = e.CommandName; 
-		  switch(newpage) 
+		  switch(e.CommandName) 
 		  {	 
 			 case "Prev":
 			   if ((int)ViewState["CurrentPage"] > 0) 
@@ -220,8 +217,7 @@ namespace Master
 
 	public void Page_Changed (Object sender, EventArgs e) 
 	{ 
-		int pgno = int.Parse(DLpage.SelectedItem.Value);
-		ViewState["CurrentPage"] = pgno; 
+		ViewState["CurrentPage"] = int.Parse(DLpage.SelectedItem.Value); 
 		Data_Bind();		
 
 	} 
@@ -342,7 +338,6 @@ namespace Master
   {
       int intid = int.Parse(e.CommandArgument.ToString());
 
-      string sname = e.CommandName;
       string strsql;
       OleDbCommand  cmd;
 
@@ -350,7 +345,7 @@ namespace Master
 
       // CommandName chooses the flag and CommandArgument holds the id. Any name other than the
       // three listed clears tuijian.
-      switch(sname)
+      switch(e.CommandName)
       {
           case "setzt":
               strsql = "update  information set zhuanti=1 where id=" +intid;

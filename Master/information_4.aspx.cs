@@ -38,7 +38,6 @@ namespace Master
 				TBtime.Text = DateTime.Now.ToString("yyyy-MM-dd");
 
 				string infor1 = Request.QueryString["infor1"];
-				string infor2 = Request.QueryString["infor2"];
 
 				if (infor1 != null)
 				{
@@ -61,7 +60,6 @@ namespace Master
 			// 文件夹、文件的存放路径
 			if (UploadFile.HasFile)
 			{
-				string UploadPath = Server.MapPath("/upload/information/");
 				string Ondare = System.DateTime.Now.ToString("yyyy-MM");
 				string dir = "/upload/information/" + Ondare + "/";
 				if (!System.IO.Directory.Exists(Server.MapPath(dir)))

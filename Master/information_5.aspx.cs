@@ -155,7 +155,6 @@ namespace Master
 			// 文件夹、文件的存放路径
 			if (UploadFile.HasFile)
 			{
-				string UploadPath = Server.MapPath("/upload/information/");
 				string Ondare = System.DateTime.Now.ToString("yyyy-MM");
 				string dir = "/upload/information/" + Ondare + "/";
 				if (!System.IO.Directory.Exists(Server.MapPath(dir)))

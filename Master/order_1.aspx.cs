@@ -118,8 +118,7 @@ namespace Master
 		}
 		public void Bt_Click(Object sender, CommandEventArgs e)
 		{
-			String Cmd=e.CommandName;
-			switch (Cmd)
+			switch (e.CommandName)
 			{
 				case "Prev":
 				if((int)ViewState["CurrentPage"]>0)
@@ -138,8 +137,7 @@ namespace Master
 		}
 		public void Page_Changed(Object sender,EventArgs e)
 		{
-			int PageIndex=int.Parse(DLpage.SelectedItem.Value);
-			ViewState["CurrentPage"]=PageIndex;
+			ViewState["CurrentPage"]=int.Parse(DLpage.SelectedItem.Value);
 			Data_Bind();
 		}
 		public void dtl1_Bind(Object src,DataListItemEventArgs e)

@@ -123,8 +123,7 @@ namespace Master
 				LbAddress.Text=myreader["address"].ToString();
 				LbBizhu.Text=myreader["beizhu"].ToString();
 				SendExpense.Text=myreader["Sendexpense"].ToString();
-				int i=int.Parse(myreader["Sendexpense"].ToString())+int.Parse(ProdTongji.Text);
-				LblTongji.Text=i.ToString();
+				LblTongji.Text=(int.Parse(myreader["Sendexpense"].ToString())+int.Parse(ProdTongji.Text)).ToString();
 			}
 			
 			conn.Close();

@@ -115,9 +115,7 @@ namespace Master
 
 			conn.Close();
 
-			DataView myView=ds.Tables["Product"].DefaultView;
-      
-			return myView;
+			return ds.Tables["Product"].DefaultView;
 		}
 
 		public void Data_Bind() 
@@ -209,12 +207,10 @@ namespace Master
 
 		public void Page_Onclick(Object sender, CommandEventArgs e) 
 		{
-			string cmd=e.CommandName;
-
 			CurrentPage=(int)ViewState["CurrentPage"];
 			PageCount=(int)ViewState["PageCount"];
 
-			switch (cmd) 
+			switch (e.CommandName) 
 			{
 				case "Prev": 
 					if (CurrentPage > 0) CurrentPage-=1;
@@ -273,12 +269,11 @@ namespace Master
 		public void prod_tj(Object sender,CommandEventArgs e) 
 		{
 			int id=int.Parse(e.CommandArgument.ToString());
-			string ix=e.CommandName;
 
 			conn=new OleDbConnection(new NsConn.Conn().Constr());
 
 			string strSQL;
-			if(ix=="settj")
+			if(e.CommandName=="settj")
 			{
 				strSQL="update  product set tuijian=1 where id="+id;
 			}
@@ -301,12 +296,11 @@ namespace Master
 		public void prod_new(Object sender,CommandEventArgs e) 
 		{
 			int id=int.Parse(e.CommandArgument.ToString());
-			string ix=e.CommandName;
 
 			conn=new OleDbConnection(new NsConn.Conn().Constr());
 
 			string strSQL;
-			if(ix=="setnew")
+			if(e.CommandName=="setnew")
 			{
 				strSQL="update  product set new=1 where id="+id;
 			}

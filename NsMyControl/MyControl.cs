@@ -15,9 +15,8 @@ namespace NsMyControl {
             // An unknown key, a key differing only in letter case, or a null key matches no case,
             // so nothing is added and no error is raised.
             UserControl c;
-            String str = Str;//获得所加载的用户控件文件名
             //将用户控件添加至Control1
-            switch(str){
+            switch(Str){
             case "introduct":
                 // The cast throws if the file loads as anything other than a user control.
                 c =(UserControl) this.Page.LoadControl("/usercontrol/introduction.ascx");

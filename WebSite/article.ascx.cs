@@ -225,8 +225,7 @@ namespace WebSite
 		{
 			int CurrentPage = (int)this.ViewState["CurrentPage"];
 			int PageCount = (int)this.ViewState["PageCount"];
-			string cmdstr = e.CommandName;
-			switch(cmdstr)
+			switch(e.CommandName)
 			{
 				case "First":
 					CurrentPage = 0;break;
@@ -266,8 +265,7 @@ namespace WebSite
 		/// </summary>
 		public string GetUrl(string MenuId,string Id)
 		{
-			string UrlRewrite = ConfigurationManager.AppSettings["UrlRewrite"].ToString();
-			switch (UrlRewrite)
+			switch (ConfigurationManager.AppSettings["UrlRewrite"].ToString())
 			{
 			case "2":
 				return "/articleinfo/detail_" + MenuId + "_" + Id + ".html";

@@ -46,8 +46,7 @@ namespace WebSite
 				}
 				else if(System.Configuration.ConfigurationManager.AppSettings["Public_Lanmu"].ToString()!="")
 				{
-					string m_Lanmutype=System.Configuration.ConfigurationManager.AppSettings["Public_Lanmu_Type"].ToString();
-					switch(m_Lanmutype)
+					switch(System.Configuration.ConfigurationManager.AppSettings["Public_Lanmu_Type"].ToString())
 					{
 						case "normal":
 							menuid=int.Parse(System.Configuration.ConfigurationManager.AppSettings["Public_Lanmu"].ToString());

@@ -46,7 +46,7 @@ namespace WebSite
 		
 		public void content_Bind(int lanmu1id,string Lanmu1,string Lanmu2Id)
 		{
-			string lanmu2,str,sql;
+			string lanmu2,sql;
 			if (IsNum(Lanmu2Id))
 			{
 				// The id stays text and is never parsed, so a long digit string reaches the query
@@ -63,9 +63,8 @@ namespace WebSite
 			if (dr.Read())
 			{
 				lanmu2=dr["lanmu2"].ToString();
-				str=dr["content"].ToString();
 				Lbl_site.Text=Lanmu1+" > "+lanmu2;
-				Lbl_content.Text=str;
+				Lbl_content.Text=dr["content"].ToString();
 				dr.Close();
 			}
 			else

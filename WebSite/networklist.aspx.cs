@@ -109,8 +109,7 @@ public class networklist : System.Web.UI.Page
       // The adapter skips rows client-side: page 2 gives startRecord 20 and returns rows 21 to 30
       // of the full query.
       thisda.Fill(thisds, startRecord, PageSize, "network");
-      int theRows = thisds.Tables["network"].Rows.Count;
-      if(theRows == 0)
+      if(thisds.Tables["network"].Rows.Count == 0)
       {
         // The province is HTML-encoded before going into markup; when it is absent, nothing is
         // added.

@@ -52,10 +52,9 @@ namespace WebSite
 				{
 					//每次访问加一个
 					int hz=System.Threading.Interlocked.Increment(ref OrderId_hz);
-					System.Web.HttpBrowserCapabilities bc=Request.Browser;
 
 					//判断是否支持Cookie功能
-					if(bc.Cookies==false)
+					if(Request.Browser.Cookies==false)
 					{
 						Response.Write("<script>alert('对不起，此功能需要浏览器开启Cookie功能')</script>");
 						Response.End();
@@ -65,9 +64,8 @@ namespace WebSite
 						//定义cookie
 						HttpCookie MyCookie=new HttpCookie("order");
 						//设定cookie的生存时间
-						DateTime now=DateTime.Now;
 						TimeSpan MyTime=new TimeSpan(0,1,0,0);//一小时
-						MyCookie.Expires=now.Add(MyTime);
+						MyCookie.Expires=DateTime.Now.Add(MyTime);
 
 						//设定cookie
 						MyCookie.Value=System.DateTime.Now.ToString("yyyyMMddHHmmss")+hz.ToString();
@@ -116,8 +114,7 @@ namespace WebSite
 				Panel2.Visible=false;
 				LblTongji.Text="0";
 			}
-			DataView orderlist = ds.Tables["orderlist"].DefaultView;
-            return orderlist;
+            return ds.Tables["orderlist"].DefaultView;
 		}
 		#endregion
 		#region 获取总金额

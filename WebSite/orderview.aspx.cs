@@ -75,8 +75,7 @@ namespace WebSite
 			System.Data.OleDb.OleDbDataAdapter da=new System.Data.OleDb.OleDbDataAdapter(SqlStr,conn);
 			da.Fill(ds, "orderlist"); 
 			conn.Close();
-			DataView orderlist = ds.Tables["orderlist"].DefaultView;
-            return orderlist;
+            return ds.Tables["orderlist"].DefaultView;
 
 		}
         #endregion
@@ -111,7 +110,6 @@ namespace WebSite
 			System.Data.OleDb.OleDbCommand MyCmd=new System.Data.OleDb.OleDbCommand(SqlStr,conn);
 			System.Data.OleDb.OleDbDataReader dr=MyCmd.ExecuteReader();
 
-			int tongji;
 			if(dr.Read())
 			{
 				if(dr["paystate"].ToString()=="")
@@ -152,8 +150,7 @@ namespace WebSite
 				LbAddress.Text=Server.HtmlEncode(dr["address"].ToString());
 				Lbbeizhu.Text=Server.HtmlEncode(dr["beizhu"].ToString());
                 LblSendExpense.Text=dr["sendexpense"].ToString();
-				tongji=int.Parse(dr["sendexpense"].ToString())+int.Parse(LblPdtongji.Text);
-				LblTongji.Text=tongji.ToString();
+				LblTongji.Text=(int.Parse(dr["sendexpense"].ToString())+int.Parse(LblPdtongji.Text)).ToString();
 			}
 			conn.Close();
 		}

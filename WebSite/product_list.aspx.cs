@@ -302,9 +302,7 @@ namespace WebSite
 
             int PageCount = int.Parse(ViewState["PageCount"].ToString());
 
-            string cmdName = e.CommandName;
-
-            switch (cmdName)
+            switch (e.CommandName)
             {
 
                 case "First":
