@@ -6,11 +6,11 @@ namespace NsConn
     {
         public string Constr()
         {
-            string tmpresult = System.Configuration.ConfigurationManager.AppSettings["DbType"].ToString();
+            string dbtype = System.Configuration.ConfigurationManager.AppSettings["DbType"].ToString();
             string constr;
             // Only the exact value "0" selects Access; any other DbType uses the sqlconnection
             // setting.
-            if (tmpresult == "0")
+            if (dbtype == "0")
             {
                 string pstr = System.Configuration.ConfigurationManager.AppSettings["DBPath"].ToString();
                 // Needs a current HTTP request, since HttpContext.Current is null outside one.

@@ -57,7 +57,7 @@ namespace WebSite
 
 		public void Get_Lanmu()
 		{
-			int menuid;
+			int id;
 			string sql;
 			string lanmu1="";
 			string lanmu2="";
@@ -68,9 +68,9 @@ namespace WebSite
 			OleDbDataReader dr;
 			if(IsNum(Request.QueryString["menuid"]))
 			{
-				menuid=int.Parse(Request.QueryString["menuid"]);
-				Content_Bind(menuid);
-				sql="select * from lanmu1 where id=" + menuid;
+				id=int.Parse(Request.QueryString["menuid"]);
+				Content_Bind(id);
+				sql="select * from lanmu1 where id=" + id;
 				cmd=new OleDbCommand(sql,conn);
 				dr=cmd.ExecuteReader();
 				if (dr.Read())
@@ -89,13 +89,13 @@ namespace WebSite
 			// menuid is used, ordered by xuhao then id.
 			if(IsNum(Request.QueryString["lanmuid"]))
 			{
-				menuid=int.Parse(Request.QueryString["lanmuid"]);
-				sql="select * from lanmu2 where id=" + menuid;
+				id=int.Parse(Request.QueryString["lanmuid"]);
+				sql="select * from lanmu2 where id=" + id;
 			}
 			else
 			{
-				menuid=int.Parse(Request.QueryString["menuid"]);
-				sql="select top 1 * from lanmu2 where lanmu1id="+menuid+" and show=1  order by xuhao,id";
+				id=int.Parse(Request.QueryString["menuid"]);
+				sql="select top 1 * from lanmu2 where lanmu1id="+id+" and show=1  order by xuhao,id";
 			}
 			cmd=new OleDbCommand(sql,conn);
 			dr=cmd.ExecuteReader();

@@ -45,7 +45,7 @@ namespace WebSite
 
 		public void Get_Lanmu()
 		{
-			int menuid;
+			int id;
 			string sql;
 			string lanmu1="";
 			string lanmu2="";
@@ -55,9 +55,9 @@ namespace WebSite
 			// Same column lookup as the article list; a bad menuid sends the browser back.
 			if(IsNum(Request.QueryString["menuid"]))
 			{
-				menuid=int.Parse(Request.QueryString["menuid"]);
-				Content_Bind(menuid);
-				sql="select * from lanmu1 where id=" + menuid;
+				id=int.Parse(Request.QueryString["menuid"]);
+				Content_Bind(id);
+				sql="select * from lanmu1 where id=" + id;
 				cmd=new OleDbCommand(sql,conn);
 				dr=cmd.ExecuteReader();
 				if (dr.Read())
@@ -74,13 +74,13 @@ namespace WebSite
 			}
 			if(IsNum(Request.QueryString["lanmuid"]))
 			{
-				menuid=int.Parse(Request.QueryString["lanmuid"]);
-				sql="select * from lanmu2 where id=" + menuid;
+				id=int.Parse(Request.QueryString["lanmuid"]);
+				sql="select * from lanmu2 where id=" + id;
 			}
 			else
 			{
-				menuid=int.Parse(Request.QueryString["menuid"]);
-				sql="select top 1 * from lanmu2 where lanmu1id="+menuid+" and show=1  order by xuhao,id";
+				id=int.Parse(Request.QueryString["menuid"]);
+				sql="select top 1 * from lanmu2 where lanmu1id="+id+" and show=1  order by xuhao,id";
 			}
 			cmd=new OleDbCommand(sql,conn);
 			dr=cmd.ExecuteReader();
@@ -166,13 +166,13 @@ namespace WebSite
 			Body=Body + "<tr bgcolor=#ffffff><td height=25 align=right bgcolor=#eeeeee>公司名称</td><td height=20>"+ HttpUtility.HtmlEncode(Company.Text)+"</td></tr>";
 			Body=Body + "<tr bgcolor=#ffffff><td  align=right bgcolor=#dddddd>反馈内容</td><td height=20>"+ FormatUbb(Content.Text)+"</td></tr></table>";
 			// Must run before conn.Close, since SendMail reads webset on this open connection; the
-			// visitor's trimmed address goes in as ReplayTo.
+			// visitor's trimmed address goes in as ReplyTo.
 			SendMail(Dl_type.SelectedItem.Value,Email.Text.Trim(),Body);
 			Lbinfo.Text="<br><br><font color=#ff0000>您好！</font>您的留言已经发送成功,请等待回复。";
 			conn.Close();
 		}
 
-		public void SendMail(string Type,string ReplayTo,string Body)
+		public void SendMail(string Type,string ReplyTo,string Body)
 		{
 			string sql,ServerEmail,FaJianEmail,FaJianName,EmailPassword,SendWay,toEmail,Subject;
 			sql="select * from webset";
@@ -207,10 +207,10 @@ namespace WebSite
 				switch(SendWay)
 				{
 					case "0":
-						sendmail.SendByJmail(ServerEmail,FaJianEmail,EmailPassword,FaJianEmail,FaJianName,ReplayTo ,toEmail,"",Subject ,Body);
+						sendmail.SendByJmail(ServerEmail,FaJianEmail,EmailPassword,FaJianEmail,FaJianName,ReplyTo ,toEmail,"",Subject ,Body);
 						break;
 					default:
-						sendmail.SendByNetMail(ServerEmail,FaJianEmail,EmailPassword,FaJianEmail,FaJianName,ReplayTo ,toEmail,"",Subject ,Body);
+						sendmail.SendByNetMail(ServerEmail,FaJianEmail,EmailPassword,FaJianEmail,FaJianName,ReplyTo ,toEmail,"",Subject ,Body);
 						break;
 				}
 			}

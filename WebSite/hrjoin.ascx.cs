@@ -72,8 +72,8 @@ namespace WebSite
 		public void Page_Load(Object sender, EventArgs e)
 		{
 	
-			NsConn.Conn NsConn = new NsConn.Conn();
-			conn=new OleDbConnection(NsConn.Constr());
+			NsConn.Conn c = new NsConn.Conn();
+			conn=new OleDbConnection(c.Constr());
 			conn.Open();
 			// Binding only on the first request keeps the user's choice in Post across postbacks;
 			// rebinding would reset the list.
@@ -283,7 +283,7 @@ namespace WebSite
 			// Fill loads the hr table so NewRow gets its columns. The command builder then derives
 			// the INSERT that Update runs, so it must exist before Update.
 			MyAdapter.Fill(MyDataset,"hr");
-			OleDbCommandBuilder MyCommand = new OleDbCommandBuilder(MyAdapter);
+			OleDbCommandBuilder builder = new OleDbCommandBuilder(MyAdapter);
 			DataRow myRow;
 			myRow = MyDataset.Tables["hr"].NewRow();
 			myRow["post"] = (string)ViewState["Post"];
@@ -330,16 +330,16 @@ namespace WebSite
 			// only stored.
 			if (toemail!=""&&fromname!="")
 			{
-				SendmailClass SendMail = new SendmailClass();
+				SendmailClass sendmail = new SendmailClass();
 				// sendway "0" selects SendByJmail. Any other value, including empty, selects
 				// SendByNetMail.
 				switch (sendway)
 				{
 					case "0":
-						SendMail.SendByJmail(emailserver,fajianemail,password,fajianemail,fromname,(string)ViewState["email"],toemail,"",subject,(string)ViewState["Jianli"]);
+						sendmail.SendByJmail(emailserver,fajianemail,password,fajianemail,fromname,(string)ViewState["email"],toemail,"",subject,(string)ViewState["Jianli"]);
 						break;
 					default:
-						SendMail.SendByNetMail(emailserver,fajianemail,password,fajianemail,fromname,(string)ViewState["email"],toemail,"",subject,(string)ViewState["Jianli"]);
+						sendmail.SendByNetMail(emailserver,fajianemail,password,fajianemail,fromname,(string)ViewState["email"],toemail,"",subject,(string)ViewState["Jianli"]);
 						break;
 				}
 			}	

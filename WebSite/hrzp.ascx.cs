@@ -19,8 +19,8 @@ namespace WebSite {
 		public void Page_Load(Object sender, EventArgs e)
 		{
 
-			NsConn.Conn NsConn = new NsConn.Conn();
-			conn=new OleDbConnection(NsConn.Constr());
+			NsConn.Conn c = new NsConn.Conn();
+			conn=new OleDbConnection(c.Constr());
 			conn.Open();
 			Get_Lanmu();
 			Date_Bind();

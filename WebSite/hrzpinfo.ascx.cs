@@ -24,8 +24,8 @@ namespace WebSite
 		OleDbConnection conn;
 		public void Page_Load(Object sender, EventArgs e)
 		{
-			NsConn.Conn NsConn = new NsConn.Conn();
-			conn=new OleDbConnection(NsConn.Constr());
+			NsConn.Conn c = new NsConn.Conn();
+			conn=new OleDbConnection(c.Constr());
 			conn.Open();
 			Get_Lanmu1();
 			Get_info();

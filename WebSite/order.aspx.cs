@@ -219,7 +219,7 @@ namespace WebSite
 			Label Price=(Label) e.Item.FindControl("Price");
 			TextBox TbPdnumber=(TextBox) e.Item.FindControl("TbPdnumber");
 
-			int Pdid=int.Parse(CurrentId.Text);
+			int Id=int.Parse(CurrentId.Text);
 			int PdPrice=int.Parse(Price.Text);
 			int num=1;
 			if(IsNum(TbPdnumber.Text))
@@ -234,7 +234,7 @@ namespace WebSite
 			}
 			int Tongji=PdPrice*num;
 		
-			string SqlStr="update  orderlist set pdnumber="+num+",tongji="+Tongji+"  where id="+Pdid;
+			string SqlStr="update  orderlist set pdnumber="+num+",tongji="+Tongji+"  where id="+Id;
 			conn.Open();
 			System.Data.OleDb.OleDbCommand MyCmd=new System.Data.OleDb.OleDbCommand(SqlStr,conn);
 			MyCmd.ExecuteNonQuery();

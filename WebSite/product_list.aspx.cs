@@ -141,15 +141,15 @@ namespace WebSite
         {
             string sqlge = (string)(ViewState["tongji"]);
 
-            OleDbCommand cmd4 = new OleDbCommand(sqlge, conn);
-            AddParams(cmd4);
+            OleDbCommand cmd = new OleDbCommand(sqlge, conn);
+            AddParams(cmd);
 
-            OleDbDataReader dr4 = cmd4.ExecuteReader();
+            OleDbDataReader dr = cmd.ExecuteReader();
 
             int RecordCount;
-            if (dr4.Read())
+            if (dr.Read())
             {
-                RecordCount = int.Parse(dr4["co"].ToString());
+                RecordCount = int.Parse(dr["co"].ToString());
             }
             else
             {
@@ -220,14 +220,14 @@ namespace WebSite
                 sql = "select top 1 * from prod1  order by xuhao,ID";
             }
 
-            OleDbCommand cmd20 = new OleDbCommand(sql, conn);
+            OleDbCommand cmd = new OleDbCommand(sql, conn);
 
-            OleDbDataReader dr20 = cmd20.ExecuteReader();
+            OleDbDataReader dr = cmd.ExecuteReader();
 
-            if (dr20.Read())
+            if (dr.Read())
             {
-                ViewState["ClickId"] = dr20["id"].ToString();
-                Prod1Name = dr20["prod1"].ToString();
+                ViewState["ClickId"] = dr["id"].ToString();
+                Prod1Name = dr["prod1"].ToString();
                 ViewState["sql"] = "select * from product  where prod1=? order by xuhao,thedate desc";
                 ViewState["tongji"] = "select count(*) as co from product  where prod1=?";
                 ViewState["sqlparams"] = new string[] { Prod1Name };
@@ -249,14 +249,14 @@ namespace WebSite
 
         public void Prod2_list()
         {
-            int ProductId;
+            int Prod2Id;
             string sql, Prod1Name, Prod2Name;
 
             if (IsNum(Request.QueryString["Prod2Id"]))
             {
-                ProductId = int.Parse(Request.QueryString["Prod2Id"]);
+                Prod2Id = int.Parse(Request.QueryString["Prod2Id"]);
 
-                sql = "select * from prod2  where id=" + ProductId;
+                sql = "select * from prod2  where id=" + Prod2Id;
 
                 OleDbCommand cmd2 = new OleDbCommand(sql, conn);
 
@@ -342,17 +342,17 @@ namespace WebSite
             Data_Bind();
         }
 
-        public string GetProdUrl(string Prod1Id, string ProduceId)
+        public string GetProdUrl(string Prod1Id, string ProductId)
         {
             string UrlRewrite = ConfigurationManager.AppSettings["UrlRewrite"].ToString();
             switch (UrlRewrite)
             {
                 case("2"):
-                    return "/product" + Prod1Id + "/detail" + ProduceId + ".html";
+                    return "/product" + Prod1Id + "/detail" + ProductId + ".html";
                 case("1"):
-                    return "/product" + Prod1Id + "/detail" + ProduceId + ".aspx";
+                    return "/product" + Prod1Id + "/detail" + ProductId + ".aspx";
             }
-            return "/product/productinfo.aspx?productid=" + ProduceId;
+            return "/product/productinfo.aspx?productid=" + ProductId;
         }
 
         public string ubb(string str)
