@@ -42,8 +42,8 @@ namespace Master
 			System.Data.OleDb.OleDbConnection myConnection=new System.Data.OleDb.OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string mySelectQuery="select  * from prod1 order by xuhao";
-			System.Data.OleDb.OleDbDataAdapter myCommand=new System.Data.OleDb.OleDbDataAdapter(mySelectQuery,myConnection);
-			myCommand.Fill(ds,"prod1");
+			System.Data.OleDb.OleDbDataAdapter myAdapter=new System.Data.OleDb.OleDbDataAdapter(mySelectQuery,myConnection);
+			myAdapter.Fill(ds,"prod1");
 			myConnection.Close();
 			return ds.Tables["prod1"].DefaultView;
 		}

@@ -51,8 +51,8 @@ namespace Master
 			conn=new System.Data.OleDb.OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string mySelectQuery="select  * from prod1 order by xuhao,id";
-			System.Data.OleDb.OleDbDataAdapter myCommand=new System.Data.OleDb.OleDbDataAdapter(mySelectQuery,conn);
-			myCommand.Fill(ds,"prod1");
+			System.Data.OleDb.OleDbDataAdapter myAdapter=new System.Data.OleDb.OleDbDataAdapter(mySelectQuery,conn);
+			myAdapter.Fill(ds,"prod1");
 			conn.Close();
 			return ds.Tables["prod1"].DefaultView;
 		}
@@ -83,9 +83,9 @@ namespace Master
 			conn=new System.Data.OleDb.OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string mySelectQuery="select  * from prod2  where prod1=? order by xuhao";
-			System.Data.OleDb.OleDbDataAdapter myCommand=new System.Data.OleDb.OleDbDataAdapter(mySelectQuery,conn);
-			myCommand.SelectCommand.Parameters.AddWithValue("@prod1",str);
-			myCommand.Fill(ds,"prod2");
+			System.Data.OleDb.OleDbDataAdapter myAdapter=new System.Data.OleDb.OleDbDataAdapter(mySelectQuery,conn);
+			myAdapter.SelectCommand.Parameters.AddWithValue("@prod1",str);
+			myAdapter.Fill(ds,"prod2");
 			conn.Close();
 			return ds.Tables["prod2"].DefaultView;
 		}
@@ -101,9 +101,9 @@ namespace Master
 			}
 
 			//获得相关
-			string Prod1=Addproduct1.SelectedItem.Value;
-			string Prod2=Addproduct2.Text.Trim();
-			if(Prod2=="")
+			string prod1=Addproduct1.SelectedItem.Value;
+			string prod2=Addproduct2.Text.Trim();
+			if(prod2=="")
 			{
 				LblErr.Text="<font color=#ff0000>错误：</font>请填写产品小类名称";
 				return;
@@ -117,8 +117,8 @@ namespace Master
 			conn=new System.Data.OleDb.OleDbConnection(new NsConn.Conn().Constr());
 			string sql="select * from prod2 where prod1=? and prod2=?";
 			System.Data.OleDb.OleDbCommand myCommand=new System.Data.OleDb.OleDbCommand(sql,conn);
-			myCommand.Parameters.AddWithValue("@prod1",Prod1);
-			myCommand.Parameters.AddWithValue("@prod2",Prod2);
+			myCommand.Parameters.AddWithValue("@prod1",prod1);
+			myCommand.Parameters.AddWithValue("@prod2",prod2);
 			myCommand.Connection.Open();
 			System.Data.OleDb.OleDbDataReader myReader = myCommand.ExecuteReader();
 			// The same subcategory name may exist under different categories; only the pair must
@@ -134,8 +134,8 @@ namespace Master
 				myCommand.Connection.Close();
 				sql="Insert into  prod2(prod1,prod2,xuhao) values(?,?,"+Xuhao+")";
 				myCommand=new System.Data.OleDb.OleDbCommand(sql,conn);
-				myCommand.Parameters.AddWithValue("@prod1",Prod1);
-				myCommand.Parameters.AddWithValue("@prod2",Prod2);
+				myCommand.Parameters.AddWithValue("@prod1",prod1);
+				myCommand.Parameters.AddWithValue("@prod2",prod2);
 				myCommand.Connection.Open();
 				myCommand.ExecuteNonQuery();
 				myCommand.Connection.Close();
@@ -168,17 +168,17 @@ namespace Master
 			System.Data.OleDb.OleDbDataReader myReader = myCommand.ExecuteReader();
 			if(myReader.Read())
 			{
-				string str1=myReader["prod1"].ToString();
-				string str2=myReader["prod2"].ToString();
+				string prod1=myReader["prod1"].ToString();
+				string prod2=myReader["prod2"].ToString();
 				NewXuhao.Text=myReader["xuhao"].ToString();
  				// The selection is matched by value against the stored category name. If no item
  				// has it, IndexOf returns -1 and the selection is cleared.
- 				Newproduct1.SelectedIndex=Newproduct1.Items.IndexOf(Newproduct1.Items.FindByValue(str1));
+ 				Newproduct1.SelectedIndex=Newproduct1.Items.IndexOf(Newproduct1.Items.FindByValue(prod1));
 				// These labels keep the id and the old names across the postback. Data_Update
 				// compares against them and uses them to find the products to carry over.
-				Prod1.Text=str1;
-				Newproduct2.Text=str2;
-				Prod2.Text=str2;
+				Prod1.Text=prod1;
+				Newproduct2.Text=prod2;
+				Prod2.Text=prod2;
 			}
 			conn.Close();
 		}
@@ -190,8 +190,8 @@ namespace Master
 			int ID=int.Parse(Edit_id.Text);
 			string OldProd1=this.Prod1.Text;
 			string OldProd2=this.Prod2.Text;
-			string Prod1=Newproduct1.SelectedItem.Value;
-			string Prod2=Newproduct2.Text;
+			string NewProd1=Newproduct1.SelectedItem.Value;
+			string NewProd2=Newproduct2.Text;
 
 			if(!IsNum(NewXuhao.Text))
 			{
@@ -200,7 +200,7 @@ namespace Master
 			}
 			int xuhao=int.Parse(NewXuhao.Text);
 
-			if(Prod2=="")
+			if(NewProd2=="")
 			{
 				LblErr.Text="<font color=#ff0000>错误：</font>请填写产品小类名称";
 				return;
@@ -214,12 +214,12 @@ namespace Master
 			System.Data.OleDb.OleDbDataReader myReader;
 			// Checked only when the category or the name changed, because an unchanged pair would
 			// find this row itself.
-			if(Prod1!=OldProd1||Prod2!=OldProd2)
+			if(NewProd1!=OldProd1||NewProd2!=OldProd2)
 			{
 				sql="select * from prod2 where prod1=? and prod2=?";
 				myCommand=new System.Data.OleDb.OleDbCommand(sql,conn);
-				myCommand.Parameters.AddWithValue("@prod1",Prod1);
-				myCommand.Parameters.AddWithValue("@prod2",Prod2);
+				myCommand.Parameters.AddWithValue("@prod1",NewProd1);
+				myCommand.Parameters.AddWithValue("@prod2",NewProd2);
 				myReader=myCommand.ExecuteReader();
 				if(myReader.Read())
 				{
@@ -234,18 +234,18 @@ namespace Master
 
 			sql="update prod2 set prod1=?,prod2=?,xuhao="+xuhao+"  where id="+ID;
 			myCommand=new System.Data.OleDb.OleDbCommand(sql,conn);
-			myCommand.Parameters.AddWithValue("@prod1",Prod1);
-			myCommand.Parameters.AddWithValue("@prod2",Prod2);
+			myCommand.Parameters.AddWithValue("@prod1",NewProd1);
+			myCommand.Parameters.AddWithValue("@prod2",NewProd2);
 			myCommand.ExecuteNonQuery();
 
-			if(Prod1!=OldProd1||Prod2!=OldProd2)
+			if(NewProd1!=OldProd1||NewProd2!=OldProd2)
 			{
 				// Placeholders are positional. The two new values fill SET and the old pair fills
 				// WHERE, in the order they are added below.
 				sql="update product set prod1=?,prod2=? where prod1=? and prod2=?";
 				myCommand=new System.Data.OleDb.OleDbCommand(sql,conn);
-				myCommand.Parameters.AddWithValue("@newprod1",Prod1);
-				myCommand.Parameters.AddWithValue("@newprod2",Prod2);
+				myCommand.Parameters.AddWithValue("@newprod1",NewProd1);
+				myCommand.Parameters.AddWithValue("@newprod2",NewProd2);
 				myCommand.Parameters.AddWithValue("@oldprod1",OldProd1);
 				myCommand.Parameters.AddWithValue("@oldprod2",OldProd2);
 				myCommand.ExecuteNonQuery();

@@ -97,7 +97,7 @@ namespace Master
 
 			PageCount = (int) ViewState["PageCount"];
 
-			int selectpage=CurrentPage*PageSize;
+			int startrecord=CurrentPage*PageSize;
 
 			LblPrev.Enabled=true;
 			LblNext.Enabled=true;
@@ -111,7 +111,7 @@ namespace Master
 			string strSQL=(string) ViewState["sql"];
         
 			OleDbDataAdapter myAdapter=new OleDbDataAdapter(strSQL,conn);
-			myAdapter.Fill(ds,selectpage,PageSize,"Product");
+			myAdapter.Fill(ds,startrecord,PageSize,"Product");
 
 			conn.Close();
 
@@ -322,25 +322,25 @@ namespace Master
 		//搜索
 		public void Prod_Search(Object sender,EventArgs e)
 		{
-			string prod1=Sname.Text;
-			string prod2=Sxinghao.Text;
+			string name=Sname.Text;
+			string xinghao=Sxinghao.Text;
 
-			if(prod1=="" && prod2=="")
+			if(name=="" && xinghao=="")
 			{
 				LblSearch.Text="&nbsp;&nbsp;至少输入一项";
 			}
 			else
 			{
 				this.ViewState["CurrentPage"] = 0;
-				if(prod1!="")
+				if(name!="")
 				{
-					this.ViewState["sql"]="select * from product where name like '%"+SqlStr(prod1)+"%'";
-					this.ViewState["Calculatesql"]="select count(*) as co from product  where name like '%"+SqlStr(prod1)+"%'";
+					this.ViewState["sql"]="select * from product where name like '%"+SqlStr(name)+"%'";
+					this.ViewState["Calculatesql"]="select count(*) as co from product  where name like '%"+SqlStr(name)+"%'";
 				}
-				if(prod2!="")
+				if(xinghao!="")
 				{
-					this.ViewState["sql"]="select * from product where xinghao like '%" +SqlStr(prod2)+ "%'";
-					this.ViewState["Calculatesql"]="select count(*) as co from product where xinghao like '%" + SqlStr(prod2)+ "%'";
+					this.ViewState["sql"]="select * from product where xinghao like '%" +SqlStr(xinghao)+ "%'";
+					this.ViewState["Calculatesql"]="select count(*) as co from product where xinghao like '%" + SqlStr(xinghao)+ "%'";
 				}
 
 				CalculateRecord();
@@ -360,13 +360,13 @@ namespace Master
 		public bool IsNum(string str) 
 		{
 			string strMini="0123456789";
-			string str2=str.ToLower();
-			if(str2=="") return false;
+			string s=str.ToLower();
+			if(s=="") return false;
 			else 
 			{
-				for(int i=0;i<str2.Length;i++)
+				for(int i=0;i<s.Length;i++)
 				{
-					if(strMini.IndexOf(str2[i])==-1)
+					if(strMini.IndexOf(s[i])==-1)
 					{
 						return false;	
 					}

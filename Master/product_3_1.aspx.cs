@@ -101,9 +101,9 @@ namespace Master
 				return;
 			}
 
-			string strSname=Upload_File(UploadName.Text);
+			string upload=Upload_File(UploadName.Text);
 
-			switch(strSname)
+			switch(upload)
 			{
 				case null:
 					break;
@@ -111,9 +111,9 @@ namespace Master
 					conn.Close();
 					return;
 				default:
-					dr["upload"]=strSname;
-					LbView.Text="产品图片:<a href='"+strSname+"' target=blank><img src='"+strSname+"' height=20 align=absmiddle border=0></a>";
-					UploadName.Text=strSname;
+					dr["upload"]=upload;
+					LbView.Text="产品图片:<a href='"+upload+"' target=blank><img src='"+upload+"' height=20 align=absmiddle border=0></a>";
+					UploadName.Text=upload;
 					break;
 			}
 
@@ -139,21 +139,21 @@ namespace Master
 		{
 			if(UploadFile.HasFile)
 			{
-				string xlsDir=Server.MapPath("/upload/product/");
+				string uploadDir=Server.MapPath("/upload/product/");
 
 				String datestr=System.DateTime.Now.ToString("yyyy-MM");
-				if(!System.IO.Directory.Exists(xlsDir+datestr))
+				if(!System.IO.Directory.Exists(uploadDir+datestr))
 				{
-					System.IO.DirectoryInfo xlsdir=new System.IO.DirectoryInfo(xlsDir);
-					xlsdir.CreateSubdirectory(datestr);
+					System.IO.DirectoryInfo uploadDirInfo=new System.IO.DirectoryInfo(uploadDir);
+					uploadDirInfo.CreateSubdirectory(datestr);
 				}
 
 				string filePath=Server.MapPath("/upload/product/"+datestr+"/");
 				System.Web.HttpPostedFile ft=UploadFile.PostedFile;
 				string[] strfile=ft.FileName.Split(new Char [] {'.'});
-				string upload_file="."+strfile[strfile.Length-1].ToLower();
-				string strImgFileName=System.DateTime.Now.ToString("yyyyMMddHHmmss")+upload_file;
-				if(upload_file ==".gif" || upload_file ==".jpg" || upload_file ==".jpeg"|| upload_file ==".bmp" || upload_file ==".png")
+				string fileType="."+strfile[strfile.Length-1].ToLower();
+				string strImgFileName=System.DateTime.Now.ToString("yyyyMMddHHmmss")+fileType;
+				if(fileType ==".gif" || fileType ==".jpg" || fileType ==".jpeg"|| fileType ==".bmp" || fileType ==".png")
 				{
 					ft.SaveAs(filePath+strImgFileName);
 					//上传成功删除原文件
@@ -209,13 +209,13 @@ namespace Master
 		public bool IsNum(string str) 
 		{
 			string strMini="0123456789";
-			string str2=str.ToLower();
-			if(str2=="") return false;
+			string s=str.ToLower();
+			if(s=="") return false;
 			else 
 			{
-				for(int i=0;i<str2.Length;i++)
+				for(int i=0;i<s.Length;i++)
 				{
-					if(strMini.IndexOf(str2[i])==-1)
+					if(strMini.IndexOf(s[i])==-1)
 					{
 						return false;	
 					}

@@ -72,8 +72,8 @@ namespace Master
 			dr["prod2"]=DLProd2.SelectedItem.Value;
 			dr["thedate"]=System.DateTime.Now;
 
-			string strSname=Upload_File();
-			switch(strSname)
+			string upload=Upload_File();
+			switch(upload)
 			{
 				case null:
 					break;
@@ -81,7 +81,7 @@ namespace Master
 					conn.Close();
 					return;
 				default:
-					dr["upload"]=strSname;
+					dr["upload"]=upload;
 					break;
 			}
 			ds.Tables["Product"].Rows.Add(dr);
@@ -99,21 +99,21 @@ namespace Master
 		{
 			if(UploadFile.HasFile)
 			{
-				string xlsDir=Server.MapPath("/upload/product/");
+				string uploadDir=Server.MapPath("/upload/product/");
 
 				String datestr=System.DateTime.Now.ToString("yyyy-MM");
-				if(!System.IO.Directory.Exists(xlsDir+datestr))
+				if(!System.IO.Directory.Exists(uploadDir+datestr))
 				{
-					System.IO.DirectoryInfo xlsdir=new System.IO.DirectoryInfo(xlsDir);
-					xlsdir.CreateSubdirectory(datestr);
+					System.IO.DirectoryInfo uploadDirInfo=new System.IO.DirectoryInfo(uploadDir);
+					uploadDirInfo.CreateSubdirectory(datestr);
 				}
 
 				string filePath=Server.MapPath("/upload/product/"+datestr+"/");
 				System.Web.HttpPostedFile ft=UploadFile.PostedFile;
 				string[] strfile=ft.FileName.Split(new Char [] {'.'});
-				string upload_file="."+strfile[strfile.Length-1].ToLower();
-				string strImgFileName=System.DateTime.Now.ToString("yyyyMMddHHmmss")+upload_file;
-				if(upload_file ==".gif" || upload_file ==".jpg" || upload_file ==".jpeg"|| upload_file ==".bmp" || upload_file ==".png")
+				string fileType="."+strfile[strfile.Length-1].ToLower();
+				string strImgFileName=System.DateTime.Now.ToString("yyyyMMddHHmmss")+fileType;
+				if(fileType ==".gif" || fileType ==".jpg" || fileType ==".jpeg"|| fileType ==".bmp" || fileType ==".png")
 				{
 					ft.SaveAs(filePath+strImgFileName);
 					return "/upload/product/"+datestr+"/"+strImgFileName;
@@ -162,13 +162,13 @@ namespace Master
 		public bool IsNum(string str) 
 		{
 			string strMini="0123456789";
-			string str2=str.ToLower();
-			if(str2=="") return false;
+			string s=str.ToLower();
+			if(s=="") return false;
 			else 
 			{
-				for(int i=0;i<str2.Length;i++)
+				for(int i=0;i<s.Length;i++)
 				{
-					if(strMini.IndexOf(str2[i])==-1)
+					if(strMini.IndexOf(s[i])==-1)
 					{
 						return false;	
 					}
