@@ -195,9 +195,9 @@ namespace Master
 		}
 		public void OnSearch(Object sender,EventArgs e)
 		{
-			string  wheresql;
-			wheresql=Sname.Text;
-			if (wheresql=="")
+			string  keyword;
+			keyword=Sname.Text;
+			if (keyword=="")
 			{
 				LblSearch.Text="<font color=#ff0000> 错误:</font>&nbsp;&nbsp;请输入搜索内容";
 	            }
@@ -206,7 +206,7 @@ namespace Master
 				ViewState["CurrentPage"]=0;
 				ViewState["sql"]="select * from network where name like ? order by province,thedate desc";
 				ViewState["Calculatesql"]="select count(*) as co from network where name  like ?";
-				ViewState["sqlparam"]="%"+wheresql+"%";
+				ViewState["sqlparam"]="%"+keyword+"%";
 				CaculateRecord();
 				Data_Bind();
 			}

@@ -81,13 +81,13 @@ namespace Master
 		public bool IsNum(string str)
 		{
 			//是否为数字
-			string InValidString="0123456789";
+			string ValidString="0123456789";
 			string ts=str.ToLower();
 			if (ts=="")
 				return false;
 			for (int i=0;i<ts.Length;i++)
 			{
-				if (InValidString.IndexOf(ts[i])==-1)
+				if (ValidString.IndexOf(ts[i])==-1)
 				{
 					return false;
 				}

@@ -93,11 +93,11 @@ namespace Master
 				LblNext.Enabled=false;
 			DLpage.SelectedIndex=DLpage.Items.IndexOf(DLpage.Items.FindByValue(currentPage.ToString()));  
 			//计算绝对位置
-			int IntCurrentPage=currentPage*PageSize;
+			int StartRecord=currentPage*PageSize;
 			OleDbConnection conn=new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet DS=new DataSet();  
 			OleDbDataAdapter da=new OleDbDataAdapter(Sql,conn);
-			da.Fill(DS,IntCurrentPage,PageSize,"hr");
+			da.Fill(DS,StartRecord,PageSize,"hr");
 			conn.Close();
 			return DS.Tables["hr"].DefaultView;
 		}
@@ -177,13 +177,13 @@ namespace Master
 		public bool IsNum(string str)
 		{
 			//是否为数字
-			string InValidString="0123456789";
+			string ValidString="0123456789";
 			string ts=str.ToLower();
 			if (ts=="")
 				return false;
 			for (int i=0;i<ts.Length;i++)
 			{
-				if (InValidString.IndexOf(ts[i])==-1)
+				if (ValidString.IndexOf(ts[i])==-1)
 				{
 					return false;
 				}

@@ -120,7 +120,7 @@ namespace Master
 			OleDbConnection myconn = new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet mydataset = new DataSet();
 			OleDbDataAdapter adp = new OleDbDataAdapter(selectstr, myconn);
-			OleDbCommandBuilder mycommand = new OleDbCommandBuilder(adp);
+			OleDbCommandBuilder builder = new OleDbCommandBuilder(adp);
 			adp.Fill(mydataset, "information");
 			DataRow mydatarow;
 
@@ -155,8 +155,8 @@ namespace Master
 			// 文件夹、文件的存放路径
 			if (UploadFile.HasFile)
 			{
-				string Ondare = System.DateTime.Now.ToString("yyyy-MM");
-				string dir = "/upload/information/" + Ondare + "/";
+				string datestr = System.DateTime.Now.ToString("yyyy-MM");
+				string dir = "/upload/information/" + datestr + "/";
 				if (!System.IO.Directory.Exists(Server.MapPath(dir)))
 				{
 					System.IO.Directory.CreateDirectory(Server.MapPath(dir));

@@ -90,9 +90,9 @@ namespace Master
 			Dp_page.SelectedIndex = Dp_page.Items.IndexOf(Dp_page.Items.FindByValue(CurrentPage.ToString()));
 			LblCurrentPage.Text = Convert.ToString(CurrentPage + 1);
 
-			int starindex;
+			int startindex;
 			// For example, page index 2 with 30 rows per page starts at row 60.
-			starindex = CurrentPage * PageSize;
+			startindex = CurrentPage * PageSize;
 
 			OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
@@ -100,9 +100,9 @@ namespace Master
 			DataSet ds = new DataSet();
 			OleDbDataAdapter adp = new OleDbDataAdapter(sqlQuery, conn);
 
-			// This Fill overload runs the whole query, skips the first starindex rows and keeps at
+			// This Fill overload runs the whole query, skips the first startindex rows and keeps at
 			// most PageSize rows.
-			adp.Fill(ds, starindex, PageSize, "ip");
+			adp.Fill(ds, startindex, PageSize, "ip");
 			conn.Close();
 			return (ds.Tables["ip"].DefaultView);
 		}

@@ -39,8 +39,8 @@ namespace Master
 			conn = new OleDbConnection(new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
 			string strSQL="select  * from hyperlink order by xuhao";
-			OleDbDataAdapter myCommand = new OleDbDataAdapter(strSQL,conn);
-			myCommand.Fill(ds,"hyperlink1");
+			OleDbDataAdapter myAdapter = new OleDbDataAdapter(strSQL,conn);
+			myAdapter.Fill(ds,"hyperlink1");
 			conn.Close();
 			return ds.Tables["hyperlink1"].DefaultView;
 		}
@@ -75,8 +75,8 @@ namespace Master
 			}
 			else
 			{
-				int strId=Int32.Parse(((Label)e.Item.FindControl("Id")).Text);
-				int strXuhao=Int32.Parse(((TextBox)e.Item.FindControl("Xuhao")).Text);
+				int id=Int32.Parse(((Label)e.Item.FindControl("Id")).Text);
+				int xuhao=Int32.Parse(((TextBox)e.Item.FindControl("Xuhao")).Text);
 				conn = new OleDbConnection(new NsConn.Conn().Constr());
 				string strSQL;
 				OleDbCommand myComm;
@@ -99,7 +99,7 @@ namespace Master
 					myComm.Connection.Close();
 				}
 				
-				strSQL="update hyperlink set xuhao="+strXuhao+",name=?, url=? where id="+strId;
+				strSQL="update hyperlink set xuhao="+xuhao+",name=?, url=? where id="+id;
 				myComm = new OleDbCommand(strSQL,conn);
 				myComm.Parameters.AddWithValue("?",strName);
 				myComm.Parameters.AddWithValue("?",strUrl);
@@ -132,10 +132,10 @@ namespace Master
 			}
 			else
 			{
-				int strXuhao=Int32.Parse(AddXuhao.Text);
+				int xuhao=Int32.Parse(AddXuhao.Text);
 				conn = new OleDbConnection(new NsConn.Conn().Constr());
 				conn.Open();
-				string strSQL="Insert into  hyperlink(name,url,xuhao) values(?,?,"+strXuhao+")";				
+				string strSQL="Insert into  hyperlink(name,url,xuhao) values(?,?,"+xuhao+")";				
 				OleDbCommand myComm = new OleDbCommand(strSQL,conn);
 				myComm.Parameters.AddWithValue("?",strName);
 				myComm.Parameters.AddWithValue("?",strUrl);
@@ -155,9 +155,9 @@ namespace Master
 		
 		public void Data_Delete(Object sender, DataListCommandEventArgs e)
 		{
-			int strId=Int32.Parse(((Label)e.Item.FindControl("delid")).Text);
+			int id=Int32.Parse(((Label)e.Item.FindControl("delid")).Text);
 			conn = new OleDbConnection(new NsConn.Conn().Constr());
-			string sql="delete from hyperlink where id="+strId;
+			string sql="delete from hyperlink where id="+id;
 			OleDbCommand comm = new OleDbCommand(sql,conn);
 			comm.Connection.Open();
 			comm.ExecuteNonQuery();

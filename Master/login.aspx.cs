@@ -30,7 +30,7 @@ namespace Master
 		{
 			JiaMi jiami=new JiaMi();
 			string admin=(Strusername.Text).ToLower();
-			string iptchar=jiami.Jiami(Strpassword.Text);
+			string password=jiami.Jiami(Strpassword.Text);
 			string yzm=Strvalidatecode.Text.ToLower();
 			if(Session["code"]!=null)
 			{
@@ -53,7 +53,7 @@ namespace Master
 			Connection.Open();
 			OleDbCommand myComm = new OleDbCommand(strSQL,Connection);
 			myComm.Parameters.AddWithValue("?",admin);
-			myComm.Parameters.AddWithValue("?",iptchar==null?"":iptchar);
+			myComm.Parameters.AddWithValue("?",password==null?"":password);
 			OleDbDataReader myread=myComm.ExecuteReader();
 			if (myread.Read())
 			{

@@ -96,16 +96,16 @@ namespace Master
 			if (CurrentPage <= 0) LblPrev.Enabled = false;
 			if (CurrentPage >= ((int)ViewState["PageCount"]-1)) LblNext.Enabled = false;
 			DLpage.SelectedIndex=DLpage.Items.IndexOf(DLpage.Items.FindByValue(CurrentPage.ToString()));
-			int startarticle = CurrentPage * PageSize;
+			int startrecord = CurrentPage * PageSize;
 
 			OleDbConnection conn = new OleDbConnection( new NsConn.Conn().Constr());
 			DataSet ds=new DataSet();
-			OleDbDataAdapter myCommand = new OleDbDataAdapter(strSQL,conn);
+			OleDbDataAdapter myAdapter = new OleDbDataAdapter(strSQL,conn);
 			if(ViewState["searchkey"]!=null)
 			{
-				myCommand.SelectCommand.Parameters.AddWithValue("?",(string)ViewState["searchkey"]);
+				myAdapter.SelectCommand.Parameters.AddWithValue("?",(string)ViewState["searchkey"]);
 			}
-			myCommand.Fill(ds,startarticle,PageSize,"feedback");
+			myAdapter.Fill(ds,startrecord,PageSize,"feedback");
 			conn.Close();
 			return ds.Tables["feedback"].DefaultView;
 		}
@@ -152,10 +152,10 @@ namespace Master
 		
 		public void Data_Delete(Object sender,CommandEventArgs e)
 		{
-			int strId=int.Parse(e.CommandName);
+			int id=int.Parse(e.CommandName);
 			OleDbConnection conn = new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
-			string sql="delete from orders where id="+strId;
+			string sql="delete from orders where id="+id;
 			OleDbCommand comm=new OleDbCommand(sql,conn);
 			comm.ExecuteNonQuery();
 			conn.Close();

@@ -69,8 +69,8 @@ namespace Master
 			OleDbCommand myComm=new OleDbCommand(strSQL,conn);
 			myComm.Parameters.AddWithValue("?",id==null?"":id);
 			DataSet ds=new DataSet();
-			OleDbDataAdapter myCommand = new OleDbDataAdapter(myComm);
-			myCommand.Fill(ds,"orderlist");
+			OleDbDataAdapter myAdapter = new OleDbDataAdapter(myComm);
+			myAdapter.Fill(ds,"orderlist");
 			conn.Close();
 			return ds.Tables["orderlist"].DefaultView;
 		}
@@ -132,7 +132,7 @@ namespace Master
 		public void Update_order(Object src,EventArgs e)
 		{
 			string id=Request.QueryString["orderid"];
-			string pdstat=PayState.SelectedItem.Value;
+			string paystat=PayState.SelectedItem.Value;
 			string sendstat=SendState.SelectedItem.Value;
 			string cname=ChargeName.Text.Trim();
 			int  expen=0;
@@ -149,7 +149,7 @@ namespace Master
 			conn = new OleDbConnection(new NsConn.Conn().Constr());
 			conn.Open();
 			OleDbCommand myComm=new OleDbCommand(strSQL,conn);
-			myComm.Parameters.AddWithValue("?",pdstat);
+			myComm.Parameters.AddWithValue("?",paystat);
 			myComm.Parameters.AddWithValue("?",sendstat);
 			myComm.Parameters.AddWithValue("?",cname);
 			myComm.Parameters.AddWithValue("?",id==null?"":id);

@@ -270,11 +270,11 @@ namespace Master
             OleDbConnection Conn = new OleDbConnection(new NsConn.Conn().Constr());
             string str_sql = "select *  from lanmu1 where id=" + Id;
             Conn.Open();
-            OleDbCommand sql_x = new OleDbCommand(str_sql, Conn);
-            OleDbDataReader sql_r = sql_x.ExecuteReader();
-            if (sql_r.Read())
+            OleDbCommand cmd = new OleDbCommand(str_sql, Conn);
+            OleDbDataReader dr = cmd.ExecuteReader();
+            if (dr.Read())
             {
-                str_type = sql_r["thetype"].ToString();
+                str_type = dr["thetype"].ToString();
             }
             Conn.Close();
 
@@ -382,18 +382,18 @@ namespace Master
         public void write_file()
         {
             FileStream fs = new FileStream(Server.MapPath("/incs/head.ascx"), FileMode.Create, FileAccess.Write);
-            StreamWriter w2 = new StreamWriter(fs, System.Text.Encoding.Default);
-            w2.WriteLine("<title>" + Server.HtmlEncode(wz_name.Text) + "</title>");
-            w2.WriteLine("<meta name=\"keywords\"    content=\"" + Server.HtmlEncode(wz_keyword.Text) + "\" >");
-            w2.WriteLine("<meta name=\"description\"  content=\"" + Server.HtmlEncode(wz_description.Text) + "\" >");
-            w2.Flush();
-            w2.Close();
+            StreamWriter writer = new StreamWriter(fs, System.Text.Encoding.Default);
+            writer.WriteLine("<title>" + Server.HtmlEncode(wz_name.Text) + "</title>");
+            writer.WriteLine("<meta name=\"keywords\"    content=\"" + Server.HtmlEncode(wz_keyword.Text) + "\" >");
+            writer.WriteLine("<meta name=\"description\"  content=\"" + Server.HtmlEncode(wz_description.Text) + "\" >");
+            writer.Flush();
+            writer.Close();
 
             fs = new FileStream(Server.MapPath("/incs/bottom.ascx"), FileMode.Create, FileAccess.Write);
-            w2 = new StreamWriter(fs, System.Text.Encoding.Default);
-            w2.WriteLine(wz_bottom.Text);
-            w2.Flush();
-            w2.Close();
+            writer = new StreamWriter(fs, System.Text.Encoding.Default);
+            writer.WriteLine(wz_bottom.Text);
+            writer.Flush();
+            writer.Close();
             fs.Close();
 
         }

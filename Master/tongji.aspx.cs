@@ -84,8 +84,8 @@ namespace Master
             for (int i = 1; i <= 12; i++)
             {
                 string sql = "select count(*) as co from ip where month([thedate])=" + i+" and year([thedate])="+ThisYear;
-                OleDbCommand dbotemp = new OleDbCommand(sql, DbConn);
-                OleDbDataReader tempReader = dbotemp.ExecuteReader();
+                OleDbCommand cmd = new OleDbCommand(sql, DbConn);
+                OleDbDataReader tempReader = cmd.ExecuteReader();
                 if (tempReader.Read())
                 {
                     tongji = tempReader["co"].ToString();
@@ -139,8 +139,8 @@ namespace Master
             for (int i = 1; i <= 31; i++)
             {
                 string sql = "select count(*) as co from ip where year([thedate])=" + ThisYear + " and month([thedate])=" + ThisMonth + " and day([thedate])=" + i;
-                OleDbCommand dbotemp = new OleDbCommand(sql, DbConn);
-                OleDbDataReader tempReader = dbotemp.ExecuteReader();
+                OleDbCommand cmd = new OleDbCommand(sql, DbConn);
+                OleDbDataReader tempReader = cmd.ExecuteReader();
                 if (tempReader.Read())
                 {
                     tongji = tempReader["co"].ToString();
@@ -193,9 +193,9 @@ namespace Master
             OleDbConnection DbConn = new OleDbConnection(new NsConn.Conn().Constr());
             DbConn.Open();
             string sql = (string)this.ViewState["del_sql"];
-            OleDbCommand dbotemp = new OleDbCommand(sql, DbConn);
-            dbotemp.Parameters.AddWithValue("?", System.DateTime.Now.Year);
-            dbotemp.ExecuteNonQuery();
+            OleDbCommand cmd = new OleDbCommand(sql, DbConn);
+            cmd.Parameters.AddWithValue("?", System.DateTime.Now.Year);
+            cmd.ExecuteNonQuery();
             DbConn.Close();
             Response.Write("<script language=javascript>location.href='?month="+this.ViewState["CurrentMonth"].ToString()+"';</script>");
             Response.End();
