@@ -46,7 +46,7 @@ namespace WebSite
 			return str;
 		}
 
-		#region 13 是否为数字型
+		#region 是否为数字型
 		public bool IsNum(string str)
 		{
 			string tmp="0123456789";
