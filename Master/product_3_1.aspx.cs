@@ -60,7 +60,6 @@ namespace Master
 			TBzdy1.Text=dr["price"].ToString();
 			TBIntroduct.Text=dr["introduct"].ToString();
 			Content.Text=dr["content"].ToString();
-			Content.Text=dr["content"].ToString(); 
 			if(dr["upload"].ToString()!="")
 			{
 				UploadName.Text=dr["upload"].ToString();

@@ -344,8 +344,7 @@ namespace WebSite
 
         public string GetProdUrl(string Prod1Id, string ProductId)
         {
-            string UrlRewrite = ConfigurationManager.AppSettings["UrlRewrite"].ToString();
-            switch (UrlRewrite)
+            switch (ConfigurationManager.AppSettings["UrlRewrite"].ToString())
             {
                 case("2"):
                     return "/product" + Prod1Id + "/detail" + ProductId + ".html";

@@ -102,8 +102,7 @@ namespace WebSite
         public string GetUrl(string Prod1Id, string Prod2Id)
         {
        
-            string UrlRewrite = ConfigurationManager.AppSettings["UrlRewrite"].ToString();
-            switch (UrlRewrite)
+            switch (ConfigurationManager.AppSettings["UrlRewrite"].ToString())
             {
                 case("2"):
                     return "/product" + Prod1Id + "/list" + Prod2Id + ".html";
